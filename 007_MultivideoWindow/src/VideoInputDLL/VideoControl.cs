@@ -1,0 +1,10 @@
+namespace VideoInputDLL
+{
+    using System.Windows.Forms;
+
+    /*---------------------------------------------------------------------------*/
+    public partial class VideoControl : UserControl
+    {
+      /*---------------------------------------------------------------*/
+    }
+}
