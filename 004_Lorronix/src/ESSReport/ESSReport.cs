@@ -35,7 +35,7 @@ namespace ESSReport
         /// Set only when TestType starts with "ESSM". It selects the ESSM template and layout.
         /// </summary>
         public Boolean ESSMReportType = false;
-        public DetailsTXT Details = new DetailsTXT();
+        public Lorronix.DetailsTXT.DetailsTXT Details = new Lorronix.DetailsTXT.DetailsTXT();
         public ESSWorkspace ESSWorkspace = new ESSWorkspace();
         public IWorkbook workbook;
         #endregion
