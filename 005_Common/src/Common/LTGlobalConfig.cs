@@ -98,7 +98,7 @@ namespace Common
         {
             // The buffer lives only for this call.
             IntPtr pBuffer = CTextFile_Malloc(4096);
-            string sRetVal = Marshal.PtrToStringUni(LTConfigGetUserDefinedExaminationsFolder(IntPtr.Zero, pBuffer, 4096));
+            string sRetVal = Marshal.PtrToStringUni(LTConfigGetUserDefinedExaminationsFolder(_myObject, pBuffer, 4096));
             // Freed only after PtrToStringUni has copied the text, so the returned string does not
             // depend on native memory.
             CTextFile_Free(pBuffer);
