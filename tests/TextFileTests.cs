@@ -27,7 +27,7 @@ namespace SuiteTests
         [Fact]
         public void SettingsDataSavesAndLoadsBackItsSettings()
         {
-            string file = Path.Combine(dir, "GlobalConfiguration.ini");
+            string file = dir + "\\GlobalConfiguration.ini";
             var settings = new SettingsData();
             Assert.True(settings.Load(file));   // first run: no file yet
             settings.CpoQuestionMarkerIntensity = 17;

@@ -1764,7 +1764,7 @@ namespace Common
             {
                 return false;
             }
-            string sDirPath = SettingsFilePath.Substring(0, SettingsFilePath.LastIndexOf(Path.DirectorySeparatorChar));
+            string sDirPath = SettingsFilePath.Substring(0, SettingsFilePath.LastIndexOf('\\'));
 
             // The named mutex is shared by every process that uses this class. Holding it keeps
             // this write from interleaving with another process's Load or Save of the same file.
@@ -1825,7 +1825,7 @@ namespace Common
 
             // Make sure directory exists
 
-            string sDirPath = FilePath.Substring(0, FilePath.LastIndexOf(Path.DirectorySeparatorChar));
+            string sDirPath = FilePath.Substring(0, FilePath.LastIndexOf('\\'));
             // The folder is created first so that the FileSystemWatcher below can be built on it
             // even on a first run, before any settings file exists.
             Directory.CreateDirectory(sDirPath);

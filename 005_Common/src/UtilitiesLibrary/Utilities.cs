@@ -13,15 +13,16 @@ namespace UtilitiesLibrary
     {
         /// <summary>
         /// The data root in the user's documents folder, holding Sessions\ and Configuration\.
-        /// Both are created when missing; null when the root cannot be made.
+        /// Both are created when missing; null when the root cannot be made. Paths are joined with
+        /// backslashes, as every caller joins its own.
         /// </summary>
         public static string GetMyPolygraphProFolder()
         {
             try
             {
-                string root = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "My PolygraphPro");
-                Directory.CreateDirectory(Path.Combine(root, "Sessions"));
-                Directory.CreateDirectory(Path.Combine(root, "Configuration"));
+                string root = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "\\My PolygraphPro";
+                Directory.CreateDirectory(root + "\\Sessions");
+                Directory.CreateDirectory(root + "\\Configuration");
                 return root;
             }
             catch (Exception)
@@ -33,7 +34,7 @@ namespace UtilitiesLibrary
         public static string GetMyPolygraphProConfigurationFolder()
         {
             string root = GetMyPolygraphProFolder();
-            return root == null ? null : Path.Combine(root, "Configuration");
+            return root == null ? null : root + "\\Configuration";
         }
 
         /// <summary>
@@ -42,7 +43,7 @@ namespace UtilitiesLibrary
         public static string GetMyPolygraphProConfigurationFile()
         {
             string folder = GetMyPolygraphProConfigurationFolder();
-            return folder == null ? null : Path.Combine(folder, "GlobalConfiguration.ini");
+            return folder == null ? null : folder + "\\GlobalConfiguration.ini";
         }
 
         /// <summary>
