@@ -360,7 +360,7 @@ namespace RuntimeDiagnostic
 			Color foreColor = Color.Green;
 			string MyPolygraphProFolder = UtilitiesLibrary.Utilities.GetMyPolygraphProFolder();
 			// This gives a form like "C:", which is how Win32_LogicalDisk reports Name.
-			string driveLetter = MyPolygraphProFolder.Substring(0,2); //First two characters are the drive Letter
+			string driveLetter = System.IO.Path.GetPathRoot(MyPolygraphProFolder).TrimEnd('\\'); //The root: the drive letter, or /
 			double freeMemory = 0;
 
 			System.Management.ManagementObjectSearcher ObjectSearcher = new System.Management.ManagementObjectSearcher("Select * From Win32_LogicalDisk");
@@ -802,7 +802,7 @@ namespace RuntimeDiagnostic
 			if (paragon == "Connected")
 			{
 				var ParagonSN = DatastreamDLL.GetParagonSerialNumber();
-				if (ParagonSN.Length > 0)
+				if (ParagonSN?.Length > 0)
 					paragon = ParagonSN;
 			}
 
@@ -832,7 +832,7 @@ namespace RuntimeDiagnostic
 			if (datapac == "Connected")
 			{
 				var PolySN = DatastreamDLL.GetPolySerialNumber();
-				if (PolySN.Length > 0)
+				if (PolySN?.Length > 0)
 					datapac = PolySN;
 			}
 
@@ -862,7 +862,7 @@ namespace RuntimeDiagnostic
 			if (mms == "Connected")
 			{
 				var MMSSN = DatastreamDLL.GetMMSSerialNumber();
-				if (MMSSN.Length > 0)
+				if (MMSSN?.Length > 0)
 					mms = MMSSN;
 			}
 
