@@ -169,11 +169,7 @@ namespace SpreadsheetGear
         }
 
         /// <summary>In characters of the default font.</summary>
-        public double ColumnWidth
-        {
-            get { return S.GetColumnWidth(C1) / 256.0; }
-            set { for (int c = C1; c <= C2; c++) S.SetColumnWidth(c, value * 256); }
-        }
+        public double ColumnWidth { get { return S.GetColumnWidth(C1) / 256.0; } }
 
         public bool Locked
         {

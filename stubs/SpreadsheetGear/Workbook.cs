@@ -117,7 +117,7 @@ namespace SpreadsheetGear
         public IWorkbookSet WorkbookSet { get; }
         public IWorksheets Worksheets { get; }
         public IWorkbookWindowInfo WindowInfo { get; } = new IWorkbookWindowInfo();
-        public string FullName { get; private set; }
+        internal string FullName { get; private set; }
 
         internal IWorkbook(IWorkbookSet set, HSSFWorkbook book, string path)
         {
@@ -170,8 +170,7 @@ namespace SpreadsheetGear
         internal readonly N.ISheet Sheet;
         internal ISheet(IWorkbook wb, N.ISheet sheet) { Wb = wb; Sheet = sheet; }
 
-        public IWorkbook Workbook { get { return Wb; } }
-        public int Index { get { return Wb.Book.GetSheetIndex(Sheet); } }
+        internal int Index { get { return Wb.Book.GetSheetIndex(Sheet); } }
         public string Name { get { return Sheet.SheetName; } set { Wb.Book.SetSheetName(Index, value); } }
 
         public SheetVisibility Visible
