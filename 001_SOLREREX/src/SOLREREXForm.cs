@@ -138,7 +138,7 @@ namespace SOLREREX
                     MessageBox.Show(MultiLang.ml.ml_string(63,"Need a mode arg, FAINT or Report!"));
                     Environment.Exit(-1);
                 }
-                if (args[2] != null)
+                if (args.Length > 2)
                 {
                     // SOLREREX XML Name: (needed for Report Mode) optional
                     ASITXMLName = args[2];
