@@ -55,7 +55,7 @@ namespace SLManager
                     string arg = r.ReadString();
                     string reply;
                     lock (open)
-                        try { reply = op == OP_DUMP ? Dump() : Answer(op, arg.TrimEnd('\\', '/'), arg); }
+                        try { reply = op == OP_DUMP ? Dump() : Answer(op, Actual(arg.TrimEnd('\\', '/')), arg); }
                         catch (Exception) { reply = null; }
                     if (op == OP_GET_TEXT || op == OP_DUMP)
                     {
@@ -104,7 +104,7 @@ namespace SLManager
                 case OP_LOG:
                     // "folder~text": the text has no '~'; the message goes to the open session holding the folder.
                     int sep = arg.LastIndexOf('~');
-                    string session = null, path = arg.Substring(0, sep).TrimEnd('\\', '/');
+                    string session = null, path = Actual(arg.Substring(0, sep).TrimEnd('\\', '/'));
                     foreach (string k in open.Keys)
                         if ((path == k || path.StartsWith(k + "\\") || path.StartsWith(k + "/")) && (session == null || k.Length > session.Length))
                             session = k;
@@ -129,6 +129,24 @@ namespace SLManager
             foreach (var kv in open)
                 sb.Append(kv.Key + "\t" + kv.Value + " open" + Environment.NewLine);
             return sb.ToString();
+        }
+
+        // CSessionLogManager lower-cases folder names, and MONO_IOMAP maps backslashes but not case: each part
+        // of a rooted path is matched to the existing entry whose name differs only in case.
+        static string Actual(string path)
+        {
+            string[] parts = path.Split('\\', '/');
+            if (parts[0] != "") return path;
+            string real = "";
+            for (int i = 1; i < parts.Length; i++)
+            {
+                string next = real + "/" + parts[i], dir = real == "" ? "/" : real;
+                if (!Directory.Exists(next) && !File.Exists(next) && Directory.Exists(dir))
+                    foreach (string e in Directory.GetFileSystemEntries(dir))
+                        if (string.Equals(Path.GetFileName(e), parts[i], StringComparison.OrdinalIgnoreCase)) { next = e; break; }
+                real = next;
+            }
+            return real;
         }
 
         static string LogFile(string folder) => Path.Combine(folder, "SessionLog.txt");

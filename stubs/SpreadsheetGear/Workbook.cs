@@ -31,7 +31,13 @@ namespace SpreadsheetGear
         public IWorkbooks Workbooks { get; }
         internal IWorkbookSet() { Workbooks = new IWorkbooks(this); }
         public void GetLock() { Monitor.Enter(_lock); }
-        public void ReleaseLock() { if (Monitor.IsEntered(_lock)) Monitor.Exit(_lock); }
+        /// <summary>Raised when the lock is let go, so that views show the changes made under it.</summary>
+        internal event Action Released;
+        public void ReleaseLock()
+        {
+            if (Monitor.IsEntered(_lock)) Monitor.Exit(_lock);
+            if (!Monitor.IsEntered(_lock)) Released?.Invoke();
+        }
         public void CalculateFullRebuild()
         {
             foreach (IWorkbook wb in Workbooks) { wb.Eval.ClearAllCachedResultValues(); wb.Eval.EvaluateAll(); }

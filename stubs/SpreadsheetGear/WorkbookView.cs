@@ -62,7 +62,17 @@ namespace SpreadsheetGear.Windows.Forms
             ActiveWorkbook = workbook;
         }
 
-        public IWorkbook ActiveWorkbook { get { return _book; } set { _book = value; Reload(); } }
+        public IWorkbook ActiveWorkbook
+        {
+            get { return _book; }
+            set
+            {
+                if (_book != null) _book.WorkbookSet.Released -= Reload;
+                _book = value;
+                _book.WorkbookSet.Released += Reload;
+                Reload();
+            }
+        }
         public IWorkbookSet ActiveWorkbookSet { get { return _book.WorkbookSet; } set { ActiveWorkbook = value.Workbooks[0]; } }
         public IWorksheet ActiveWorksheet { get { return _book.ActiveWorksheet; } set { value.Select(); Reload(); } }
         public ISheet ActiveSheet { get { return ActiveWorksheet; } }
@@ -71,11 +81,7 @@ namespace SpreadsheetGear.Windows.Forms
         public void GetLock() { _book.WorkbookSet.GetLock(); }
 
         /// <summary>Changes made under the lock are shown when it is released.</summary>
-        public void ReleaseLock()
-        {
-            _book.WorkbookSet.ReleaseLock();
-            Reload();
-        }
+        public void ReleaseLock() { _book.WorkbookSet.ReleaseLock(); }
 
         void Reload()
         {
