@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using MultiLang;
+using Common;
 
 namespace QuestionEditor
 {

@@ -95,7 +95,7 @@ namespace QuestionEditor
             IntPtr pTextBuffText = CTextFile_Malloc(4096);
             // PtrToStringUni copies the text into a managed string before the buffer is freed, so
             // the result outlives the buffer. A null pointer gives a null string.
-            String myStrData = Marshal.PtrToStringUni(LTConfigGetUserDefinedExaminationsFolder(System.IntPtr.Zero, pTextBuffText, 4096));
+            String myStrData = Marshal.PtrToStringUni(LTConfigGetUserDefinedExaminationsFolder(_myObject, pTextBuffText, 4096));
 
             CTextFile_Free(pTextBuffText);
 

@@ -235,10 +235,10 @@ namespace QuestionEditor
             string assemblyDirectory = Path.GetDirectoryName(Application.ExecutablePath);
 
             string valueName = Marshal.PtrToStringAnsi(LS_GLOBAL_GetConfigurationDirectory());
-            // Cuts the executable's directory back to its parent, keeping the trailing backslash,
+            // Cuts the executable's directory back to its parent, keeping the trailing separator,
             // so the English dictionary is looked up in a Dictionaries folder beside the
             // executable's folder.
-            assemblyDirectory = assemblyDirectory.Substring(0, assemblyDirectory.LastIndexOf('\\') + 1);
+            assemblyDirectory = assemblyDirectory.Substring(0, assemblyDirectory.LastIndexOf(Path.DirectorySeparatorChar) + 1);
             englishDictionaryPath = assemblyDirectory + "Dictionaries\\SpellUS.lex";
             // The custom dictionary lives in the configuration directory, so edits to it are
             // shared by every instance that reads that directory.
