@@ -22,7 +22,7 @@ namespace QuestionEditor
             public string[] Fields;
         }
 
-        public readonly DataGridView Grid = new DataGridView();
+        internal readonly DataGridView Grid = new DataGridView();
         readonly DataGridViewComboBoxColumn typeColumn = new DataGridViewComboBoxColumn { HeaderText = "Type", Width = 120, FlatStyle = FlatStyle.Flat };
         readonly DataGridViewComboBoxColumn responseColumn = new DataGridViewComboBoxColumn { HeaderText = "Response", Width = 100, FlatStyle = FlatStyle.Flat };
         readonly string examFile;
