@@ -8,7 +8,6 @@ using System.Text;
 using System.Windows.Forms;
 using Common;
 using Iocomp.Classes;
-using Iocomp.Properties;
 
 namespace ZalriRio
 {

@@ -6,8 +6,6 @@ using System.Windows.Forms;
 using Iocomp.Classes;
 using Iocomp.Instrumentation.Plotting;
 using System.Diagnostics;
-using SpreadsheetGear;
-using GlobalFilesNET;
 using System.Xml.Serialization;
 using UtilitiesLibrary;
 using Common;

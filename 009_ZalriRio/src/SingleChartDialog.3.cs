@@ -4,11 +4,9 @@ using System.Text;
 using System.Drawing;
 using System.Windows;
 using System.Windows.Forms;
-using GlobalFilesNET;
 
 using Iocomp.Instrumentation;
 using Iocomp.Instrumentation.Plotting;
-using Iocomp.Instrumentation.Gauges;
 
 using Iocomp.Classes;
 

@@ -9,7 +9,6 @@ using Iocomp.Instrumentation.Plotting;
 using Iocomp.Classes;
 using System.Linq;
 using System.Threading;
-using Iocomp.Classes.Utilities;
 
 namespace ZalriRio
 {

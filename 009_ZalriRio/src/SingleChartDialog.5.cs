@@ -1,11 +1,9 @@
 using Iocomp.Classes;
 using Iocomp.Instrumentation.Plotting;
-using Iocomp.Instrumentation.Plotting.GridLayerPlugin;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
-using Limestone;
 using UtilitiesLibrary;
 using System.Drawing;
 using System.Linq;

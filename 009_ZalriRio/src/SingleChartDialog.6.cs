@@ -550,7 +550,7 @@ namespace ZalriRio
             Chart.Channels["PostTestHRV"].Clear();
 
             if (myBool == false) return false;
-            this.Measure.CalculatePostTestHRVChannel(this);
+            Measure.CalculatePostTestHRVChannel(this);
             return true;
         }
         public Boolean GenerateVMRChannelData(SettingsData Settings)
@@ -559,7 +559,7 @@ namespace ZalriRio
             // Cleared first, so a disabled VMR setting leaves the channel empty.
             Chart.Channels["PostTestVMR"].Clear();
             if (myBool == false) return false;
-            this.Measure.CalculatePostTestVMRChannel(this,Settings);
+            Measure.CalculatePostTestVMRChannel(this,Settings);
             return true;
         }
         public Boolean GenerateRE1ChannelData(SettingsData Settings)
@@ -569,7 +569,7 @@ namespace ZalriRio
             Chart.Channels["PostTestRE1"].Clear();
 
             if (myBool == false) return false;
-            this.Measure.CalculatePostTestRE1Channel(this,Settings);
+            Measure.CalculatePostTestRE1Channel(this,Settings);
             return true;
         }
         public Boolean GenerateRE2ChannelData(SettingsData Settings)
@@ -579,7 +579,7 @@ namespace ZalriRio
             Chart.Channels["PostTestRE2"].Clear();
 
             if (myBool == false) return false;
-            this.Measure.CalculatePostTestRE2Channel(this,Settings);
+            Measure.CalculatePostTestRE2Channel(this,Settings);
             return true;
         }
         #endregion MyCode

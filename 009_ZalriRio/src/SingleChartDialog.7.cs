@@ -4,12 +4,8 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 using Common;
-using AxWMPLib;
 using Iocomp.Instrumentation.Plotting;
 using Iocomp.Classes;
-using System.Speech.Synthesis;
-using Aspose.Words;
-using SpreadsheetGear;
 using System.Linq.Expressions;
 
 namespace ZalriRio

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using System.Media;
-using Iocomp.Instrumentation.WF40.Plot;
 
 namespace ZalriRio
 {

@@ -244,7 +244,7 @@ namespace ZalriRio
             this.DrawText(Version, TextColor, Time, 50, StringAlignment.Far, "SoftwareVersion", 12, 0, false, false, "Base");
             DrawText(Device, TextColor, Time, 50, StringAlignment.Far, "AcquisitionDevice", 12, 0, false, false, "Base");
 
-            VerticalBand(1, Settings.CvoChartFontSize, "BEGIN CHART " + ChartNumber, Settings.CvoChartMarkerBackgroundColor, BandColor, Time, Time + 2.5, "BeginChartMarker");
+            VerticalBand(1, Settings.CvoChartFontSize, "BEGIN CHART " + ChartNumber, Settings.CvoChartMarkerBackgroundColor, BandColor, Time, Time + 2.5, "BeginChartMarker", false);
 
             // The details go 5 units after Time and the chart number 14 units after it. With the
             // setting on, both move 30 units earlier; for example, Time 0 puts the details at -25.
@@ -369,7 +369,7 @@ namespace ZalriRio
         {
 
             // The end band ends at Time and extends 2.5 units before it, mirroring the begin band.
-            VerticalBand(1, Settings.CvoChartFontSize, "END CHART " + ChartNumber, BandColor, TextColor, Time - 2.5, Time, "EndChartMarker");
+            VerticalBand(1, Settings.CvoChartFontSize, "END CHART " + ChartNumber, BandColor, TextColor, Time - 2.5, Time, "EndChartMarker", false);
             if (BPEndValue != string.Empty)
             {
                 this.DrawText(BPEndValue, Color.Red, Time, 8, StringAlignment.Near, "BPEndValue", 12, 0, true, false, "Base");

@@ -84,7 +84,6 @@ namespace ZalriRio
         public double _GridSpacingX = 1;
         private double _GridSpacingY = 1;
         private double LastXMin = -10000;
-        private System.ComponentModel.IContainer components;
         public Iocomp.Instrumentation.Plotting.Plot Chart;
         private ImageList ImageListAnnotations;
 
