@@ -29,6 +29,45 @@ namespace SuiteTests
             return scd;
         }
 
+        static string NewSessionFolder()
+        {
+            // The programs hand on session folders joined with backslashes (Utilities, MONO_IOMAP=all).
+            string dir = Path.Combine(Path.GetTempPath(), "charttests_" + Guid.NewGuid().ToString("N")) + "\\Session1";
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        [Fact]
+        public void SavedChartLoadsBackWithItsDataAnnotationsAndSettings()
+        {
+            var s = new SettingsData();
+            var rec = FilledChart(s);
+            string session = NewSessionFolder();
+            string settings = "";
+            rec.SetSettingsValue("ChartXMin", "5", ref settings);
+            rec.SetSettingsValue("ExcludeFromScoring", "Y", ref settings);
+            rec.SaveChartLTC(session + "\\Session1_E001C002.ltc", "1|Q one|none|NO|NO|0|0|10|~", "PENNAME=EDA\r\n", 1, 2, "Session1", "Ann Examiner",
+                "Bob Examinee", "2024-01-02", "10:00", "Exam1", "Device", settings, false);
+
+            var view = new SingleChartDialog();
+            bool legacy, changed, exclude; string exam, pens, name, examiner, examinee, date, time, examFile, device, settingsText; int e, c;
+            view.GlobalLoadSelectedChart(session, "E1/C2", out legacy, out exam, out pens, out e, out c, out name, out examiner, out examinee,
+                out date, out time, out examFile, out device, out settingsText, out changed, out exclude, s);
+
+            Assert.Equal(new object[] { 1, 2, "Ann Examiner", "Bob Examinee", "1|Q one|none|NO|NO|0|0|10|~" }, new object[] { e, c, examiner, examinee, exam.Trim() });
+            Assert.Equal("5", view.GetSettingsValue("ChartXMin", settingsText));
+            Assert.True(exclude);
+            var saved = rec.Chart.Channels["EDA"];
+            var loaded = view.Chart.Channels["eda"];
+            Assert.Equal(Enumerable.Range(0, saved.Count).Select(saved.GetY), Enumerable.Range(0, loaded.Count).Select(loaded.GetY));
+            Assert.Equal(85, loaded.YAxis.Span);
+            Assert.Equal(rec.Chart.Annotations.Select(a => a.Name), view.Chart.Annotations.Select(a => a.Name));
+            Assert.Equal("note; one", view.GetAnnotationText("AnnotationNote"));
+            Assert.Equal("Examinee: Bob Examinee", view.GetAnnotationText("Examinee"));
+            Assert.Equal(10, view.GetVerticalBandXTime("QuestionMarker", "5R"));
+            Assert.Single(view.MarkerItems);
+        }
+
         [Fact]
         public void ScoringCaliperOnAQuestionBandGivesTheEDAMeasurement()
         {

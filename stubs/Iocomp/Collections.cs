@@ -146,7 +146,7 @@ namespace Iocomp.Classes
         {
             if (v is double) return ((double)v).ToString("R", CultureInfo.InvariantCulture);
             if (v is Color) { Color c = (Color)v; return c.IsKnownColor ? c.Name : c.ToArgb().ToString("X8"); }
-            if (v is Font) { Font f = (Font)v; return f.Name + "|" + f.Size.ToString("R", CultureInfo.InvariantCulture) + "|" + (int)f.Style; }
+            if (v is Font) { Font f = (Font)v; return (f.OriginalFontName ?? f.Name) + "|" + f.Size.ToString("R", CultureInfo.InvariantCulture) + "|" + (int)f.Style; }
             if (v is Image)
             {
                 using (var ms = new MemoryStream()) { new Bitmap((Image)v).Save(ms, System.Drawing.Imaging.ImageFormat.Png); return Convert.ToBase64String(ms.ToArray()); }

@@ -92,44 +92,49 @@ namespace Iocomp.Instrumentation.Plotting
         public void ClearAllData() { foreach (PlotChannelBase c in Channels) c.Clear(); }
 
         #region Data and property text
-        /// <summary>ASCII text: "Channel=&lt;name&gt;" then one "x y" line per point (invariant culture).</summary>
+        /// <summary>
+        /// ASCII text: a header line naming the columns, then one line per point index holding, tab
+        /// separated, the X and Y of every channel in collection order (empty where a channel has no
+        /// point at that index). Numbers are invariant-culture.
+        /// </summary>
         public void SaveDataToStream(Stream stream, out StreamWriter sw)
         {
             sw = new StreamWriter(stream, Encoding.ASCII);
-            foreach (PlotChannelBase c in Channels)
+            sw.WriteLine(string.Join("\t", Channels.Select(c => c.Name + " X\t" + c.Name + " Y")));
+            int rows = Channels.Count == 0 ? 0 : Channels.Max(c => c.Count);
+            var cells = new List<string>();
+            for (int i = 0; i < rows; i++)
             {
-                lock (c.Xs)
-                {
-                    if (c.Xs.Count == 0) continue;
-                    sw.WriteLine("Channel=" + c.Name);
-                    for (int i = 0; i < c.Xs.Count; i++)
-                        sw.WriteLine(c.Xs[i].ToString("R", CultureInfo.InvariantCulture) + " " + c.Ys[i].ToString("R", CultureInfo.InvariantCulture));
-                }
+                cells.Clear();
+                int last = 0;
+                foreach (PlotChannelBase c in Channels)
+                    lock (c.Xs)
+                    {
+                        bool has = i < c.Xs.Count;
+                        cells.Add(has ? c.Xs[i].ToString("R", CultureInfo.InvariantCulture) : "");
+                        cells.Add(has ? c.Ys[i].ToString("R", CultureInfo.InvariantCulture) : "");
+                        if (has) last = cells.Count;
+                    }
+                sw.WriteLine(string.Join("\t", cells.Take(last)));
             }
             sw.Flush();
         }
 
-        /// <summary>Reads the text SaveDataToStream writes; each channel named in it is refilled.</summary>
+        /// <summary>Reads that text: column pair k feeds channel k; lines or pairs that are not numbers are skipped.</summary>
         public void LoadDataFromStream(Stream stream)
         {
             var sr = new StreamReader(stream);
-            PlotChannelBase c = null;
             string line;
             while ((line = sr.ReadLine()) != null)
             {
-                line = line.Trim();
-                if (line.StartsWith("Channel="))
+                string[] cols = line.Split('\t');
+                for (int k = 0; k < Channels.Count && 2 * k + 1 < cols.Length; k++)
                 {
-                    c = Channels[line.Substring(8)];
-                    c?.Clear();
-                    continue;
-                }
-                string[] p = line.Split(' ');
-                if (c == null || p.Length != 2) continue;
-                lock (c.Xs)
-                {
-                    c.Xs.Add(double.Parse(p[0], CultureInfo.InvariantCulture));
-                    c.Ys.Add(double.Parse(p[1], CultureInfo.InvariantCulture));
+                    double x, y;
+                    if (!double.TryParse(cols[2 * k], NumberStyles.Float, CultureInfo.InvariantCulture, out x) ||
+                        !double.TryParse(cols[2 * k + 1], NumberStyles.Float, CultureInfo.InvariantCulture, out y)) continue;
+                    PlotChannelBase c = Channels[k];
+                    lock (c.Xs) { c.Xs.Add(x); c.Ys.Add(y); }
                 }
             }
             MarkDirty();
