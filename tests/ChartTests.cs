@@ -69,6 +69,35 @@ namespace SuiteTests
         }
 
         [Fact]
+        public void LegacySessionFolderIsImportedIntoTheChart()
+        {
+            string session = NewSessionFolder();
+            string chart = session + "\\E1\\C1\\Session1C1";
+            Directory.CreateDirectory(session + "\\E1\\C1");
+            // Data: a header row, three rows the importer skips, then X/Y column pairs per channel
+            // (EDA first; the Base pair at columns 8-9 is left blank and gets the EDA time).
+            var data = new System.Text.StringBuilder("Legacy data\r\n-\r\n-\r\n-\r\n");
+            for (int i = 0; i < 50; i++)
+                data.Append(i / 10.0 + "\t" + (200 + i) + "\t\t\t\t\t\t\t\t\r\n");
+            File.WriteAllText(chart + ".chartdata", data.ToString());
+            File.WriteAllText(chart + ".markers", "AnnotationCount = 1\r\nA0.Name = \r\nA0.X = 1\r\nA0.Y = 86\r\nA0.Text = Examiner: Ann\r\n");
+            File.WriteAllText(chart + ".events", "Time\tEvent\r\n0.5\tbegin chart\r\n1\tStart R5\r\n2\tStop\r\n4.5\tend chart\r\n");
+
+            var view = new SingleChartDialog();
+            bool legacy, changed, exclude; string exam, pens, name, examiner, examinee, date, time, examFile, device, settingsText; int e, c;
+            view.GlobalLoadSelectedChart(session, "E1/C1", out legacy, out exam, out pens, out e, out c, out name, out examiner, out examinee,
+                out date, out time, out examFile, out device, out settingsText, out changed, out exclude, new SettingsData());
+
+            Assert.True(legacy);
+            Assert.Equal("Ann", examiner);
+            Assert.Equal(50, view.Chart.Channels["EDA"].Count);
+            Assert.Equal(249, view.Chart.Channels["EDA"].GetY(49));
+            Assert.Equal(4.9, view.Chart.Channels["Base"].GetX(49));
+            Assert.Equal(1, view.GetVerticalBandXTime("QuestionMarker", "R5"));
+            Assert.Equal("Datapac", view.GetAnnotationText("AcquisitionDevice"));
+        }
+
+        [Fact]
         public void ScoringCaliperOnAQuestionBandGivesTheEDAMeasurement()
         {
             var s = new SettingsData();

@@ -67,9 +67,9 @@ namespace Common
                 AllText.AppendLine(fp.ReadLine());
             }
 
-            // Lines are rejoined and split on a single marker character so a CRLF pair becomes one
+            // Lines are rejoined and split on a single marker character so each line break becomes one
             // break; a line holding that character would be split in two.
-            string [] AllLine = AllText.ToString().Replace("\r\n", "╓").Split('╓');
+            string [] AllLine = AllText.ToString().Replace(Environment.NewLine, "╓").Split('╓');
 
             data = AllLine[0];
             // The first line must match the header exactly, including the tab.
