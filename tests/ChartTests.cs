@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using Common;
 using Iocomp.Classes;
+using UtilitiesLibrary;
 using Xunit;
 using ZalriRio;
 
@@ -15,15 +16,17 @@ namespace SuiteTests
         static SingleChartDialog FilledChart(SettingsData s)
         {
             var scd = new SingleChartDialog();
-            scd.MarkBeginChart(0, "1", "2", "Session1", "Ann Examiner", "Bob Examinee", "2024-01-02", "10:00", "Exam1", "1", "1", "1", "1", "1", "", "", "Device", false, s);
+            scd.MarkBeginChart(0, "1", "2", "Session1", "Ann Examiner", "Bob Examinee", "1/2/2024", "10:00 AM", "Exam1", "1", "1", "1", "1", "1", "", "", "Device", false, s);
             for (int i = 0; i <= 300; i++)
             {
                 double t = i / 10.0;
                 scd.Chart.Channels["EDA"].AddXY(t, 100 + 17 * Math.Min(1, Math.Max(0, (t - 12) / 4)));
+                scd.Chart.Channels["EDA RAW"].AddXY(t, 5000 + i);
+                scd.Chart.Channels["Base"].AddXY(t, 0);
             }
             scd.Chart.Channels["EDA"].YAxis.Span = 85;
             scd.Chart.Channels["EDA"].YAxis.Min = 50;
-            scd.VerticalBand(1, 12, "5R", Color.Red, Color.Black, 10, 12, "QuestionMarker", false);
+            scd.VerticalBand(1, 12, "R 5", Color.Red, Color.Black, 10, 12, "QuestionMarker", false);
             scd.DrawText("note; one", Color.Black, 20, 50, StringAlignment.Near, "AnnotationNote", 12, 0, true, true, "Base", false);
             scd.MarkEndChart(s, 30, "1", "", "", Color.Black, Color.Gray);
             return scd;
@@ -47,7 +50,7 @@ namespace SuiteTests
             rec.SetSettingsValue("ChartXMin", "5", ref settings);
             rec.SetSettingsValue("ExcludeFromScoring", "Y", ref settings);
             rec.SaveChartLTC(session + "\\Session1_E001C002.ltc", "1|Q one|none|NO|NO|0|0|10|~", "PENNAME=EDA\r\n", 1, 2, "Session1", "Ann Examiner",
-                "Bob Examinee", "2024-01-02", "10:00", "Exam1", "Device", settings, false);
+                "Bob Examinee", "1/2/2024", "10:00 AM", "Exam1", "Device", settings, false);
 
             var view = new SingleChartDialog();
             bool legacy, changed, exclude; string exam, pens, name, examiner, examinee, date, time, examFile, device, settingsText; int e, c;
@@ -64,7 +67,7 @@ namespace SuiteTests
             Assert.Equal(rec.Chart.Annotations.Select(a => a.Name), view.Chart.Annotations.Select(a => a.Name));
             Assert.Equal("note; one", view.GetAnnotationText("AnnotationNote"));
             Assert.Equal("Examinee: Bob Examinee", view.GetAnnotationText("Examinee"));
-            Assert.Equal(10, view.GetVerticalBandXTime("QuestionMarker", "5R"));
+            Assert.Equal(10, view.GetVerticalBandXTime("QuestionMarker", "R 5"));
             Assert.Single(view.MarkerItems);
         }
 
@@ -98,12 +101,36 @@ namespace SuiteTests
         }
 
         [Fact]
+        public void ChartIsExportedToPDDWithItsQuestionList()
+        {
+            // The export writes under the data root's Sessions folder, by the session name read from the chart.
+            string name = "PddTest" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string session = Utilities.GetMyPolygraphProFolder() + "\\Sessions\\" + name;
+            try
+            {
+                var s = new SettingsData();
+                var rec = FilledChart(s);
+                Directory.CreateDirectory(session + "\\QuestionSets");
+                File.WriteAllText(session + "\\QuestionSets\\Exam1", "R|Did you take the money?||NO|NO|0|0|5|~");
+                rec.SaveChartLTC(session + "\\" + name + "_E001C002.ltc", "", "", 1, 2, name, "Ann Examiner", "Bob Examinee", "1/2/2024", "10:00 AM", "Exam1", "Device", "", false);
+
+                var pm = new PDDExportModule();
+                Assert.True(pm.ExportFile(session + "\\" + name + "_E001C002.ltc"));
+                string[] pdd = File.ReadAllLines(pm.LastExportFile);
+                Assert.Contains("Chart Date: 02Jan24", pdd);
+                Assert.Contains("Number of samples: 301", pdd);
+                Assert.Contains(pdd, l => l.StartsWith("01") && l.EndsWith("R 5 Did you take the money?"));
+            }
+            finally { Directory.Delete(session, true); }
+        }
+
+        [Fact]
         public void ScoringCaliperOnAQuestionBandGivesTheEDAMeasurement()
         {
             var s = new SettingsData();
             var scd = FilledChart(s);
             var grid = new MeasurementGrid(scd, s);
-            MeasurementCaliper c = grid.FindCaliper("EDA", "5R");
+            MeasurementCaliper c = grid.FindCaliper("EDA", "R 5");
             // EDA Amplitude over 15 s from 0.5 s after the onset: a rise of 17 on an 85-unit axis = 17 / (85 / 8.5) inches.
             Assert.Equal(1.7, c.m_Measurement, 3);
             Assert.Equal("1.70 Inches, 15.00", c.GetText());

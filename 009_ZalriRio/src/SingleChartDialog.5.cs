@@ -341,7 +341,7 @@ namespace ZalriRio
 
             QuestionSet questionSet = new QuestionSet();
             //LOAD IN EXAMFILE
-            if (questionSetName.Length > 0 && File.Exists(questionSetName))
+            if (questionSetName.Length > 0 && File.Exists(questionSetPath))
             {
                 questionSet.OpenExamFile(questionSetPath);
             }
