@@ -125,6 +125,35 @@ namespace SuiteTests
         }
 
         [Fact]
+        public void CutSheetsOfAChartArePrintedOnePagePerSpan()
+        {
+            // Prints to the default printer, the cups-pdf queue .ci/printer sets up (jobs land in ~/PDF).
+            string bin = Path.GetDirectoryName(typeof(ChartTests).Assembly.Location);
+            System.Diagnostics.Process.Start("bash", "\"" + Path.Combine(bin, "..", ".ci", "printer") + "\"").WaitForExit();
+            string pdfDir = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
+            Directory.CreateDirectory(pdfDir);
+            var before = Directory.GetFiles(pdfDir);
+            var scd = FilledChart(new SettingsData());
+            scd.SetChartTimeScale(2.0);   // 22 s a sheet: 30 s of chart give two sheets
+            scd.PrintCutSheets();
+            string pdf = null;
+            long size = -1;
+            for (int i = 0; i < 300; i++)   // until the new job's file stops growing
+            {
+                System.Threading.Thread.Sleep(200);
+                pdf = Directory.GetFiles(pdfDir).Except(before).FirstOrDefault();
+                long now = pdf == null ? -1 : new FileInfo(pdf).Length;
+                if (now > 0 && now == size) break;
+                size = now;
+            }
+            Assert.NotNull(pdf);
+            var info = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pdfinfo", "\"" + pdf + "\"") { RedirectStandardOutput = true, UseShellExecute = false });
+            string text = info.StandardOutput.ReadToEnd();
+            Assert.Matches(@"Pages:\s+2\n", text);
+            File.Delete(pdf);
+        }
+
+        [Fact]
         public void ScoringCaliperOnAQuestionBandGivesTheEDAMeasurement()
         {
             var s = new SettingsData();
