@@ -164,6 +164,9 @@ namespace SuiteTests
             Assert.Equal(1.7, c.m_Measurement, 3);
             Assert.Equal("1.70 Inches, 15.00", c.GetText());
             Assert.Equal(10.5, c.GetStartTime(), 3);
+            Assert.False(scd.GetAllMeasurementsAcceptedStatus());
+            grid.AcceptAllCalipers();
+            Assert.True(scd.GetAllMeasurementsAcceptedStatus());
         }
     }
 }

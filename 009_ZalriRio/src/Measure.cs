@@ -53,7 +53,7 @@ namespace ZalriRio
                     case "MMS COMBINED": return Settings.CvMMSCombinedMeasurement;
                     case "AUX 1": return Settings.CvAux1Measurement;
                     case "AUX 2": return Settings.CvAux2Measurement;
-                    case "OXYGEN":
+                    case "O2":
                     return Settings.CvOxygenMeasurement;
                     // The post-test channels have fixed measurement types instead of configurable
                     // ones. Calculate and GetUnits recognise these strings, so they must stay in
@@ -171,7 +171,7 @@ namespace ZalriRio
                 case "MMS COMBINED": return Settings.CvMMSCombinedInterval;
                 case "AUX 1": return Settings.CvAux1Interval;
                 case "AUX 2": return Settings.CvAux2Interval;
-                case "OXYGEN": return Settings.CvOxygenInterval;
+                case "O2": return Settings.CvOxygenInterval;
             }
 
             return 0;
@@ -208,7 +208,7 @@ namespace ZalriRio
                     case "MMS COMBINED": return Settings.CvMMSCombinedFixed;
                     case "AUX 1": return Settings.CvAux1Fixed;
                     case "AUX 2": return Settings.CvAux2Fixed;
-                    case "OXYGEN":
+                    case "O2":
                     return Settings.CvOxygenFixed;
 
                 }

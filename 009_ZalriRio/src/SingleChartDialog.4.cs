@@ -711,10 +711,10 @@ namespace ZalriRio
             // end 95, span 30 gives 1 + 3.17, so 4 pages.
             int PageCount = (int)(1 + ((ChartEnd - ChartStart) / PageSpan));
 
-            // Each page shifts the Time axis to CutSheetCount * span measured from zero, not from
-            // the chart start, and then draws the snapshot; the view is left on the last page
+            // Each page shifts the Time axis to CutSheetCount * span measured from the chart start,
+            // and then draws the snapshot; the view is left on the last page
             // afterwards.
-            Chart.XAxes["Time"].Min = CutSheetCount * PageSpan;
+            Chart.XAxes["Time"].Min = ChartStart + CutSheetCount * PageSpan;
 
             Graphics gfx = ev.Graphics;
             // The snapshot is cropped by 3 pixels at the top and left before it is scaled into the

@@ -28,7 +28,7 @@ namespace ZalriRio
             {
                 if (Annotation.GetType() == typeof(PlotAnnotationRectangle))
                 {
-                    if ((Annotation as PlotAnnotationRectangle).Fill.Pen.Color == MeasurementCaliper.CALIPER_MODE_UNACCEPTED)
+                    if (Color.FromArgb(255, (Annotation as PlotAnnotationRectangle).Fill.Pen.Color) == MeasurementCaliper.CALIPER_MODE_UNACCEPTED)
                     {
                         ret = false;
                         break;
