@@ -1,11 +1,9 @@
 using Iocomp.Classes;
 using Iocomp.Instrumentation.Plotting;
-using Iocomp.Instrumentation.Plotting.GridLayerPlugin;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
-using Limestone;
 using UtilitiesLibrary;
 using System.Drawing;
 using System.Linq;
@@ -30,7 +28,7 @@ namespace ZalriRio
             {
                 if (Annotation.GetType() == typeof(PlotAnnotationRectangle))
                 {
-                    if ((Annotation as PlotAnnotationRectangle).Fill.Pen.Color == MeasurementCaliper.CALIPER_MODE_UNACCEPTED)
+                    if (Color.FromArgb(255, (Annotation as PlotAnnotationRectangle).Fill.Pen.Color) == MeasurementCaliper.CALIPER_MODE_UNACCEPTED)
                     {
                         ret = false;
                         break;
@@ -343,7 +341,7 @@ namespace ZalriRio
 
             QuestionSet questionSet = new QuestionSet();
             //LOAD IN EXAMFILE
-            if (questionSetName.Length > 0 && File.Exists(questionSetName))
+            if (questionSetName.Length > 0 && File.Exists(questionSetPath))
             {
                 questionSet.OpenExamFile(questionSetPath);
             }
