@@ -17,9 +17,6 @@ namespace SuiteTests
 
         public QuestionEditorTests()
         {
-            // First, as in the program's Main: the version check looks through the loaded
-            // assemblies and cannot read the dynamic ones the settings' XmlSerializer adds.
-            ZalriRio.DLLVersion.Version();
             Directory.CreateDirectory(dir);
             Environment.SetEnvironmentVariable("HOME", dir);   // the native configuration folder
         }

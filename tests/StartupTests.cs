@@ -13,11 +13,17 @@ namespace SuiteTests
         [Fact]
         public void VersionCheckOfEveryMainPassesForTheBuiltFiles()
         {
-            // Program.Main compares its own file version with DLLVersion.Version() and throws on a mismatch.
-            string program = FileVersionInfo.GetVersionInfo(Bin("RuntimeDiagnostic.exe")).FileVersion;
-            Assert.Equal(program, DLLVersion.Version());
-            Assert.NotEqual("N/A", DLLVersion.Version());
+            // Program.Main compares its own file version with DLLVersion.Version() and throws on a
+            // mismatch; it runs first thing, so it is made here in a fresh domain as at a start.
+            AppDomain domain = AppDomain.CreateDomain("Start", null, AppDomain.CurrentDomain.SetupInformation);
+            domain.DoCallBack(CheckVersion);
+            string dll = (string)domain.GetData("version");
+            AppDomain.Unload(domain);
+            Assert.Equal(FileVersionInfo.GetVersionInfo(Bin("RuntimeDiagnostic.exe")).FileVersion, dll);
+            Assert.NotEqual("N/A", dll);
         }
+
+        static void CheckVersion() => AppDomain.CurrentDomain.SetData("version", DLLVersion.Version());
 
         [Fact]
         public void SignalAnalyzerFindsTheBeatsOfACardioTrace()
