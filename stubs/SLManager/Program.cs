@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -90,7 +91,7 @@ namespace SLManager
                 case OP_READY:
                     return "";
                 case OP_OPEN:
-                    if (!Directory.Exists(folder)) return null;
+                    if (!Directory.Exists(OnDisk(folder))) return null;
                     open.TryGetValue(folder, out n);
                     open[folder] = n + 1;
                     return "";
@@ -131,7 +132,21 @@ namespace SLManager
             return sb.ToString();
         }
 
-        static string LogFile(string folder) => Path.Combine(folder, "SessionLog.txt");
+        static string LogFile(string folder) => Path.Combine(OnDisk(folder), "SessionLog.txt");
+
+        // The client lower-cases folder names: the folder as it is on disk, its names matched ignoring case.
+        static string OnDisk(string folder)
+        {
+            string found = folder.StartsWith("\\") || folder.StartsWith("/") ? "/" : ".";
+            foreach (string name in folder.Split(new[] { '\\', '/' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string next = Directory.Exists(found) ? Directory.GetFileSystemEntries(found)
+                    .FirstOrDefault(e => string.Equals(Path.GetFileName(e), name, StringComparison.OrdinalIgnoreCase)) : null;
+                if (next == null) return folder;
+                found = next;
+            }
+            return found;
+        }
 
         static string Stamp(string file) => File.Exists(file) ? new FileInfo(file).Length + "/" + File.GetLastWriteTimeUtc(file).Ticks : "";
     }

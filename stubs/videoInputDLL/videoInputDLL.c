@@ -93,9 +93,18 @@ void VI_Release(vi *v)
     free(v);
 }
 
+/* The callers name files the Windows way; '\\' is taken as the folder separator. */
+static FILE *open_path(const char *name, const char *mode)
+{
+    char path[4096];
+    snprintf(path, sizeof path, "%s", name);
+    for (char *c = path; *c; c++) if (*c == '\\') *c = '/';
+    return fopen(path, mode);
+}
+
 static int open_file(slot *s, const char *name, int bpp)
 {
-    s->file = fopen(name, "wb");
+    s->file = open_path(name, "wb");
     if (s->file == NULL) return 0;
     int32_t header[3] = { s->width, s->height, bpp };
     fwrite("VISTUB1", 8, 1, s->file);
@@ -186,7 +195,7 @@ int VI_StartPlayFromFile(vi *v, int id, const char *name)
     double t;
     if (s == NULL) return 0;
     VI_Stop(v, id);
-    FILE *f = fopen(name, "rb");
+    FILE *f = open_path(name, "rb");
     if (f == NULL) return 0;
     if (fread(magic, 8, 1, f) != 1 || memcmp(magic, "VISTUB1", 8) || fread(header, sizeof header, 1, f) != 1
         || header[2] < 0 || header[2] > 4 || (header[2] && (header[0] <= 0 || header[1] <= 0))) { fclose(f); return 0; }

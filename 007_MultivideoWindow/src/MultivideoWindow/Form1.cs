@@ -1462,7 +1462,8 @@ namespace MultivideoWindow
          System.Drawing.Imaging.EncoderParameters encoderParams = new System.Drawing.Imaging.EncoderParameters(1);
          encoderParams.Param[0] = qualityParam;
 
-         img.Save(path, jpegCodec, encoderParams);
+         // Through a stream, which MONO_IOMAP maps: Image.Save(string) hands the path to libgdiplus as is.
+         using (Stream file = File.Create(path)) img.Save(file, jpegCodec, encoderParams);
       }
 
 
@@ -2084,7 +2085,7 @@ namespace MultivideoWindow
 
       private void timerRecordingIcon_Tick(object sender, EventArgs e)
       {
-         string s = "";
+         string s = Text;
 
          if (_operationMode == OperationMode.AudioCapture)
          {

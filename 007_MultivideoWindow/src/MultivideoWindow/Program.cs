@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Globalization;	
 using System.Threading;
-using GlobalFilesNET;
 using Microsoft.Win32;
 using System.Security;
 using System.Security.Permissions;

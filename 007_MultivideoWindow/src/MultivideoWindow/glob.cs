@@ -1,4 +1,3 @@
-using GlobalFilesNET;
 using MultivideoWindow;
 using VideoInputDLL;
 
