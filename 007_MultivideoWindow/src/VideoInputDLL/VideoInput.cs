@@ -857,6 +857,35 @@ namespace VideoInputDLL
 			VI_RunMedia(_cameraObject, cam);
 		}
 
+		// Transport of a file played with StartPlayFromFile, on the same device index as Pause
+		// and Run. Position in milliseconds (a trackbar value), duration and seek in seconds.
+		public void RunMedia() { Run(); }
+
+		public void PauseMedia() { Pause(); }
+
+		public void StopMedia()
+		{
+			int cam = _currentCamera;
+			if (_currentCamera < 0) cam = GetCameraCount(_cameraObject) + _currentAudio;
+			if (cam < 0) return;
+			VI_StopMedia(_cameraObject, cam);
+		}
+
+		public void SeekMedia(double seconds)
+		{
+			if (_currentCamera >= 0) VI_MediaSeek(_cameraObject, _currentCamera, seconds);
+		}
+
+		public double MediaPosition()
+		{
+			return _currentCamera < 0 ? 0 : VI_MediaPosition(_cameraObject, _currentCamera) * 1000.0;
+		}
+
+		public double MediaDuration()
+		{
+			return _currentCamera < 0 ? 0 : VI_MediaDuration(_cameraObject, _currentCamera);
+		}
+
 
 
 

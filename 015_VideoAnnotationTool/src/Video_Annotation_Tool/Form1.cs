@@ -1520,7 +1520,10 @@ namespace Video_Annotation_Tool
 
                 }
 
+                // Held as AddNewAnnotation does: under Mono the first tab added raises SelectedIndexChanged before the grid has rows.
+                SyncronizeItems_Busy = true;
                 ResyncUIWithAnnotations();
+                SyncronizeItems_Busy = false;
                 // Selecting the first tab raises the sync handlers, which seek to that
                 // annotation's time.
                 if (tcMain.TabPages.Count > 0)

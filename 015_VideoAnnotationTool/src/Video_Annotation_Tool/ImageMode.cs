@@ -1,12 +1,5 @@
 namespace Video_Annotation_Tool
 {
-	public enum ImageMode
-	{
-		Still = 0,
-		Video = 1,
-	}
-
-
 	/// <summary>
 	/// Unknown is zero, so it is the default value.
 	/// </summary>
@@ -15,12 +8,6 @@ namespace Video_Annotation_Tool
 		Unknown = 0,
 		Wmv = 1,
 		Avi = 2,
-	}
-
-	public enum ViewMode
-	{
-		Annotation = 0,
-		Playback = 1,
 	}
 
 }

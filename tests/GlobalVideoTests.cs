@@ -1,0 +1,113 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Xml.Linq;
+using Common;
+using Xunit;
+
+namespace SuiteTests
+{
+    public unsafe class GlobalVideoTests
+    {
+        static string Bin => Path.GetDirectoryName(typeof(GlobalVideoTests).Assembly.Location);
+
+        static Process Start(string home, string args)
+        {
+            var psi = new ProcessStartInfo("mono", "GlobalVideo.exe " + args) { WorkingDirectory = Bin, UseShellExecute = false };
+            psi.EnvironmentVariables["HOME"] = home;
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            return Process.Start(psi);
+        }
+
+        static CSharedMemory.videoSharedVariables* shared =
+            (CSharedMemory.videoSharedVariables*)CSharedMemory.BindMemory("videoSharedVariables", sizeof(CSharedMemory.videoSharedVariables)).ToPointer();
+
+        static bool WaitFor(Func<bool> done, int seconds = 20)
+        {
+            for (int i = 0; i < seconds * 10 && !done(); i++) Thread.Sleep(100);
+            return done();
+        }
+
+        /// <summary>
+        /// A fresh home whose settings name the first camera for channel 1 and the first microphone, as
+        /// Tools > Options saves them: the program writes its settings file at its first start.
+        /// </summary>
+        static string HomeWithDevices(string session)
+        {
+            string home = Path.Combine(Path.GetTempPath(), "GlobalVideoTests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(home);
+            string config() => Directory.GetFiles(home, "user.config", SearchOption.AllDirectories).FirstOrDefault();
+            using (Process p = Start(home, "\"" + session + "\" first"))
+            {
+                WaitFor(() => config() != null);
+                p.Kill();
+                p.WaitForExit();
+                *shared = default(CSharedMemory.videoSharedVariables);   // as after the window has closed
+            }
+            XDocument settings = XDocument.Load(config());
+            foreach (string name in new[] { "Channel1VideoDeviceIndex", "NormalModeAudioDeviceIndex" })
+                settings.Descendants("setting").First(s => (string)s.Attribute("name") == name).Element("value").Value = "1";
+            settings.Save(config());
+            return home;
+        }
+
+        static string Text(char* p) => new string(p, 0, Enumerable.Range(0, 512).First(i => p[i] == '\0'));
+
+        [Fact]
+        public void VideoRoleRecordsTheSessionAndTakesChartRecordersAnnotation()
+        {
+            string session = Path.Combine(Path.GetTempPath(), "GlobalVideoTests-" + Guid.NewGuid().ToString("N"), "Case7");
+            Directory.CreateDirectory(session);
+            string home = HomeWithDevices(session);
+            // ChartRecorder's side of the shared memory: an annotation (text, band colour) waiting for the video.
+            shared->currentAnnotation[0] = 'R';
+            shared->currentAnnotation[1] = '1';
+            shared->currentAnnotation[2] = '\0';
+            shared->Red[0] = (char)255;
+            shared->Green[0] = shared->Blue[0] = (char)0;
+            shared->annotationReady = true;
+            // As ChartRecorder starts it: session folder (Windows style), session name, role.
+            using (Process p = Start(home, "\"" + session.Replace('/', '\\') + "\" \"Case7\" \"VIDEO\""))
+            {
+                bool recording = WaitFor(() => shared->runRecording && shared->video1Seconds > 1);
+                bool taken = !shared->annotationReady;
+                string file = Text(shared->video1FilePath);
+                p.Kill();
+                p.WaitForExit();
+                shared->app1Video = 0;
+                Assert.True(recording);
+                Assert.True(taken);
+                Assert.Equal(session.Replace('/', '\\') + "\\Case7.wmv", file);
+            }
+            // The composite of one channel: 640 x 480 between a 60-row caption band and a 40-row annotation band.
+            using (var r = new BinaryReader(File.OpenRead(Path.Combine(session, "Case7.wmv"))))
+            {
+                Assert.Equal("VISTUB1\0", Encoding.ASCII.GetString(r.ReadBytes(8)));
+                Assert.Equal(new[] { 640, 580, 4 }, new[] { r.ReadInt32(), r.ReadInt32(), r.ReadInt32() });
+            }
+        }
+
+        [Fact]
+        public void AudioRoleRecordsADictation()
+        {
+            string session = Path.Combine(Path.GetTempPath(), "GlobalVideoTests-" + Guid.NewGuid().ToString("N"), "Case8");
+            Directory.CreateDirectory(session);
+            string home = HomeWithDevices(session);
+            using (Process p = Start(home, "\"" + session.Replace('/', '\\') + "\" \"Case8\" \"AUDIO\""))
+            {
+                bool recording = WaitFor(() => shared->runRecording);
+                bool sound = !shared->runIsVideo;
+                p.Kill();
+                p.WaitForExit();
+                shared->app1Video = 0;
+                Assert.True(recording);
+                Assert.True(sound);
+            }
+            Assert.True(Directory.Exists(Path.Combine(session, "biometrics")));
+            Assert.True(File.Exists(Path.Combine(session, "Case8.wma")));
+        }
+    }
+}
