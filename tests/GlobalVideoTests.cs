@@ -37,7 +37,7 @@ namespace SuiteTests
         /// </summary>
         static string HomeWithDevices(string session)
         {
-            string home = Path.Combine(Path.GetTempPath(), "GlobalVideoTests-" + Guid.NewGuid().ToString("N"));
+            string home = Path.Combine(Path.GetDirectoryName(session), "home");
             Directory.CreateDirectory(home);
             string config() => Directory.GetFiles(home, "user.config", SearchOption.AllDirectories).FirstOrDefault();
             using (Process p = Start(home, "\"" + session + "\" first"))
@@ -88,6 +88,7 @@ namespace SuiteTests
                 Assert.Equal("VISTUB1\0", Encoding.ASCII.GetString(r.ReadBytes(8)));
                 Assert.Equal(new[] { 640, 580, 4 }, new[] { r.ReadInt32(), r.ReadInt32(), r.ReadInt32() });
             }
+            Directory.Delete(Path.GetDirectoryName(session), true);
         }
 
         [Fact]
@@ -108,6 +109,7 @@ namespace SuiteTests
             }
             Assert.True(Directory.Exists(Path.Combine(session, "biometrics")));
             Assert.True(File.Exists(Path.Combine(session, "Case8.wma")));
+            Directory.Delete(Path.GetDirectoryName(session), true);
         }
     }
 }

@@ -3,7 +3,8 @@
 // <class>" is answered from this machine: CIM_Processor from /proc/cpuinfo, Win32_OperatingSystem
 // from /proc/meminfo, Win32_LogicalDisk from the mounted file systems (Name is the mount point),
 // Win32_CDROMDrive from /proc/sys/dev/cdrom/info, Win32_USBController and Win32_VideoController
-// from the PCI devices in /sys.
+// from the PCI devices in /sys. 015's "select CommandLine from Win32_Process where Name='<x>'" is
+// answered from /proc.
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -14,12 +15,15 @@ namespace System.Management
     public class ManagementObjectSearcher
     {
         private readonly string className;
+        private readonly string name;
 
         public ManagementObjectSearcher(string queryString)
         {
             string[] words = queryString.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
             int from = Array.FindIndex(words, w => w.Equals("from", StringComparison.OrdinalIgnoreCase));
             className = from >= 0 && from + 1 < words.Length ? words[from + 1] : "";
+            int at = queryString.IndexOf("Name='", StringComparison.OrdinalIgnoreCase);
+            name = at < 0 ? null : queryString.Substring(at + 6).Split('\'')[0];
         }
 
         public ManagementObjectCollection Get()
@@ -32,6 +36,7 @@ namespace System.Management
                 case "win32_cdromdrive": return new ManagementObjectCollection(CDROMDrives());
                 case "win32_usbcontroller": return new ManagementObjectCollection(Pci("0x0c03", "ConfigManagerErrorCode"));
                 case "win32_videocontroller": return new ManagementObjectCollection(Pci("0x03", "Name"));
+                case "win32_process": return new ManagementObjectCollection(Processes());
             }
             throw new NotSupportedException("The WMI stand-in does not answer " + className + ".");
         }
@@ -112,6 +117,23 @@ namespace System.Management
                     else if (vendorName != null && line.Length > 0 && char.IsLetterOrDigit(line[0])) break;
                 }
             return "PCI " + vendor + ":" + device;
+        }
+
+        // The running processes: Name is the program's file name (for a program run by mono, its .exe),
+        // CommandLine its arguments, quoted where they hold spaces.
+        private IEnumerable<ManagementObject> Processes()
+        {
+            foreach (string dir in Directory.GetDirectories("/proc").Where(d => Path.GetFileName(d).All(char.IsDigit)))
+            {
+                string[] args;
+                try { args = File.ReadAllText(Path.Combine(dir, "cmdline")).Split(new[] { '\0' }, StringSplitOptions.RemoveEmptyEntries); }
+                catch (Exception) { continue; }   // gone meanwhile
+                if (args.Length == 0) continue;
+                var process = new ManagementObject();
+                process["Name"] = Path.GetFileName(args.FirstOrDefault(a => a.EndsWith(".exe", StringComparison.OrdinalIgnoreCase)) ?? args[0]);
+                process["CommandLine"] = string.Join(" ", args.Select(a => a.Contains(" ") ? "\"" + a + "\"" : a));
+                if (name == null || name.Equals((string)process["Name"], StringComparison.OrdinalIgnoreCase)) yield return process;
+            }
         }
 
         private static Dictionary<string, string> Fields(IEnumerable<string> lines, char separator)
