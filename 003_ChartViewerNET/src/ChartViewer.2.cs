@@ -9,7 +9,6 @@ using UtilitiesLibrary;
 using Common;
 using MultiLang;
 using System.Diagnostics;
-using GlobalFilesNET;
 
 namespace ChartViewerNET
 {
@@ -436,7 +435,8 @@ namespace ChartViewerNET
 
             // Only if we don't find legacy charts do we rebuild from the preferred .ltc containers in the root folder.
 
-            foreach (string dir_str in Directory.EnumerateFiles(SessionFolder, "*.ltc"))
+            // Windows lists the files by name; other systems do not, so they are put in that order.
+            foreach (string dir_str in Directory.EnumerateFiles(SessionFolder, "*.ltc").OrderBy(f => f))
             {
                 // The extension is checked again here, case-insensitively. Only names that really
                 // end in ".LTC" are used.

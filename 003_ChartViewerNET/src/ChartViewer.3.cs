@@ -1,5 +1,4 @@
 #pragma warning disable 0168
-using DigiEncoderNET;
 using System;
 using System.IO;
 using System.IO.Ports;
@@ -9,12 +8,8 @@ using System.Text;
 using System.Windows.Forms;
 using System.Timers;
 using ZalriRio;
-using Iocomp.Instrumentation.Vcl.Meters;
-using Iocomp.Animation;
 using Iocomp.Classes;
-using Iocomp.Instrumentation.Panel;
 using Iocomp.Instrumentation.Plotting;
-using Iocomp.Instrumentation.Buttons;
 using MultiLang;
 using SpreadsheetGear;
 using System.Drawing.Printing;

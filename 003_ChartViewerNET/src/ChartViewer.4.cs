@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using SpreadsheetGear;
 using Iocomp.Classes;
-using Iocomp.Charts;
 using UtilitiesLibrary;
 using System.IO.Ports;
 using ZalriRio;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Iocomp.Classes;
 
 using ZalriRio;
-using GlobalFilesNET;
 
 namespace ChartViewerNET
 {

@@ -848,7 +848,7 @@ namespace ChartViewerNET
                 DataXAxisPosition,
                 GlobalSettings.CvoAnnotationTextColor,
                 GlobalSettings.CvoUserEventMarkerLineColor,
-                AnnotationPosition.BelowChart,
+                AnnotationPosition.Bottom,
                 "GAZEMeterMarker",
                 true,
                 false);

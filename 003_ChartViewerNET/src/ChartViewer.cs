@@ -1,9 +1,5 @@
  using Iocomp.Classes;
-using Iocomp.Limestone;
-using Iocomp.Instrumentation;
-using Iocomp.Instrumentation.Classes;
 using ZalriRio;
-using limestone_shared;
 using System;
 using System.Drawing;
 using System.IO.Ports;

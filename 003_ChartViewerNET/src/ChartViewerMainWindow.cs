@@ -796,7 +796,8 @@ namespace ChartViewerNET
             TabPage TabPage = tcChartSelect.TabPages[e.Index];
             // Excluded charts are drawn in red and included ones in black; the same upper-cased
             // key is used as in the exclude handlers.
-            bool IsExcluded = ExcludeFromScoringList[TabPage.Text.ToUpper()];
+            // Mono paints a tab as it is added, before GetExclusionStatusForTabs has its entry.
+            bool IsExcluded; ExcludeFromScoringList.TryGetValue(TabPage.Text.ToUpper(), out IsExcluded);
             Rectangle TabRect = tcChartSelect.GetTabRect(e.Index);
             if (IsExcluded)
             {

@@ -5,15 +5,12 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
 
-using Iocomp.Instrumentation;
 
-using ScoringToolNET;
 
 using ZalriRio;
 
 using SpreadsheetGear;
 using ChartViewerNET.Properties;
-using GlobalFilesNET;
 
 namespace ChartViewerNET
 {
