@@ -1,5 +1,4 @@
 using System;
-using Aspose.Words;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;

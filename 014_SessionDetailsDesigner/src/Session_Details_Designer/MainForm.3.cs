@@ -65,18 +65,27 @@ namespace Session_Details_Designer
                         switch (sInternalVarName)
                         {
                             case "sessionname":
+                                _detailsTXT.SessionName = sValue;
                                 break;
                             case "sessiondate":
+                                _detailsTXT.SessionDate = sValue;
                                 break;
                             case "modifydate":
+                                _detailsTXT.ModifyDate = sValue;
                                 break;
                             case "examiner":
+                                _detailsTXT.Examiner = sValue;
                                 break;
                             case "examinee":
+                                _detailsTXT.Examinee = sValue;
                                 break;
                             case "confession":
                                 break;
                             case "confirmation":
+                                _detailsTXT.Confession = sValue.Split(',')[0];
+                                break;
+                            case "sessioncomments":
+                                _detailsTXT.SessionComments = sValue;
                                 break;
                         }
 
@@ -159,6 +168,7 @@ namespace Session_Details_Designer
                     LoadDetailsFromFile(openFileDialogue.FileName);
                     SetTitleBarFileName(openFileDialogue.FileName);
                     sCurrentFileDialogFolder = ParsePathnameFromPath(openFileDialogue.FileName);
+                    sCurrentFilePath = openFileDialogue.FileName;
                 }
                 catch
                 {
