@@ -331,7 +331,7 @@ namespace Limestone_RelativeMagnitude
                                 {
                                     pasteLoc = "E" + (j + rangeIndex).ToString();
                                 }
-                                else if (chartType == "PGAUGE")
+                                else if (chartType == "PGRAPH")
                                 {
                                     pasteLoc = "F" + (j + rangeIndex).ToString();
                                 }
@@ -555,6 +555,7 @@ namespace Limestone_RelativeMagnitude
             {
                 components.Dispose();
             }
+            base.Dispose(disposing);
             if (disposing && tbBoldFont != null)
             {
                 tbBoldFont.Dispose();
@@ -565,7 +566,6 @@ namespace Limestone_RelativeMagnitude
                 tbNormalFont.Dispose();
                 tbNormalFont = null;
             }
-            base.Dispose(disposing);
         }
     }
 }
