@@ -5,9 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Drawing;
-using GlobalFilesNET;
 using SpreadsheetGear;
-using SpreadsheetGear.Advanced.Cells;
 using Iocomp;
 
 namespace ZalriRio

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 
 
-using System.Speech.Recognition;
 using System.Speech.Synthesis;
 
 

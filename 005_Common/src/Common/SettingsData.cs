@@ -2140,7 +2140,7 @@ namespace Common
 
             string s = SettingsDatabase[Key];
             s = UnLaunder(s);
-            // Only the LF is removed, so the CR of each "\r\n" written by AppendLine is the one
+            // Only the LF is removed, so the CR of each "\r\n" written by SetStringArray is the one
             // character left to split on.
             s = s.Replace("\n", "");			// Remove Unix line-feed, leaving only carriage-return to denote new line
             return s.Split('\r');
@@ -2264,7 +2264,7 @@ namespace Common
             StringBuilder d = new StringBuilder();
             for (int i = 0; i < Value.Length; i++)
             {
-                d.AppendLine(Value[i]);
+                d.Append(Value[i] + "\r\n");
             }
             string l = Launder(d.ToString());
             SettingsDatabase[Key] = l;
