@@ -1080,7 +1080,7 @@ namespace ZalriRio
                 mediaPathColumn.HeaderText = "Media Path";
                 mediaPathColumn.DataPropertyName = "MediaPath";
                 mediaPathColumn.Name = "MediaPath";
-                mediaPathColumn.Width = 0;
+                mediaPathColumn.Width = 5; // was 0: .NET raises it to MinimumWidth (5), Mono throws
                 mediaPathColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
                 mediaPathColumn.ReadOnly = true;
                 mediaPathColumn.Visible = false;

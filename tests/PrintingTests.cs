@@ -1,0 +1,158 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Text;
+using Common;
+using Xunit;
+using ZalriRio;
+
+namespace SuiteTests
+{
+    public class PrintingTests
+    {
+        static string Bin(string file) => Path.Combine(Path.GetDirectoryName(typeof(PrintingTests).Assembly.Location), file);
+        static string PdfDir => Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
+
+        static string NewSession(string name = "Session1")
+        {
+            // Windows-style, as the programs hand on session folders (MONO_IOMAP=all maps them).
+            string dir = Path.Combine(Path.GetTempPath(), "printtests_" + Guid.NewGuid().ToString("N")) + "\\" + name;
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        /// <summary>Runs the print job to the default printer (the cups-pdf queue .ci/printer sets up) and
+        /// returns the text pdftotext reads from each new PDF in ~/PDF, and their page counts.</summary>
+        internal static (string text, int pages, int ink)[] Printed(Action job, int jobs = 1)
+        {
+            Process.Start("bash", "\"" + Bin(Path.Combine("..", ".ci", "printer")) + "\"").WaitForExit();
+            Directory.CreateDirectory(PdfDir);
+            var before = Directory.GetFiles(PdfDir);
+            job();
+            string[] pdfs = new string[0];
+            long size = -1;
+            for (int i = 0; i < 300; i++)   // until the new jobs' files stop growing
+            {
+                System.Threading.Thread.Sleep(200);
+                pdfs = Directory.GetFiles(PdfDir).Except(before).ToArray();
+                long now = pdfs.Length < jobs ? -1 : pdfs.Sum(f => new FileInfo(f).Length);
+                if (now > 0 && now == size) break;
+                size = now;
+            }
+            Assert.True(pdfs.Length >= jobs);
+            // Now and then CUPS adds a blank job of its own: the largest files are the jobs.
+            var result = pdfs.OrderByDescending(f => new FileInfo(f).Length).Take(jobs).OrderBy(File.GetLastWriteTimeUtc).Select(pdf => (Run("pdftotext", "-layout \"" + pdf + "\" -"),
+                int.Parse(System.Text.RegularExpressions.Regex.Match(Run("pdfinfo", "\"" + pdf + "\""), @"Pages:\s+(\d+)").Groups[1].Value), Ink(pdf))).ToArray();
+            foreach (string pdf in pdfs) File.Delete(pdf);
+            return result;
+        }
+
+        /// <summary>The dark pixels of the first page at 50 dpi.</summary>
+        static int Ink(string pdf)
+        {
+            string png = Path.GetTempFileName();
+            Run("pdftoppm", "-r 50 -png -singlefile \"" + pdf + "\" \"" + png + "\"");
+            using (var page = new Bitmap(png + ".png"))
+                return Enumerable.Range(0, page.Width * page.Height).Count(i => page.GetPixel(i % page.Width, i / page.Width).GetBrightness() < 0.5);
+        }
+
+        static string Run(string exe, string args)
+        {
+            var p = Process.Start(new ProcessStartInfo(exe, args) { RedirectStandardOutput = true, UseShellExecute = false });
+            string text = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            return text;
+        }
+
+        /// <summary>A .docx with one paragraph per line (only word/document.xml, as the reader needs).</summary>
+        internal static void WriteDocx(string file, params string[] paragraphs)
+        {
+            using (var zip = ZipFile.Open(file, ZipArchiveMode.Create))
+            using (var w = new StreamWriter(zip.CreateEntry("word/document.xml").Open()))
+                w.Write("<w:document xmlns:w=\"http://schemas.openxmlformats.org/wordprocessingml/2006/main\"><w:body>" +
+                    string.Concat(paragraphs.Select(p => "<w:p><w:r><w:t>" + p + "</w:t></w:r></w:p>")) + "</w:body></w:document>");
+        }
+
+        [Fact]
+        public void WordDocumentIsPrintedAsText()
+        {
+            string doc = NewSession() + "\\Documents\\Report.docx";
+            Directory.CreateDirectory(Path.GetDirectoryName(doc));
+            WriteDocx(doc, "Polygraph examination report", "Examinee: Bob");
+            var pm = new PrintingModule();
+            var pdf = Printed(() => Assert.True(pm.PrintFile(doc))).Single();
+            Assert.Contains("Polygraph examination report", pdf.text);
+            Assert.Contains("Examinee: Bob", pdf.text);
+        }
+
+        [Fact]
+        public void QuestionListIsPrintedAsATable()
+        {
+            string exam = NewSession() + "\\QuestionSets\\Exam1.exam";
+            Directory.CreateDirectory(Path.GetDirectoryName(exam));
+            File.WriteAllText(exam, "1|2|~R|Did you take the money?|NONE|NO|NO|0|1|R5|~C|Before 2020, did you lie?|NONE|NO|NO|0|1|C6|~", Encoding.Unicode);
+            var pdf = Printed(() => new PrintingModule().PrintFile(exam)).Single();
+            Assert.Matches(@"Exam1", pdf.text);
+            Assert.Matches(@"R\s+R5\s+NO\s+Did you take the money\?", pdf.text);
+            Assert.Matches(@"C\s+C6\s+NO\s+Before 2020, did you lie\?", pdf.text);
+            Assert.DoesNotContain("Media Name", pdf.text);
+        }
+
+        [Fact]
+        public void WorkbookIsPrinted()
+        {
+            string xls = NewSession() + "\\Documents\\Scores.xls";
+            Directory.CreateDirectory(Path.GetDirectoryName(xls));
+            var book = SpreadsheetGear.Factory.GetWorkbook();
+            book.Worksheets[0].Cells["A1"].Value = "Total score";
+            book.Worksheets[0].Cells["B1"].Value = -7;
+            book.SaveAs(xls, SpreadsheetGear.FileFormat.Excel8);
+            // The sheet is printed as a picture of its cells.
+            var pdf = Printed(() => new PrintingModule().PrintFile(xls)).Single();
+            Assert.Equal(1, pdf.pages);
+            Assert.True(pdf.ink > 20);
+        }
+
+        [Fact]
+        public void ChartIsPrintedOneSpanAPage()
+        {
+            var s = new SettingsData();
+            var scd = new SingleChartDialog();
+            scd.MarkBeginChart(0, "1", "2", "Session1", "Ann Examiner", "Bob Examinee", "1/2/2024", "10:00 AM", "Exam1", "1", "1", "1", "1", "1", "", "", "Device", false, s);
+            for (int i = 0; i <= 2500; i++)
+            {
+                scd.Chart.Channels["EDA"].AddXY(i / 10.0, 100 + Math.Sin(i / 10.0));
+                scd.Chart.Channels["Base"].AddXY(i / 10.0, 0);
+            }
+            scd.MarkEndChart(s, 250, "1", "", "", Color.Black, Color.Gray);
+            string session = NewSession();
+            scd.SaveChartLTC(session + "\\Session1_E001C002.ltc", "", "", 1, 2, "Session1", "Ann Examiner", "Bob Examinee", "1/2/2024", "10:00 AM",
+                "Exam1", "Device", "", false);
+            var pm = new PrintingModule { Settings = s };
+            var pdf = Printed(() => pm.PrintFile(session + "\\Session1_E001C002.ltc")).Single();
+            // 10 s an inch over the page's width: 250 s of chart take three pages.
+            Assert.Equal(3, pdf.pages);
+            Assert.Contains("Session1 Exam #1 Chart #2 Page 3", pdf.text);
+        }
+
+        [Fact]
+        public void LegacyChartIsPrintedFromItsSessionFolders()
+        {
+            string session = NewSession();
+            string chart = session + "\\E1\\C1\\Session1C1";
+            Directory.CreateDirectory(session + "\\E1\\C1");
+            var data = new StringBuilder("Legacy data\r\n-\r\n-\r\n-\r\n");
+            for (int i = 0; i < 50; i++)
+                data.Append(i / 10.0 + "\t" + (200 + i) + "\t\t\t\t\t\t\t\t\r\n");
+            File.WriteAllText(chart + ".chartdata", data.ToString());
+            File.WriteAllText(chart + ".events", "Time\tEvent\r\n0.5\tbegin chart\r\n1\tStart R5\r\n2\tStop\r\n4.5\tend chart\r\n");
+            // The file name is made up from the session folder, as the print dialogs list legacy charts.
+            var pm = new PrintingModule { Settings = new SettingsData() };
+            var pdf = Printed(() => Assert.True(pm.PrintFile(session + "\\Session1_E001C001.legacy"))).Single();
+            Assert.Contains("Session1 Exam #1 Chart #1 Page 1", pdf.text);
+        }
+    }
+}
