@@ -154,5 +154,22 @@ namespace SuiteTests
             var pdf = Printed(() => Assert.True(pm.PrintFile(session + "\\Session1_E001C001.legacy"))).Single();
             Assert.Contains("Session1 Exam #1 Chart #1 Page 1", pdf.text);
         }
+
+        [Fact]
+        public void GlobalPrintSessionPrintsTheCheckedFilesOfTheSession()
+        {
+            string session = NewSession();
+            Directory.CreateDirectory(session + "\\Documents");
+            WriteDocx(session + "\\Documents\\Report.docx", "Examination report");
+            File.WriteAllText(session + "\\Documents\\Notes.txt", "not printable");
+            // As the suite's front end starts it: the session folder and a pen-settings file (none here).
+            var host = new GlobalPrintSessionNET.Form1(new[] { session, session + "\\pens.txt" });
+            var tree = (System.Windows.Forms.TreeView)host.PrintingForm.Controls["tvMain"];
+            Assert.Equal(new[] { "Notes.txt", "Report.docx" }, tree.Nodes[0].Nodes.Cast<System.Windows.Forms.TreeNode>().Select(n => n.Text).OrderBy(t => t));
+            tree.Nodes[0].Checked = true;   // the Documents node checks its files
+            var pdf = Printed(host.PrintingFormInvoked).Single();
+            Assert.Contains("Examination report", pdf.text);
+            host.Dispose();
+        }
     }
 }

@@ -163,9 +163,9 @@ namespace GlobalPrintSessionNET
             tvMain.Nodes.Add(TreeNodeForDocuments);
             foreach (string s in DocumentFiles)
             {
-                // Keeps the text after "\DOCUMENTS\" (11 characters), matched in upper case, so
-                // "...\documents\a.pdf" gives "a.pdf".
-                string FileName = s.Substring(s.ToUpper().LastIndexOf("\\DOCUMENTS\\") + 11);
+                // Keeps the file name, so "...\documents\a.pdf" gives "a.pdf" (was cut after "\DOCUMENTS\",
+                // which Mono's returned paths, joined with '/', do not hold).
+                string FileName = Path.GetFileName(s);
                 TreeNodeForDocuments.Nodes.Add(FileName);
             }
 
