@@ -171,5 +171,57 @@ namespace SuiteTests
             Assert.Contains("Examination report", pdf.text);
             host.Dispose();
         }
+
+        [Fact]
+        public void ChartsOfTheArchivesUnderTheRootAreConvertedToPDF()
+        {
+            // An archive as the suite writes a session backup: the session under polygraphpro\sessions.
+            string root = Path.GetDirectoryName(NewSession("unused")), lip = Path.Combine(root, "Clinic", "S1.LIP");
+            Directory.CreateDirectory(Path.GetDirectoryName(lip));
+            var s = new SettingsData();
+            var scd = new SingleChartDialog();
+            scd.MarkBeginChart(0, "1", "2", "S1", "Ann Examiner", "Bob Examinee", "1/2/2024", "10:00 AM", "Exam1", "1", "1", "1", "1", "1", "", "", "Device", false, s);
+            for (int i = 0; i <= 300; i++)
+            {
+                scd.Chart.Channels["EDA"].AddXY(i / 10.0, 100 + Math.Sin(i / 10.0));
+                scd.Chart.Channels["Base"].AddXY(i / 10.0, 0);
+            }
+            scd.MarkEndChart(s, 30, "1", "", "", Color.Black, Color.Gray);
+            string ltc = Path.Combine(root, "S1_E002C003.ltc");
+            scd.SaveChartLTC(ltc, "R|Did you take the money?|NONE|NO|NO|0|1|R5|~", "", 2, 3, "S1", "Ann Examiner", "Bob Examinee", "1/2/2024", "10:00 AM", "Exam1", "Device", "", false);
+            using (var zip = ZipFile.Open(lip, ZipArchiveMode.Create))
+                zip.CreateEntryFromFile(ltc, "polygraphpro/sessions/S1/S1_E002C003.ltc");
+
+            var settings = PDFConversionUtility.Properties.Settings.Default;
+            settings.RootFolder = root;
+            settings.CurrentStep = 0;
+            var boxes = new System.Collections.Generic.List<string>();
+            // The program's message boxes are answered (OK) as they come up, and their texts kept.
+            var answer = new System.Windows.Forms.Timer { Interval = 200 };
+            answer.Tick += (o, e) =>
+            {
+                foreach (var box in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
+                {
+                    boxes.Add(string.Join(" ", box.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Select(f => f.GetValue(box) as string)));
+                    box.Close();
+                }
+            };
+            answer.Start();
+            var form = new PDFConversionUtility.PDFConversion();
+            form.Show();
+            var run = typeof(PDFConversionUtility.PDFConversion).GetMethod("btnRun_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            run.Invoke(form, new object[] { null, EventArgs.Empty });   // Run: lists the archives
+            run.Invoke(form, new object[] { null, EventArgs.Empty });   // Run: converts them
+            answer.Stop();
+            form.Close();
+
+            Assert.Contains(boxes, b => b.Contains("XCeedZip.License failed."));   // the zip control accepts no key
+            string pdf = Path.Combine(root, "Clinic", "S1 E2 C3");
+            Assert.Matches(@"Session: S1\s+Exam: 2\s+Chart: 3\s+R\s+Did you take the money\?", Run("pdftotext", "\"" + pdf + ".exam.pdf\" -"));
+            Assert.Matches(@"Pages:\s+1\n", Run("pdfinfo", "\"" + pdf + ".chart.pdf\""));
+            string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "LTPDF Conversion");
+            Assert.Equal(lip + ",1,0", File.ReadAllText(Path.Combine(data, "ConversionLog.txt")).Trim());
+            Assert.Equal(PDFConversionUtility.ProgramSteps.Finished, form.CurrentStep);
+        }
     }
 }

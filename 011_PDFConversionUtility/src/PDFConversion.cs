@@ -115,7 +115,7 @@ namespace PDFConversionUtility
                     {
                         // Only the archive file name of the checkpoint is shown, e.g. "s1.lip" for
                         // "C:\Data\A\s1.lip".
-                        int where = strResume.LastIndexOf("\\");
+                        int where = strResume.Replace('/', '\\').LastIndexOf("\\");
                         tsStatus.Text = "Checkpoint: " + strResume.Substring(where + 1);
                     }
                 }
@@ -531,7 +531,7 @@ namespace PDFConversionUtility
                         // One full path per CRLF line; the resume logic compares these lines
                         // exactly.
                         File.AppendAllText(InputSessionList, file + "\r\n");
-                        Message = file.Substring(file.LastIndexOf("\\") + 1);
+                        Message = file.Substring(file.Replace('/', '\\').LastIndexOf("\\") + 1);
                         // The count is decremented before it is checked, so a limit of 5 stops
                         // right after the fifth .LIP is listed and leaves the list partial.
                         if (testMode) if (--BatchQty <= 0)
@@ -674,12 +674,12 @@ namespace PDFConversionUtility
                 // Cycle through the input lip files.
 
                 strClinic = reader.ReadLine(); // Read path/file name from the list.
-                // Each list line must contain a backslash. The PDFs are written into the archive's
+                // Each list line must contain a separator (Mono hands back paths joined with '/'). The PDFs are written into the archive's
                 // own folder, e.g. "C:\Data\A" for "C:\Data\A\s1.lip".
-                int where = strClinic.LastIndexOf("\\");
+                int where = strClinic.Replace('/', '\\').LastIndexOf("\\");
                 string strPath = strClinic.Substring(0, where);
 
-                Message = "Extracting session(s) from " + strClinic.Substring(strClinic.LastIndexOf("\\") + 1);
+                Message = "Extracting session(s) from " + strClinic.Substring(strClinic.Replace('/', '\\').LastIndexOf("\\") + 1);
                 // Extraction goes into the shared temp folder. An unzip error is only reported,
                 // and whatever folders are present are then processed.
                 ExtractLipToFolder(strClinic, TempFolder);
@@ -713,7 +713,7 @@ namespace PDFConversionUtility
 
                     SessionsIterated++;
 
-                    Message = session.Substring(session.LastIndexOf("\\") + 1);
+                    Message = session.Substring(session.Replace('/', '\\').LastIndexOf("\\") + 1);
                     // SessionID is the session folder name. SessionPath equals the session folder,
                     // because sessions are direct children of TempFolder.
                     string SessionID = Message;
@@ -1224,7 +1224,7 @@ namespace PDFConversionUtility
                     // when the chart is loaded.
                     if (file.ToUpper().EndsWith(".LTC"))
                     {
-                        int where = file.LastIndexOf("\\");
+                        int where = file.Replace('/', '\\').LastIndexOf("\\");
                         string FilePath = file.Substring(where + 1);
 
                         ChartEntry chart = new ChartEntry();
