@@ -66,6 +66,7 @@ namespace Common
                 Watcher.EnableRaisingEvents = false;
                 Watcher.Changed -= Watcher_Changed;
                 Watcher.Dispose();
+                Watcher = null;
             }
 
             // Clear also disposes the watcher, but this instance's watcher has already been set to
