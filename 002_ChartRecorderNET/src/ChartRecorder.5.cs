@@ -3,8 +3,6 @@ using System.Xml.Serialization;
 using System.Speech.Synthesis;
 
 using Iocomp.Instrumentation;
-using Iocomp.Instrumentation.Plot;
-using Iocomp.Components.Enums;
 
 using Kennedy.ManagedHooks;
 using ChartRecorderNET.Properties;

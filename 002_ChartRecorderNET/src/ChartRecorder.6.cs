@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 using System.Speech.Synthesis;
 using System.Text;
 using Kennedy.ManagedHooks;
-using GlobalFilesNET;
 using ZalriRio;
 using Iocomp.Classes;
 using Iocomp.Instrumentation.Plotting;

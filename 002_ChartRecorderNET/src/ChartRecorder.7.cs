@@ -1,12 +1,7 @@
 namespace ChartRecorderNET
 {
     using Common;
-    using Iocomp.Instrumentation.Plot;
-    using KeyboardInput;
     using ZalriRio;
-    using ManagedHooks;
-    using NetClipboard;
-    using SharedCSVReader;
     using System;
     using System.Collections.Generic;
     using System.Drawing;

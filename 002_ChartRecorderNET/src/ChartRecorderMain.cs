@@ -7,8 +7,6 @@ using Iocomp.Classes;
 using Iocomp.Instrumentation.Plotting;
 using System.Runtime.InteropServices;
 using System.Speech.Synthesis;
-using DirectoryAccessUtilsNET;
-using CustomerSettingsNET;
 using System.Collections.Generic;
 using MultiLang;
 

@@ -1,4 +1,3 @@
-using WindowsHook;
 using System.Windows.Forms;
 using Kennedy.ManagedHooks;
 

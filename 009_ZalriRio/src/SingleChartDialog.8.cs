@@ -9,7 +9,9 @@ namespace ZalriRio
         RedCircle,
         WebcamStart,
         WebcamStop,
-        FiveSecMarker
+        FiveSecMarker,
+        VIDEOSTART = WebcamStart,
+        VIDEOSTOP = WebcamStop
     }
     public enum AnnotationPosition
     {
@@ -27,7 +29,17 @@ namespace ZalriRio
         L4,
         L5,
         L6,
-        L7
+        L7,
+        TOP = Top,
+        BOTTOM = Bottom,
+        LEFT,
+        TopLeft,
+        TopRight,
+        TopLeft80,
+        TopRight80,
+        TopRight90,
+        ChartTime,
+        MarkerTop
     }
     public partial class SingleChartDialog : UserControl
     {
