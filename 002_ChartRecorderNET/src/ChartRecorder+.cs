@@ -1165,7 +1165,7 @@ namespace ChartRecorderNET
             this.addExamFileDialog.Title = "Add Exam File";
             if (this.addExamFileDialog.ShowDialog() == DialogResult.OK)
             {
-                string fn = addExamFileDialog.FileName;
+                string fn = addExamFileDialog.FileName.Replace('/', '\\');
 
                 string s = fn.Substring(fn.LastIndexOf('\\') + 1);
 

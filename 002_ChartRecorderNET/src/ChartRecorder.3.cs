@@ -223,7 +223,7 @@ namespace ChartRecorderNET
                         break;
                     case "SPO2":
                         {
-                            MovingButtonPanel.CenterTrace(singleChartDialog.Chart, button, "spO2");
+                            MovingButtonPanel.CenterTrace(singleChartDialog.Chart, button, "O2");
                         }
                         break;
                     case "PUPIL":
@@ -401,6 +401,7 @@ namespace ChartRecorderNET
                         case "MMS 4": cName = "MMS IN 4"; break;
                         case "MMS 5": cName = "MMS IN 5";break;
                         case "MMS ALL":cName = "MMS COMBINED";break;
+                        case "SPO2": cName = "O2"; break;
                     }
                     
                     // An empty channel is skipped, so GetX is never called with index -1.

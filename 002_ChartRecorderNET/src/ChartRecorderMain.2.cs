@@ -196,7 +196,7 @@ namespace ChartRecorderNET
         public void RunExternalApp(string appFile, string parameters)
         {
             // runs application that is in program directory
-            string temp_PathWithExe = Application.ExecutablePath;
+            string temp_PathWithExe = Application.ExecutablePath.Replace('/', '\\');
             // The executable's file name is cut at the last backslash, which leaves its folder.
             // The companion app is then looked up in that same folder.
             temp_PathWithExe = temp_PathWithExe.Substring(0, temp_PathWithExe.LastIndexOf("\\"));

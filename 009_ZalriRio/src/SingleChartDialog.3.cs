@@ -368,6 +368,7 @@ namespace ZalriRio
                     ChanName = "Aux 2";
                     break;
                 case "O2":
+                case "SPO2":
                     ChanName = "O2";
                     break;
                 case "HRV":
@@ -375,6 +376,12 @@ namespace ZalriRio
                     break;
                 case "V. R.":
                     ChanName = "PostTestVMR";
+                    break;
+                case "RE1":
+                    ChanName = "PostTestRE1";
+                    break;
+                case "RE2":
+                    ChanName = "PostTestRE2";
                     break;
             }
             return ChanName;
