@@ -12,7 +12,6 @@ using Iocomp.Instrumentation.Plotting;
 using Kennedy.ManagedHooks;
 using ZalriRio;
 using UtilitiesLibrary;
-using System.Speech.AudioFormat;
 using System.Speech.Synthesis;
 
 namespace ChartRecorderNET
