@@ -7,15 +7,11 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using Common;
-using GlobalFilesNET;
 using Iocomp.Classes;
 using Iocomp.Instrumentation.Plotting;
-using Iocomp.Instrumentation.WF40.Common;
-using Iocomp.Instrumentation.WF40.Plot;
 using Kennedy.ManagedHooks;
 using ZalriRio;
 using UtilitiesLibrary;
-using System.Speech.AudioFormat;
 using System.Speech.Synthesis;
 
 namespace ChartRecorderNET
