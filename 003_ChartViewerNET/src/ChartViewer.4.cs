@@ -47,9 +47,10 @@ namespace ChartViewerNET
 					else
 					{
 						MessageBox.Show(ml.ml_string(177, "No charts have been selected for scoring.  Check charts to score in the 'Charts To Score' section and then try again."), ml.ml_string(182, "AUTOSCORE"), MessageBoxButtons.OK);
+						AutoscoreActive = false;
 					}
 					// With an empty list the stage stays 0 and nothing re-arms the timer, so the
-					// run ends here. AutoscoreActive stays true after this return.
+					// run ends here.
 					return;
 				case 1:
 					// ASChartCount is the index of the next chart. It is only cleared by

@@ -254,6 +254,7 @@ namespace ChartViewerNET
             QuestionTabs.rtbQuestionText.ContextMenuStrip = cmQuestionTextArea;
             singleChartDialog.Chart.ContextMenuStrip = cmMainChart;
             singleChartDialog.SaveNoteText += NoteEditor_SaveText;
+            singleChartDialog.DeltaXPointersChanged += (s, e) => { CaliperRecalculateTimer.Stop(); CaliperRecalculateTimer.Start(); };
             btnToolbarRolluup.Text = "";
             FrontendVars = (CSharedMemory.sharedVariables*)CSharedMemory.BindMemory("sharedVariables", sizeof(CSharedMemory.sharedVariables)).ToPointer();
 

@@ -269,9 +269,9 @@ namespace ChartViewerNET
         {
             string TargetPath = Application.ExecutablePath;
             // Helper programs are looked for in the folder of this executable, not in the current
-            // directory.
-            TargetPath = TargetPath.Substring(0, TargetPath.LastIndexOf("\\"));
-            TargetPath = TargetPath + "\\" + appFile;
+            // directory. (The system's separator: Mono takes the started program's folder from this path.)
+            TargetPath = TargetPath.Substring(0, TargetPath.LastIndexOf(Path.DirectorySeparatorChar));
+            TargetPath = TargetPath + Path.DirectorySeparatorChar + appFile;
 
             if (File.Exists(TargetPath))
             {
@@ -925,6 +925,7 @@ namespace ChartViewerNET
                     else
                     {
                         MessageBox.Show(ml.ml_string(177, "No charts have been selected for scoring.  Check charts to score in the 'Charts To Score' section and then try again."), ml.ml_string(182, "AUTOSCORE"), MessageBoxButtons.OK);
+                        AutoscoreActive = false;
                     }
                     break;
                 case 1:         // Start a chart

@@ -129,7 +129,8 @@ namespace ChartViewerNET
             dgv.Columns.Add("Measurement", "Measurement");
             dgv.Columns.Add("Value", "Value");
             Controls.Add(dgv);
-            VisibleChanged += (s, e) => { if (Visible) { PopulateGrid(); Calculate(); } };
+            // The window shows the chart's delta-X pointers while it is open; moving them recalculates (the viewer's CaliperRecalculateTimer).
+            VisibleChanged += (s, e) => { scd.ShowHideDeltaX(Visible); if (Visible) { PopulateGrid(); scd.NotifyDeltaXPointersChanged(); } };
         }
 
         public void PopulateGrid()
@@ -198,7 +199,7 @@ namespace ChartViewerNET
         public void Play() { Send(1, 0); Playing = true; }
         public void Pause() { Send(2, 0); Playing = false; }
         public void Seek(double Seconds) { Send(4, Seconds); }
-        public double GetPosition() { return shared->positionOutput * 1000.0; }
+        public double GetPosition() { return shared->positionOutput; }                 // milliseconds
         // The tool has no display switch: its window shows the frame at the position it is paused on.
         public void DisplayOn() { }
         public void DisplayOff() { }
