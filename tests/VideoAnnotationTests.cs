@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Xml.Serialization;
 using Common;
@@ -85,6 +86,21 @@ namespace SuiteTests
                 Assert.Equal(1500, saved.Annotations[0].TimeStamp);
             }
             Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void AnnotationListIsPrintedAsText()
+        {
+            // File > Print: the annotation list goes through TextPrinter, paged on the printer's first paper size.
+            var pdf = PrintingTests.Printed(() =>
+            {
+                var printer = new TextPrinter();
+                printer.Clear();
+                printer.Write("Q1 00:00:01.5\r\nSubject moved\r\n" + new string('-', 80));
+                printer.Print();
+            }).Single();
+            Assert.Contains("Subject moved", pdf.text);
+            Assert.Equal(1, pdf.pages);
         }
     }
 }
