@@ -46,13 +46,17 @@ namespace SuiteTests
             return name;
         }
 
-        /// <summary>The viewer as Program.Main starts it, shown, with the named session opened as the launcher's command does.</summary>
-        static ChartViewer Open(string name, string chart = "E1/C1")
+        /// <summary>The viewer as Program.Main starts it, shown, with the named session opened as ChartRecorder's View Session asks it.</summary>
+        static unsafe ChartViewer Open(string name, string chart = "E1/C1")
         {
             var cv = new ChartViewer();
             cv.Show();
             Application.DoEvents();
-            cv.OpenNamedSession(name, chart);
+            var shared = (CSharedMemory.sharedVariables*)CSharedMemory.BindMemory("sharedVariables", sizeof(CSharedMemory.sharedVariables)).ToPointer();
+            string request = name + "|" + chart + "\0";
+            for (int i = 0; i < request.Length; i++) shared->viewerBuffer[i] = request[i];
+            shared->viewerBufReady = true;
+            for (int i = 0; i < 60 && shared->viewerBufReady; i++, System.Threading.Thread.Sleep(50)) Application.DoEvents();
             Application.DoEvents();
             return cv;
         }

@@ -166,12 +166,12 @@ namespace ChartRecorderNET
         }
 
         /// <summary>
-        /// Hands the session and its last chart to ChartViewer as "session|E###C###" in the
-        /// launcher's viewer buffer, starting ChartViewer when it is not running.
+        /// Hands the session and its last chart to ChartViewer as "session|E#/C#" (the viewer's chart
+        /// tab) in the launcher's viewer buffer, starting ChartViewer when it is not running.
         /// </summary>
         public unsafe void ViewSession()
         {
-            SetSharedText(FrontendVars->viewerBuffer, 1024, SessionName + "|E" + PadToThreeDigits(ExamNumber) + "C" + PadToThreeDigits(Math.Max(ChartNumber - 1, 1)));
+            SetSharedText(FrontendVars->viewerBuffer, 1024, SessionName + "|E" + ExamNumber + "/C" + Math.Max(ChartNumber - 1, 1));
             FrontendVars->viewerBufReady = true;
             if (FrontendVars->appViewer == 0)
             {

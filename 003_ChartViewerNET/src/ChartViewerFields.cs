@@ -257,6 +257,8 @@ namespace ChartViewerNET
             singleChartDialog.DeltaXPointersChanged += (s, e) => { CaliperRecalculateTimer.Stop(); CaliperRecalculateTimer.Start(); };
             btnToolbarRolluup.Text = "";
             FrontendVars = (CSharedMemory.sharedVariables*)CSharedMemory.BindMemory("sharedVariables", sizeof(CSharedMemory.sharedVariables)).ToPointer();
+            FrontendVars->appViewer = 1;
+            ExecuteTimer.Enabled = true;
 
             PrintingForm = new PrintingForm();
             PrintingForm.BeginPrinting += (s, e) => PrintingFormInvoked();
@@ -332,11 +334,16 @@ namespace ChartViewerNET
         }
 
         /// <summary>
-        /// Wired to ExecuteTimer, which nothing enables: the launcher that fills the shared viewer buffer
-        /// (FrontendVars) is not in the repo, so the format of its request is not known and none is read.
+        /// Opens the session a launcher (ChartRecorder's View Session) puts in the shared viewer buffer as
+        /// "session|chart tab", e.g. "Case1|E1/C2".
         /// </summary>
-        private void OnExecuteTimer(object sender, EventArgs e)
+        private unsafe void OnExecuteTimer(object sender, EventArgs e)
         {
+            if (!FrontendVars->viewerBufReady)
+                return;
+            FrontendVars->viewerBufReady = false;
+            string[] request = new string(FrontendVars->viewerBuffer).Split('|');
+            OpenNamedSession(request[0], request.Length > 1 ? request[1] : "");
         }
     }
 }
