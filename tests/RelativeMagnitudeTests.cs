@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -22,7 +24,7 @@ namespace SuiteTests
             for (int n = 1; n <= charts; n++)
             {
                 string csv = Path.Combine(dir, "Chart" + n + ".csv");
-                File.WriteAllLines(csv, new[] { Header, "\"R5\",1.5,10,2.5,10,3.5,10,13.5,10,4.5,10,14.5,10,5." + n + ",10", "\"C4\",1,10,2,10,3,10,13,10,4,10,14,10,5,10" });
+                File.WriteAllLines(csv, new[] { Header, "\"R5\",1.5,10,2.5,10,3.5,10,13.5,10,4.5,10,14.5,10,5." + n + ",10", "\"C4\"," + n + ",10,2,10,3,10,13,10,4,10,14,10,5,10" });
                 files += "<MeasurementsFile>" + csv + "</MeasurementsFile>";
             }
             File.WriteAllText(Path.Combine(dir, "LTScoringConfig.xml"), "<?xml version=\"1.0\" encoding=\"UTF-16\"?><LTScoreSession><SessionName>S-1</SessionName>" +
@@ -55,6 +57,36 @@ namespace SuiteTests
                 Assert.Equal("Resp1", view.ActiveWorksheet.Name);
                 typeof(MainForm).GetMethod("toolStripButton3_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
                 Assert.Equal("BP", view.ActiveWorksheet.Name);
+            }
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void PageDrawsEachChartsBarsFromItsValues()
+        {
+            string dir = Session(4, "0", "0");              // Resp1 of chart n: 1.5 at R5, n at C4
+            using (var form = new MainForm(new[] { dir, "LTScoringConfig.xml" }))
+            {
+                form.Show();
+                WorkbookView view = Field<WorkbookView>(form, "workbookView1");
+                var bars = new List<int[]>();               // baseline, left edge, height, in pixels
+                using (var page = new Bitmap(view.Width, view.Height))
+                {
+                    foreach (System.Windows.Forms.Control part in view.Controls) part.DrawToBitmap(page, part.Bounds);
+                    Func<int, int, bool> bar = (x, y) => x >= 0 && y >= 0 && y < page.Height && page.GetPixel(x, y).ToArgb() == Color.SteelBlue.ToArgb();
+                    for (int x = 0; x < page.Width; x++)
+                        for (int y = 0; y < page.Height; y++)
+                            if (bar(x, y) && !bar(x, y - 1) && !bar(x - 1, y))
+                            {
+                                int h = 0;
+                                while (bar(x, y + h)) h++;
+                                bars.Add(new[] { y + h, x, h });
+                            }
+                }
+                // Charts 1 and 2 side by side above 3 and 4, each with the bars of its two shown questions.
+                int[] heights = bars.OrderBy(b => b[0]).ThenBy(b => b[1]).Select(b => b[2]).ToArray();
+                Assert.Equal(8, heights.Length);
+                for (int n = 1; n <= 4; n++) Assert.InRange(heights[2 * n - 1] / (double)heights[2 * n - 2], n / 1.5 - 0.03, n / 1.5 + 0.03);
             }
             Directory.Delete(dir, true);
         }

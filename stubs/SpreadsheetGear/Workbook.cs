@@ -7,6 +7,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Threading;
+using NPOI.DDF;
+using NPOI.HSSF.Record;
 using NPOI.HSSF.UserModel;
 using N = NPOI.SS.UserModel;
 
@@ -283,7 +285,7 @@ namespace SpreadsheetGear
         global::SpreadsheetGear.Shapes.IShapes _shapes;
         public global::SpreadsheetGear.Shapes.IShapes Shapes
         {
-            get { return _shapes ?? (_shapes = new global::SpreadsheetGear.Shapes.IShapes(HSSFChart.GetSheetCharts((HSSFSheet)Sheet))); }
+            get { return _shapes ?? (_shapes = new global::SpreadsheetGear.Shapes.IShapes((HSSFSheet)Sheet)); }
         }
     }
 }
@@ -301,15 +303,46 @@ namespace SpreadsheetGear.Shapes
     {
         public global::SpreadsheetGear.Charts.IChart Chart { get; internal set; }
         public bool Visible { get; set; } = true;
+        /// <summary>The chart as NPOI reads it, and its place on the sheet (null when the file gives none).</summary>
+        internal HSSFChart Source;
+        internal EscherClientAnchorRecord Anchor;
     }
 
     public class IShapes
     {
         readonly List<IShape> _shapes = new List<IShape>();
-        internal IShapes(HSSFChart[] charts)
+        internal IShapes(HSSFSheet sheet)
         {
-            foreach (HSSFChart c in charts)
-                _shapes.Add(new IShape { Chart = new global::SpreadsheetGear.Charts.IChart { ChartTitle = new global::SpreadsheetGear.Charts.IChartTitle { Text = c.ChartTitle } } });
+            // Each chart's records follow the drawing record that anchors it, so the n-th anchor is the n-th chart's.
+            var anchors = new List<EscherClientAnchorRecord>();
+            foreach (RecordBase r in sheet.Sheet.Records)
+            {
+                var drawing = r as DrawingRecord;
+                if (drawing == null) continue;
+                var factory = new DefaultEscherRecordFactory();
+                EscherRecord top = factory.CreateRecord(drawing.RecordData, 0);
+                top.FillFields(drawing.RecordData, 0, factory);
+                anchors.Add(FindAnchor(top));
+            }
+            HSSFChart[] charts = HSSFChart.GetSheetCharts(sheet);
+            for (int i = 0; i < charts.Length; i++)
+                _shapes.Add(new IShape
+                {
+                    Chart = new global::SpreadsheetGear.Charts.IChart { ChartTitle = new global::SpreadsheetGear.Charts.IChartTitle { Text = charts[i].ChartTitle } },
+                    Source = charts[i],
+                    Anchor = i < anchors.Count ? anchors[i] : null
+                });
+        }
+
+        static EscherClientAnchorRecord FindAnchor(EscherRecord e)
+        {
+            if (e is EscherClientAnchorRecord) return (EscherClientAnchorRecord)e;
+            foreach (EscherRecord child in e.ChildRecords)
+            {
+                EscherClientAnchorRecord found = FindAnchor(child);
+                if (found != null) return found;
+            }
+            return null;
         }
         public int Count { get { return _shapes.Count; } }
         public IShape this[int index] { get { return _shapes[index]; } }
