@@ -91,6 +91,49 @@ namespace SuiteTests
             Directory.Delete(Path.GetDirectoryName(session), true);
         }
 
+        /// <summary>Runs xdotool on the test's display; true when it found the window.</summary>
+        static bool Xdotool(string args)
+        {
+            using (Process x = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false }))
+            {
+                x.WaitForExit();
+                return x.ExitCode == 0;
+            }
+        }
+
+        [Fact]
+        public void VideoPreviewPreviewsAndRecordStartsAndStopsRecordings()
+        {
+            string session = Path.Combine(Path.GetTempPath(), "GlobalVideoTests-" + Guid.NewGuid().ToString("N"), "Case9");
+            Directory.CreateDirectory(session);
+            string home = HomeWithDevices(session);
+            // Record is pressed by its mnemonic, Alt+R, as a user at the keyboard would.
+            const string record = " windowfocus --sync key alt+r";
+            using (Process p = Start(home, "\"" + session.Replace('/', '\\') + "\" \"Case9\" \"VIDEO\" \"PREVIEW\""))
+            {
+                bool previewing = WaitFor(() => Xdotool("search --name \"Multivideo - PREVIEW VIDEO\""));
+                bool idle = !shared->runRecording && !File.Exists(Path.Combine(session, "Case9.wmv"));
+                Xdotool("search --name \"Multivideo - PREVIEW VIDEO\"" + record);
+                bool first = WaitFor(() => shared->runRecording && shared->video1Seconds > 0);
+                Xdotool("search --name \"Multivideo - RECORDING VIDEO\"" + record);
+                bool stopped = WaitFor(() => !shared->runRecording);
+                Xdotool("search --name \"Multivideo - PREVIEW VIDEO\"" + record);
+                bool second = WaitFor(() => shared->runRecording);
+                string file = Text(shared->video1FilePath);
+                p.Kill();
+                p.WaitForExit();
+                shared->app1Video = 0;
+                Assert.True(previewing);
+                Assert.True(idle);
+                Assert.True(first);
+                Assert.True(stopped);
+                Assert.True(second);
+                Assert.Equal(session.Replace('/', '\\') + "\\Case90001.wmv", file);
+            }
+            Assert.True(File.Exists(Path.Combine(session, "Case9.wmv")));
+            Directory.Delete(Path.GetDirectoryName(session), true);
+        }
+
         [Fact]
         public void AudioRoleRecordsADictation()
         {

@@ -1499,9 +1499,9 @@ namespace MultivideoWindow
          switch (_programMode)
          {
             case ProgramMode.Normal:
-                  // In Normal mode, recording starts only from Unknown, AudioPreview or Stopped.
-                  // Any other state, Preview included, goes to StopRecordStartPreview.
-                  if ((_operationMode == OperationMode.Unknown) || (_operationMode == OperationMode.AudioPreview) || (_operationMode == OperationMode.Stopped))
+                  // In Normal mode, recording starts only from Unknown, Preview or Stopped.
+                  // Any other state goes to StopRecordStartPreview.
+                  if ((_operationMode == OperationMode.Unknown) || (_operationMode == OperationMode.Preview) || (_operationMode == OperationMode.Stopped))
                   {
                      StartRecordFunction();
                   }
@@ -1642,12 +1642,13 @@ namespace MultivideoWindow
          Cursor.Current = Cursors.Default;
 
          // The role from the command line decides the first action after the delay. AUDIO records
-         // at once if a device is confirmed. VIDEO records only if started in Capture, or previews
-         // if the mode is Unknown. Without a role it always previews.
+         // at once if a device is confirmed, unless started in AudioPreview. VIDEO records only if
+         // started in Capture, or previews if the mode is Unknown or Preview. Without a role it
+         // always previews.
          switch (_programRole)
          {
             case ProgramRole.AudioDictation:
-               if (_fOptions.GetConfirmedAudioDevice(Properties.Settings.Default.NormalModeAudioDeviceIndex) > 0)
+               if (_operationMode == OperationMode.AudioCapture && _fOptions.GetConfirmedAudioDevice(Properties.Settings.Default.NormalModeAudioDeviceIndex) > 0)
                {
                   StartRecordFunction();
                }
@@ -1657,7 +1658,7 @@ namespace MultivideoWindow
                }
                break;
             case ProgramRole.VideoRecorder:
-               if (_operationMode == OperationMode.Unknown)
+               if ((_operationMode == OperationMode.Unknown) || (_operationMode == OperationMode.Preview))
                {
                   StopRecordStartPreview();
                }
