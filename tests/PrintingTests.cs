@@ -209,18 +209,31 @@ namespace SuiteTests
             answer.Start();
             var form = new PDFConversionUtility.PDFConversion();
             form.Show();
-            var run = typeof(PDFConversionUtility.PDFConversion).GetMethod("btnRun_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            // Program Options: Resp1 unticked; Trace Options on the EDA pen: thickness 4, OK. Both reach the charts.
+            settings.ShowResp1 = false;
+            form.ApplyProgramOptions();
+            var hidden = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            var pens = (ChartPenPanel)typeof(PDFConversionUtility.PDFConversion).GetField("MovingButtonPanel", hidden).GetValue(form);
+            form.MovingButtonPanel_IndicatorRightClicked(pens.mbEDA, EventArgs.Empty);
+            form.TraceOptionsForm.Thickness = 4;
+            ((System.Windows.Forms.Button)form.TraceOptionsForm.Controls.Cast<System.Windows.Forms.Control>().Single(c => c.Text == "OK")).PerformClick();
+            var run = typeof(PDFConversionUtility.PDFConversion).GetMethod("btnRun_Click", hidden);
             run.Invoke(form, new object[] { null, EventArgs.Empty });   // Run: lists the archives
             run.Invoke(form, new object[] { null, EventArgs.Empty });   // Run: converts them
             answer.Stop();
+            var chart = ((SingleChartDialog)typeof(PDFConversionUtility.PDFConversion).GetField("singleChartDialog", hidden).GetValue(form)).Chart;
+            Assert.False(chart.Channels["Resp1"].Visible);
+            Assert.Equal(4, chart.Channels.Trace["EDA"].Trace.Thickness);
             form.Close();
+            Assert.Equal(4, settings.ThicknessEDA);   // kept, not the loaded chart's
+            settings.ShowResp1 = true;
 
             Assert.Contains(boxes, b => b.Contains("XCeedZip.License failed."));   // the zip control accepts no key
             string pdf = Path.Combine(root, "Clinic", "S1 E2 C3");
             Assert.Matches(@"Session: S1\s+Exam: 2\s+Chart: 3\s+R\s+Did you take the money\?", Run("pdftotext", "\"" + pdf + ".exam.pdf\" -"));
             Assert.Matches(@"Pages:\s+1\n", Run("pdfinfo", "\"" + pdf + ".chart.pdf\""));
             string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "LTPDF Conversion");
-            Assert.Equal(lip + ",1,0", File.ReadAllText(Path.Combine(data, "ConversionLog.txt")).Trim());
+            Assert.Equal(lip + ",1,1", File.ReadAllText(Path.Combine(data, "ConversionLog.txt")).Trim());
             Assert.Equal(PDFConversionUtility.ProgramSteps.Finished, form.CurrentStep);
         }
     }

@@ -124,48 +124,7 @@ namespace PDFConversionUtility
 
         public void SyncProgramToProperties()
         {
-            singleChartDialog.Chart.Channels.Trace["EDA"].Trace.Thickness = Properties.Settings.Default.ThicknessEDA;
-            singleChartDialog.Chart.Channels.Trace["EDA Raw"].Trace.Thickness = Properties.Settings.Default.ThicknessRAW;
-            singleChartDialog.Chart.Channels.Trace["Cardio"].Trace.Thickness = Properties.Settings.Default.ThicknessBP;
-            singleChartDialog.Chart.Channels.Trace["Resp1"].Trace.Thickness = Properties.Settings.Default.ThicknessResp1;
-            singleChartDialog.Chart.Channels.Trace["Resp2"].Trace.Thickness = Properties.Settings.Default.ThicknessResp2;
-            singleChartDialog.Chart.Channels.Trace["Ear Rate"].Trace.Thickness = Properties.Settings.Default.ThicknessEarRate;
-            singleChartDialog.Chart.Channels.Trace["Ear Raw"].Trace.Thickness = Properties.Settings.Default.ThicknessEarRaw;
-            singleChartDialog.Chart.Channels.Trace["PGraph"].Trace.Thickness = Properties.Settings.Default.ThicknessPGraph;
-            singleChartDialog.Chart.Channels.Trace["CM"].Trace.Thickness = Properties.Settings.Default.ThicknessCM;
-            singleChartDialog.Chart.Channels.Trace["B2B Cardio"].Trace.Thickness = Properties.Settings.Default.ThicknessB2BCardio;
-            singleChartDialog.Chart.Channels.Trace["B2B Ear Clip"].Trace.Thickness = Properties.Settings.Default.ThicknessB2BEarClip;
-            singleChartDialog.Chart.Channels.Trace["MMS In 1"].Trace.Thickness = Properties.Settings.Default.ThicknessMMSInput1;
-            singleChartDialog.Chart.Channels.Trace["MMS In 2"].Trace.Thickness = Properties.Settings.Default.ThicknessMMSInput2;
-            singleChartDialog.Chart.Channels.Trace["MMS In 3"].Trace.Thickness = Properties.Settings.Default.ThicknessMMSInput3;
-            singleChartDialog.Chart.Channels.Trace["MMS In 4"].Trace.Thickness = Properties.Settings.Default.ThicknessMMSInput4;
-            singleChartDialog.Chart.Channels.Trace["MMS In 5"].Trace.Thickness = Properties.Settings.Default.ThicknessMMSInput5;
-            singleChartDialog.Chart.Channels.Trace["MMS Combined"].Trace.Thickness = Properties.Settings.Default.ThicknessMMSCombined;
-            singleChartDialog.Chart.Channels.Trace["Aux 1"].Trace.Thickness = Properties.Settings.Default.ThicknessAux1;
-            singleChartDialog.Chart.Channels.Trace["Aux 2"].Trace.Thickness = Properties.Settings.Default.ThicknessAux2;
-            // O2 lives in the TraceXY collection, not Trace.
-            singleChartDialog.Chart.Channels.TraceXY["O2"].Trace.Thickness = Properties.Settings.Default.ThicknessO2;
-
-            singleChartDialog.Chart.Channels.Trace["EDA"].Trace.Color = Properties.Settings.Default.ColorEDA;
-            singleChartDialog.Chart.Channels.Trace["EDA Raw"].Trace.Color = Properties.Settings.Default.ColorRAW;
-            singleChartDialog.Chart.Channels.Trace["Cardio"].Trace.Color = Properties.Settings.Default.ColorBP;
-            singleChartDialog.Chart.Channels.Trace["Resp1"].Trace.Color = Properties.Settings.Default.ColorResp1;
-            singleChartDialog.Chart.Channels.Trace["Resp2"].Trace.Color = Properties.Settings.Default.ColorResp2;
-            singleChartDialog.Chart.Channels.Trace["Ear Rate"].Trace.Color = Properties.Settings.Default.ColorEarRate;
-            singleChartDialog.Chart.Channels.Trace["Ear Raw"].Trace.Color = Properties.Settings.Default.ColorEarRaw;
-            singleChartDialog.Chart.Channels.Trace["PGraph"].Trace.Color = Properties.Settings.Default.ColorPGraph;
-            singleChartDialog.Chart.Channels.Trace["CM"].Trace.Color = Properties.Settings.Default.ColorCM;
-            singleChartDialog.Chart.Channels.Trace["B2B Cardio"].Trace.Color = Properties.Settings.Default.ColorB2BCardio;
-            singleChartDialog.Chart.Channels.Trace["B2B Ear Clip"].Trace.Color = Properties.Settings.Default.ColorB2BEarClip;
-            singleChartDialog.Chart.Channels.Trace["MMS In 1"].Trace.Color = Properties.Settings.Default.ColorMMSInput1;
-            singleChartDialog.Chart.Channels.Trace["MMS In 2"].Trace.Color = Properties.Settings.Default.ColorMMSInput2;
-            singleChartDialog.Chart.Channels.Trace["MMS In 3"].Trace.Color = Properties.Settings.Default.ColorMMSInput3;
-            singleChartDialog.Chart.Channels.Trace["MMS In 4"].Trace.Color = Properties.Settings.Default.ColorMMSInput4;
-            singleChartDialog.Chart.Channels.Trace["MMS In 5"].Trace.Color = Properties.Settings.Default.ColorMMSInput5;
-            singleChartDialog.Chart.Channels.Trace["MMS Combined"].Trace.Color = Properties.Settings.Default.ColorMMSCombined;
-            singleChartDialog.Chart.Channels.Trace["Aux 1"].Trace.Color = Properties.Settings.Default.ColorAux1;
-            singleChartDialog.Chart.Channels.Trace["Aux 2"].Trace.Color = Properties.Settings.Default.ColorAux2;
-            singleChartDialog.Chart.Channels.TraceXY["O2"].Trace.Color = Properties.Settings.Default.ColorO2;
+            SyncChartTracesToButtons();
 
             // Must follow the colour assignments, since it copies trace colours onto the pens.
             SyncProgramSettingsToChartTraces();
@@ -280,8 +239,8 @@ namespace PDFConversionUtility
 
         private void TraceOptionsForm_TraceChangesPermanent(object sender, System.EventArgs e)
         {
-            // Changes were applied live, so accepting only hides the form. They reach the settings
-            // on close.
+            // Changes were applied live; accepting keeps them in the settings, which each chart load applies.
+            SyncPropertiesToProgram();
             TraceOptionsForm.Visible = false;
         }
 
@@ -856,6 +815,7 @@ namespace PDFConversionUtility
                                     bmpInput.Dispose();
                                     bmpInput = null;
                                     txtEditor.SaveDocumentPDF(chartPath);
+                                    converted++;
                                 }
                                 else
                                 {
@@ -1518,6 +1478,51 @@ namespace PDFConversionUtility
 
         public void SyncChartTracesToButtons()
         {
+            // A loaded chart brings its own trace settings: the shown channels and the saved thicknesses and
+            // colours replace them.
+            ShowHideChannels();
+            singleChartDialog.Chart.Channels.Trace["EDA"].Trace.Thickness = Properties.Settings.Default.ThicknessEDA;
+            singleChartDialog.Chart.Channels.Trace["EDA Raw"].Trace.Thickness = Properties.Settings.Default.ThicknessRAW;
+            singleChartDialog.Chart.Channels.Trace["Cardio"].Trace.Thickness = Properties.Settings.Default.ThicknessBP;
+            singleChartDialog.Chart.Channels.Trace["Resp1"].Trace.Thickness = Properties.Settings.Default.ThicknessResp1;
+            singleChartDialog.Chart.Channels.Trace["Resp2"].Trace.Thickness = Properties.Settings.Default.ThicknessResp2;
+            singleChartDialog.Chart.Channels.Trace["Ear Rate"].Trace.Thickness = Properties.Settings.Default.ThicknessEarRate;
+            singleChartDialog.Chart.Channels.Trace["Ear Raw"].Trace.Thickness = Properties.Settings.Default.ThicknessEarRaw;
+            singleChartDialog.Chart.Channels.Trace["PGraph"].Trace.Thickness = Properties.Settings.Default.ThicknessPGraph;
+            singleChartDialog.Chart.Channels.Trace["CM"].Trace.Thickness = Properties.Settings.Default.ThicknessCM;
+            singleChartDialog.Chart.Channels.Trace["B2B Cardio"].Trace.Thickness = Properties.Settings.Default.ThicknessB2BCardio;
+            singleChartDialog.Chart.Channels.Trace["B2B Ear Clip"].Trace.Thickness = Properties.Settings.Default.ThicknessB2BEarClip;
+            singleChartDialog.Chart.Channels.Trace["MMS In 1"].Trace.Thickness = Properties.Settings.Default.ThicknessMMSInput1;
+            singleChartDialog.Chart.Channels.Trace["MMS In 2"].Trace.Thickness = Properties.Settings.Default.ThicknessMMSInput2;
+            singleChartDialog.Chart.Channels.Trace["MMS In 3"].Trace.Thickness = Properties.Settings.Default.ThicknessMMSInput3;
+            singleChartDialog.Chart.Channels.Trace["MMS In 4"].Trace.Thickness = Properties.Settings.Default.ThicknessMMSInput4;
+            singleChartDialog.Chart.Channels.Trace["MMS In 5"].Trace.Thickness = Properties.Settings.Default.ThicknessMMSInput5;
+            singleChartDialog.Chart.Channels.Trace["MMS Combined"].Trace.Thickness = Properties.Settings.Default.ThicknessMMSCombined;
+            singleChartDialog.Chart.Channels.Trace["Aux 1"].Trace.Thickness = Properties.Settings.Default.ThicknessAux1;
+            singleChartDialog.Chart.Channels.Trace["Aux 2"].Trace.Thickness = Properties.Settings.Default.ThicknessAux2;
+            // O2 lives in the TraceXY collection, not Trace.
+            singleChartDialog.Chart.Channels.TraceXY["O2"].Trace.Thickness = Properties.Settings.Default.ThicknessO2;
+
+            singleChartDialog.Chart.Channels.Trace["EDA"].Trace.Color = Properties.Settings.Default.ColorEDA;
+            singleChartDialog.Chart.Channels.Trace["EDA Raw"].Trace.Color = Properties.Settings.Default.ColorRAW;
+            singleChartDialog.Chart.Channels.Trace["Cardio"].Trace.Color = Properties.Settings.Default.ColorBP;
+            singleChartDialog.Chart.Channels.Trace["Resp1"].Trace.Color = Properties.Settings.Default.ColorResp1;
+            singleChartDialog.Chart.Channels.Trace["Resp2"].Trace.Color = Properties.Settings.Default.ColorResp2;
+            singleChartDialog.Chart.Channels.Trace["Ear Rate"].Trace.Color = Properties.Settings.Default.ColorEarRate;
+            singleChartDialog.Chart.Channels.Trace["Ear Raw"].Trace.Color = Properties.Settings.Default.ColorEarRaw;
+            singleChartDialog.Chart.Channels.Trace["PGraph"].Trace.Color = Properties.Settings.Default.ColorPGraph;
+            singleChartDialog.Chart.Channels.Trace["CM"].Trace.Color = Properties.Settings.Default.ColorCM;
+            singleChartDialog.Chart.Channels.Trace["B2B Cardio"].Trace.Color = Properties.Settings.Default.ColorB2BCardio;
+            singleChartDialog.Chart.Channels.Trace["B2B Ear Clip"].Trace.Color = Properties.Settings.Default.ColorB2BEarClip;
+            singleChartDialog.Chart.Channels.Trace["MMS In 1"].Trace.Color = Properties.Settings.Default.ColorMMSInput1;
+            singleChartDialog.Chart.Channels.Trace["MMS In 2"].Trace.Color = Properties.Settings.Default.ColorMMSInput2;
+            singleChartDialog.Chart.Channels.Trace["MMS In 3"].Trace.Color = Properties.Settings.Default.ColorMMSInput3;
+            singleChartDialog.Chart.Channels.Trace["MMS In 4"].Trace.Color = Properties.Settings.Default.ColorMMSInput4;
+            singleChartDialog.Chart.Channels.Trace["MMS In 5"].Trace.Color = Properties.Settings.Default.ColorMMSInput5;
+            singleChartDialog.Chart.Channels.Trace["MMS Combined"].Trace.Color = Properties.Settings.Default.ColorMMSCombined;
+            singleChartDialog.Chart.Channels.Trace["Aux 1"].Trace.Color = Properties.Settings.Default.ColorAux1;
+            singleChartDialog.Chart.Channels.Trace["Aux 2"].Trace.Color = Properties.Settings.Default.ColorAux2;
+            singleChartDialog.Chart.Channels.TraceXY["O2"].Trace.Color = Properties.Settings.Default.ColorO2;
         }
 
         public double GetFirstQuestionTime(Plot Chart)
