@@ -55,6 +55,32 @@ namespace SuiteTests
         }
 
         [Fact]
+        public void ModifyResponsesKeepsTheResponseJustPickedInTheGrid()
+        {
+            string file = Path.Combine(dir, "Basic.exam");
+            File.WriteAllText(file, "R|Did you take it?|None|NO|NO|0|0|1|~\r\n1~\r\n", Encoding.Unicode);
+            using (var editor = new ExamEditorForm(file))
+            {
+                editor.Show();
+                editor.Grid.CurrentCell = editor.Grid.Rows[0].Cells[3];
+                editor.Grid.BeginEdit(false);
+                ((ComboBox)editor.Grid.EditingControl).SelectedItem = "YES";   // picked, the cell still in edit
+                // Edit→Modify Responses..., answered with Save.
+                var save = new Timer { Interval = 200 };
+                save.Tick += (o, e) =>
+                {
+                    foreach (var dialog in Application.OpenForms.OfType<ModifyResponsesForm>().ToList())
+                        ((Button)dialog.Controls.Find("saveButton", true)[0]).PerformClick();
+                };
+                save.Start();
+                ((ToolStripMenuItem)editor.MainMenuStrip.Items[1]).DropDownItems[2].PerformClick();
+                save.Stop();
+                editor.SaveExamFile();
+            }
+            Assert.StartsWith("R|Did you take it?|None|YES|", File.ReadAllText(file, Encoding.Unicode));
+        }
+
+        [Fact]
         public void ModifyTypesDialogSavesTheTypeList()
         {
             QuestionTypes.Default.Reset();

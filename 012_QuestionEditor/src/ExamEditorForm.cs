@@ -116,6 +116,7 @@ namespace QuestionEditor
         /// </summary>
         void FillLists()
         {
+            Grid.EndEdit();   // a value just picked is kept, and no editing list is left behind the refilled items
             Fill(typeColumn, QuestionTypes.Default.Types, 0);
             Fill(responseColumn, QuestionResponses.Default.Response, 3);
         }
