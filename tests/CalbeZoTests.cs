@@ -130,6 +130,18 @@ namespace SuiteTests
         }
 
         [Fact]
+        public void PulseAndPressureGaugeColumnsAsChartViewerNamesThemReachDataEntry()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "calbezo" + Guid.NewGuid().ToString("N"));
+            string session = Session(dir, "0", "\"Questions\",\"EDA\",\"EDA_tSpan\",\"Ear Raw\",\"Ear Raw_tSpan\",\"PGraph\",\"PGraph_tSpan\"\n" +
+                "\"4R1\",\"4.75\",\"15.0000\",\"1.10\",\"15.0000\",\"0.60\",\"12.0000\"\n\"5C2\",\"3.30\",\"15.0000\",\"0.90\",\"15.0000\",\"0.40\",\"12.0000\"\n");
+            new OSS(Path.Combine(session, "LTScoringConfig.xml")).GenerateReports(dir);
+            SpreadsheetGear.IWorksheet data = OSSWorkbook.FinalBook.Worksheets["DATA_ENTRY"];
+            Assert.Equal(("4.75", "1.1", "0.6"), (data.Cells["E10"].Value, data.Cells["G10"].Value, data.Cells["H10"].Value));
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
         public void RawEdaModeScoresTheRawColumn()
         {
             string dir = Path.Combine(Path.GetTempPath(), "calbezo" + Guid.NewGuid().ToString("N"));

@@ -97,12 +97,12 @@ namespace CalbeZo
                     IRange tmp = worksheet.UsedRange["E1:E" + rows.ToString()];
                     worksheet.Cells.Columns[colStr[i - 1].ToString() + "1:" + colStr[i - 1].ToString() + rows.ToString()].Copy(tmp);
                 }
-                else if (col == "EARCLIP")
+                else if (col == "EAR RAW")
                 {
                     IRange tmp = worksheet.UsedRange["F1:F" + rows.ToString()];
                     worksheet.Cells.Columns[colStr[i - 1].ToString() + "1:" + colStr[i - 1].ToString() + rows.ToString()].Copy(tmp);
                 }
-                else if (col == "PGAUGE" || col == "CM")
+                else if (col == "PGRAPH" || col == "CM")
                 {
                     IRange tmp = worksheet.UsedRange["G1:G" + rows.ToString()];
                     worksheet.Cells.Columns[colStr[i - 1].ToString() + "1:" + colStr[i - 1].ToString() + rows.ToString()].Copy(tmp);
