@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using ZalriRio;
 using UtilitiesLibrary;
@@ -92,7 +93,7 @@ namespace GlobalPrintSessionNET
         /// <summary>
         /// Handles two layouts. If any E&lt;n&gt;\C&lt;m&gt; subfolders exist (n and m from 1 to
         /// 98), one path is built per subfolder in numeric order. Otherwise the files matching
-        /// "&lt;SessionName&gt;_E*.ltc" are returned in enumeration order. BuildTreeView groups
+        /// "&lt;SessionName&gt;_E*.ltc" are returned in name order. BuildTreeView groups
         /// consecutive entries by exam.
         /// </summary>
         public List<string> EnumerateChartFiles(string SessionFolder)
@@ -138,7 +139,7 @@ namespace GlobalPrintSessionNET
             }
             else
             {
-                foreach (string SessionFile in Directory.EnumerateFiles(SessionFolder, SessionName + "_E*.ltc"))
+                foreach (string SessionFile in Directory.EnumerateFiles(SessionFolder, SessionName + "_E*.ltc").OrderBy(f => f))
                 {
                     ListChartFiles.Add(SessionFile);
                 }
