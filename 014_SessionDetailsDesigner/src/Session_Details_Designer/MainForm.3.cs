@@ -673,6 +673,12 @@ namespace Session_Details_Designer
             String col0_name = MultiLang.ml.ml_string(69, "Insert Marker");
             if (e.ColumnIndex >= 0 && dgv.Columns[e.ColumnIndex].Name == "Insert Marker")
             {
+                // Under Mono the click comes before the row is selected: the clicked row is taken alone.
+                if (e.RowIndex >= 0 && !dgv.Rows[e.RowIndex].Selected)
+                {
+                    dgv.ClearSelection();
+                    dgv.Rows[e.RowIndex].Selected = true;
+                }
                 // The marker goes to the clipboard first, and is then pasted into the editor only
                 // if one is running. A failed paste closes the document.
                 CopyMarkerToClipboard();

@@ -27,6 +27,7 @@ namespace Session_Details_Designer
         ProgramMode pgmMode = ProgramMode.Editor;
         FormDockingManager fDM;
         TabNameEditor editTabName = new TabNameEditor();
+        HelpWithOptions helpWithOptions = new HelpWithOptions();
         bool bWorkspaceIsDirty;
         string sCurrentFilePath = "";
         string _CurrentFileDialogFolder = "";
@@ -44,6 +45,13 @@ namespace Session_Details_Designer
             LoadDetailsTXTFromConfiguration();
             SyncProgramModeMenuCheckBoxes();
             ConfigureProgramMode();
+        }
+
+        /// <summary>Help→Help With Options shows the marker options; closing the window only hides it.</summary>
+        void helpWithOptionsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            helpWithOptions.Show();
+            helpWithOptions.BringToFront();
         }
 
         static readonly string[,] _fieldTypes = {

@@ -37,6 +37,8 @@ namespace Session_Details_Designer
             this.detailstxtEditorToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.documentTemplateDesignerToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.bringEditorToFrontToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.helpToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.helpWithOptionsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.tsBtnOpen = new System.Windows.Forms.ToolStripButton();
             this.tsBtnSave = new System.Windows.Forms.ToolStripButton();
             this.tsBtnSaveAs = new System.Windows.Forms.ToolStripButton();
@@ -80,7 +82,11 @@ namespace Session_Details_Designer
             this.bringEditorToFrontToolStripMenuItem.Text = "&Bring Editor To Front";
             this.bringEditorToFrontToolStripMenuItem.Click += new System.EventHandler(this.bringEditorToFrontToolStripMenuItem_Click);
             this.modeToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.detailstxtEditorToolStripMenuItem, this.documentTemplateDesignerToolStripMenuItem, this.bringEditorToFrontToolStripMenuItem });
-            this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.fileToolStripMenuItem, this.modeToolStripMenuItem });
+            this.helpToolStripMenuItem.Text = "&Help";
+            this.helpWithOptionsToolStripMenuItem.Text = "Help With &Options...";
+            this.helpWithOptionsToolStripMenuItem.Click += new System.EventHandler(this.helpWithOptionsToolStripMenuItem_Click);
+            this.helpToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.helpWithOptionsToolStripMenuItem });
+            this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.fileToolStripMenuItem, this.modeToolStripMenuItem, this.helpToolStripMenuItem });
             this.tsBtnOpen.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
             this.tsBtnOpen.Text = "Open";
             this.tsBtnOpen.Click += new System.EventHandler(this.tsBtnOpen_Click);
@@ -172,6 +178,8 @@ namespace Session_Details_Designer
         private System.Windows.Forms.ToolStripMenuItem detailstxtEditorToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem documentTemplateDesignerToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem bringEditorToFrontToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem helpToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem helpWithOptionsToolStripMenuItem;
         private System.Windows.Forms.ToolStripButton tsBtnOpen;
         private System.Windows.Forms.ToolStripButton tsBtnSave;
         private System.Windows.Forms.ToolStripButton tsBtnSaveAs;
