@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Windows.Forms;
 using ZalriRio;
 
@@ -8,7 +9,9 @@ namespace ChartViewerNET
     /// The "Measurements & Scoring" window (the first commit uses it but holds no such type; written for the
     /// gap): the charts to score and the scoring calipers of the shown chart with their measurements. The CSV,
     /// question-list, scoring-configuration and scoring-program steps are the viewer's own scoring-tool code of
-    /// the same names. ESS worksheets and scratch pads are not kept: the first commit names no file for them.
+    /// the same names. Below them, per exam of the session (the n-th exam, n from 0), an ESS worksheet kept as
+    /// <S>\Documents\ESSQ_<nnn>.xml (the workspace ESSReport reads) and a scratch pad kept as
+    /// <S>\Documents\ScoreSheet_<nnn>.xls (as the session report reads them), each a ZalriRio ESSWorksheet page.
     /// </summary>
     public class ScoringForm : ToolWindow
     {
@@ -21,8 +24,10 @@ namespace ChartViewerNET
             Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, RowHeadersVisible = false,
             AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill
         };
+        private readonly TabControl tcSheets = new TabControl { Dock = DockStyle.Bottom, Height = 420 };
+        private readonly List<ESSWorksheet> essWorksheets = new List<ESSWorksheet>(), scratchPads = new List<ESSWorksheet>();
 
-        public ScoringForm(ChartViewer viewer) : base("Measurements & Scoring", 520, 320)
+        public ScoringForm(ChartViewer viewer) : base("Measurements & Scoring", 640, 720)
         {
             this.viewer = viewer;
             dgv.Columns.Add("Question", "Question");
@@ -30,6 +35,10 @@ namespace ChartViewerNET
             dgv.Columns.Add("Measurement", "Measurement");
             Controls.Add(dgv);
             Controls.Add(lbCharts);
+            ToolStrip ts = new ToolStrip { Dock = DockStyle.Bottom, GripStyle = ToolStripGripStyle.Hidden };
+            ts.Items.Add("Print Worksheet", null, (s, e) => { if (tcSheets.SelectedTab is ESSWorksheet w) w.Print(); });
+            Controls.Add(tcSheets);
+            Controls.Add(ts);
         }
 
         public void ChartList_Add(string Chart) { lbCharts.Items.Add(Chart, true); }
@@ -79,11 +88,77 @@ namespace ChartViewerNET
         public void GenerateLTScoringConfig(bool ManualReview) { viewer.GenerateLTScoringConfig(ManualReview); }
         public void InvokeScoringProgram() { viewer.InvokeScoringProgram(); }
 
-        public void ClearAllSessionESSWorksheets() { }
-        public void ClearAllSessionScratchPads() { }
-        public void LoadAllSessionESSWorksheets() { }
-        public void LoadAllSessionScratchPads() { }
-        public void SaveAllSessionESSWorksheets() { }
-        public void SaveAllSessionScratchPads() { }
+        public void ClearAllSessionESSWorksheets() { Clear(essWorksheets); }
+        public void ClearAllSessionScratchPads() { Clear(scratchPads); }
+
+        private void Clear(List<ESSWorksheet> sheets)
+        {
+            foreach (ESSWorksheet w in sheets) { tcSheets.TabPages.Remove(w); w.Dispose(); }
+            sheets.Clear();
+        }
+
+        /// <summary>The session's exams as the chart tabs name them ("E1" of "E1/C2"), in the tabs' order.</summary>
+        private List<string> SessionExams()
+        {
+            List<string> exams = new List<string>();
+            if (SessionFolder == "") return exams;
+            foreach (TabPage tp in viewer.tcChartSelect.TabPages)
+            {
+                string exam = tp.Text.Split('/')[0];
+                if (!exams.Contains(exam)) exams.Add(exam);
+            }
+            return exams;
+        }
+
+        private string DocumentFile(string prefix, int exam, string extension)
+        {
+            return SessionFolder + "\\Documents\\" + prefix + exam.ToString("000") + extension;
+        }
+
+        /// <summary>A missing workspace file leaves the worksheet's empty template.</summary>
+        public void LoadAllSessionESSWorksheets()
+        {
+            List<string> exams = SessionExams();
+            for (int i = 0; i < exams.Count; i++)
+            {
+                ESSWorksheet w = new ESSWorksheet { Text = "ESS Worksheet " + exams[i], Tag = DocumentFile("ESSQ_", i, ".xml") };
+                w.LoadSpreadsheet();
+                if (File.Exists((string)w.Tag)) w.LoadESSWorkspace((string)w.Tag);
+                w.SynchronizeColumnCount();
+                essWorksheets.Add(w);
+                tcSheets.TabPages.Add(w);
+            }
+        }
+
+        public void LoadAllSessionScratchPads()
+        {
+            List<string> exams = SessionExams();
+            for (int i = 0; i < exams.Count; i++)
+            {
+                ESSWorksheet w = new ESSWorksheet { Text = "Scratch Pad " + exams[i], Tag = DocumentFile("ScoreSheet_", i, ".xls") };
+                w.LoadScratchPad((string)w.Tag);
+                scratchPads.Add(w);
+                tcSheets.TabPages.Add(w);
+            }
+        }
+
+        /// <summary>Each page is saved to the file it was loaded from, in the session it was loaded for.</summary>
+        public void SaveAllSessionESSWorksheets()
+        {
+            foreach (ESSWorksheet w in essWorksheets) w.SaveESSWorkspace(InDocuments(w));
+        }
+
+        public void SaveAllSessionScratchPads()
+        {
+            foreach (ESSWorksheet w in scratchPads) w.SaveScratchPad(InDocuments(w));
+        }
+
+        /// <summary>The page's file, its Documents folder made first.</summary>
+        private static string InDocuments(ESSWorksheet w)
+        {
+            string file = (string)w.Tag;
+            Directory.CreateDirectory(file.Remove(file.LastIndexOf('\\')));
+            return file;
+        }
     }
 }
