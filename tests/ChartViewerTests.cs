@@ -225,6 +225,31 @@ namespace SuiteTests
         }
 
         [Fact]
+        public void EssWorksheetAndScratchPadAreSavedOnExitAndComeBackWithTheSession()
+        {
+            string folder, name = NewSession(out folder);
+            var cv = Open(name);
+            cv.tsbMeasurements.PerformClick();
+            TabControl sheets = Find<TabControl>(cv.ScoringForm);
+            Assert.Equal(new[] { "ESS Worksheet E1", "Scratch Pad E1" }, sheets.TabPages.Cast<TabPage>().Select(t => t.Text));
+            Find<DataGridView>(sheets.TabPages[0]).Rows[3].Cells[2].Value = "2";      // C4: chart 1, Resp, question 1
+            Find<DataGridView>(sheets.TabPages[1]).Rows[0].Cells[0].Value = "R5 +2";  // A1
+            cv.Close();
+            Assert.Equal("2,,,", new System.Xml.XmlDocument { InnerXml = File.ReadAllText(folder + "\\Documents\\ESSQ_000.xml") }.SelectSingleNode("//chart1/resp").InnerText);
+            Assert.True(File.Exists(folder + "\\Documents\\ScoreSheet_000.xls"));
+
+            cv = Open(name);
+            try
+            {
+                cv.tsbMeasurements.PerformClick();
+                sheets = Find<TabControl>(cv.ScoringForm);
+                Assert.Equal("2", ((ESSWorksheet)sheets.TabPages[0]).workbook.Worksheets["Worksheet"].Cells["C4"].Text);
+                Assert.Equal("R5 +2", ((ESSWorksheet)sheets.TabPages[1]).workbook.Worksheets[0].Cells["A1"].Text);
+            }
+            finally { Done(cv, folder); }
+        }
+
+        [Fact]
         public void NoteIsDrawnAtTheDataCursorAndSavedWithTheChart()
         {
             string folder, name = NewSession(out folder);
