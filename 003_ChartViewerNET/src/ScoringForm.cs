@@ -88,8 +88,9 @@ namespace ChartViewerNET
         public void GenerateLTScoringConfig(bool ManualReview) { viewer.GenerateLTScoringConfig(ManualReview); }
         public void InvokeScoringProgram() { viewer.InvokeScoringProgram(); }
 
-        public void ClearAllSessionESSWorksheets() { Clear(essWorksheets); }
-        public void ClearAllSessionScratchPads() { Clear(scratchPads); }
+        /// <summary>What was typed is saved first, so hiding the window or opening another session keeps it.</summary>
+        public void ClearAllSessionESSWorksheets() { SaveAllSessionESSWorksheets(); Clear(essWorksheets); }
+        public void ClearAllSessionScratchPads() { SaveAllSessionScratchPads(); Clear(scratchPads); }
 
         private void Clear(List<ESSWorksheet> sheets)
         {
