@@ -179,6 +179,39 @@ namespace SuiteTests
         }
 
         [Fact]
+        public void AboutStartsTheAboutProgramFromTheRecordersFolderAndItPassesItsVersionCheck()
+        {
+            Start().GlobalSettings.Save();   // no camera question to hold the started recorder at its Load
+            Stop();
+            // The recorder as ./run starts it: it looks for the programs it starts in its own folder (the test host is not in bin/).
+            string bin = Path.GetDirectoryName(typeof(ChartRecorderTests).Assembly.Location);
+            var psi = new ProcessStartInfo("mono", "ChartRecorder.exe") { WorkingDirectory = bin, UseShellExecute = false };
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (Process p = Process.Start(psi))
+            {
+                // Help → About..., then the About window (shown only past its version check) is closed.
+                var about = Process.Start(new ProcessStartInfo("xdotool", "search --sync --onlyvisible --name ChartRecorder sleep 3 " +
+                    "mousemove --window %1 445 14 click 1 sleep 1 mousemove --window %1 487 38 click 1 " +
+                    "search --sync --name \"About Polygraph Pro Suite\" windowfocus --sync key Return") { UseShellExecute = false });
+                bool shown = about.WaitForExit(60000);
+                if (!shown) about.Kill();
+                p.Kill();
+                Assert.True(shown);
+                Assert.Equal(0, about.ExitCode);
+            }
+        }
+
+        [Fact]
+        public void FileExitClosesTheWindowAndTellsTheLauncher()
+        {
+            Start();
+            ((ToolStripMenuItem)Field("exitToolStripMenuItem1")).PerformClick();
+            Assert.True(rec.IsDisposed);
+            Assert.True(front->runDone);
+            rec = null;
+        }
+
+        [Fact]
         public void SimulationModeReplaysTheSimulationData()
         {
             Start();

@@ -936,10 +936,9 @@ namespace ChartRecorderNET
 
         public string GetLastChartFile()
         {
-            // The file found last in enumeration order is used, and enumeration order is not
-            // guaranteed to be sorted. If a file with the same name plus "X" exists, that file is
-            // returned instead.
-            IEnumerable<string> fileList = Directory.EnumerateFiles(SessionPath, "*.ltc");
+            // The file found last in name order (the newest chart) is used. If a file with the same
+            // name plus "X" exists, that file is returned instead.
+            IEnumerable<string> fileList = Directory.EnumerateFiles(SessionPath, "*.ltc").OrderBy(f => f);
 
             string sLb = "";
             foreach (string file_path in fileList)

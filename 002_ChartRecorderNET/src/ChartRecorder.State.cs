@@ -166,12 +166,13 @@ namespace ChartRecorderNET
         }
 
         /// <summary>
-        /// Hands the session and its last chart to ChartViewer as "session|E#/C#" (the viewer's chart
-        /// tab) in the launcher's viewer buffer, starting ChartViewer when it is not running.
+        /// Hands the session and its last saved chart to ChartViewer as "session|E#/C#" (the viewer's chart
+        /// tab; none before the first chart) in the launcher's viewer buffer, starting ChartViewer when it is not running.
         /// </summary>
         public unsafe void ViewSession()
         {
-            SetSharedText(FrontendVars->viewerBuffer, 1024, SessionName + "|E" + ExamNumber + "/C" + Math.Max(ChartNumber - 1, 1));
+            string last = Path.GetFileNameWithoutExtension(GetLastChartFile());   // <session>_E###C###
+            SetSharedText(FrontendVars->viewerBuffer, 1024, SessionName + "|" + (last.Length == 0 ? "" : "E" + int.Parse(last.Substring(last.Length - 7, 3)) + "/C" + int.Parse(last.Substring(last.Length - 3))));
             FrontendVars->viewerBufReady = true;
             if (FrontendVars->appViewer == 0)
             {

@@ -196,11 +196,11 @@ namespace ChartRecorderNET
         public void RunExternalApp(string appFile, string parameters)
         {
             // runs application that is in program directory
-            string temp_PathWithExe = Application.ExecutablePath.Replace('/', '\\');
-            // The executable's file name is cut at the last backslash, which leaves its folder.
-            // The companion app is then looked up in that same folder.
-            temp_PathWithExe = temp_PathWithExe.Substring(0, temp_PathWithExe.LastIndexOf("\\"));
-            temp_PathWithExe += "\\" + appFile;
+            string temp_PathWithExe = Application.ExecutablePath;
+            // The executable's file name is cut at the system's last separator, which leaves its folder.
+            // The companion app is then looked up in that same folder (Mono gives it the folder from this path).
+            temp_PathWithExe = temp_PathWithExe.Substring(0, temp_PathWithExe.LastIndexOf(Path.DirectorySeparatorChar));
+            temp_PathWithExe += Path.DirectorySeparatorChar + appFile;
 
 
             // A missing file is reported to the user with the full path it looked for, and nothing
