@@ -16,14 +16,14 @@ namespace SuiteTests
     {
         const string Exam = "R5|Did you take the money?|none|NO|NO|0|0|10|~C4|Before this year, did you ever lie?|none|NO|NO|0|0|10|~";
 
-        /// <summary>A session of the data root with two charts as the recorder saves them: 60 s of EDA, Resp1 and Cardio, questions R5 at 20 s and C4 at 40 s.</summary>
-        static string NewSession(out string folder)
+        /// <summary>A session of the data root with two (or more) charts as the recorder saves them: 60 s of EDA, Resp1 and Cardio, questions R5 at 20 s and C4 at 40 s.</summary>
+        static string NewSession(out string folder, int charts = 2)
         {
             string name = "CvTest" + Guid.NewGuid().ToString("N").Substring(0, 8);
             folder = Utilities.GetMyPolygraphProFolder() + "\\Sessions\\" + name;
             Directory.CreateDirectory(folder);
             var s = new SettingsData();
-            for (int c = 1; c <= 2; c++)
+            for (int c = 1; c <= charts; c++)
             {
                 var scd = new SingleChartDialog();
                 scd.MarkBeginChart(0, c.ToString(), "1", name, "Ann Examiner", "Bob Examinee", "1/2/2024", "10:00 AM", "Exam1", "1", "1", "1", "1", "1", "", "", "Device", false, s);
@@ -92,6 +92,7 @@ namespace SuiteTests
                 Assert.Equal("Bob Examinee", cv.Examinee);
                 cv.secInchToolStripMenuItem1.PerformClick();             // 5 sec/inch
                 Assert.True(cv.secInchToolStripMenuItem1.Checked);
+                Assert.Equal(55, cv.singleChartDialog.Chart.XAxes[0].Span, 3);      // 11 inches
                 cv.QuestionTabs.TriggerTabByName("C4");
                 Application.DoEvents();
                 Assert.Equal(40, cv.GetCurrentDataCursorTime(), 2);
@@ -164,15 +165,19 @@ namespace SuiteTests
             string pdfDir = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
             Directory.CreateDirectory(pdfDir);
             var before = Directory.GetFiles(pdfDir);
-            string folder, name = NewSession(out folder);
+            string folder, name = NewSession(out folder, 3);
+            Directory.CreateDirectory(folder + "\\Documents");
+            File.WriteAllText(folder + "\\Documents\\Notes.rtf", @"{\rtf1\ansi Examinee arrived on time.\par}");
             var cv = Open(name);
             try
             {
                 cv.toolStripButton8.PerformClick();
                 var tree = Find<TreeView>(cv.PrintingForm);
                 TreeNode exam = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Exam 1");
+                Assert.Equal(new[] { "Exam1", "Chart 1", "Chart 2", "Chart 3" }, exam.Nodes.Cast<TreeNode>().Select(n => n.Text));
                 exam.Nodes[1].Checked = true;                             // the first chart (node 0 is the exam file)
-                Assert.Single(cv.PrintingForm.GetFilesToPrint());
+                tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Documents").Nodes.Cast<TreeNode>().Single(n => n.Text == "Notes.rtf").Checked = true;
+                Assert.Equal(2, cv.PrintingForm.GetFilesToPrint().Count);
                 cv.PrintingForm.Controls.Cast<Control>().OfType<Button>().Single(b => b.Text == "OK").PerformClick();
                 string pdf = null;
                 for (int i = 0; i < 300 && pdf == null; i++, System.Threading.Thread.Sleep(200))
@@ -241,6 +246,53 @@ namespace SuiteTests
                 Assert.Equal(cv.GetCurrentDataCursorTime(), note.X, 3);
                 cv.SaveSelectedChart("E1/C1");
                 Assert.Contains("Examinee moved", File.ReadAllText(folder + "\\" + name + "_E001C001.ltcX"));
+            }
+            finally { Done(cv, folder); }
+        }
+
+        [Fact]
+        public void ProgramOptionsApplyToTheShownChart()
+        {
+            string folder, name = NewSession(out folder);
+            var cv = Open(name);
+            try
+            {
+                cv.tsbOptions.PerformClick();
+                var shown = (CheckBox)cv.GlobalOptions.Controls.Find("cvShowResp1", true).Single();
+                for (int i = 0; i < 200 && !shown.Checked; i++, System.Threading.Thread.Sleep(25)) Application.DoEvents();   // its one-shot fills it
+                shown.Checked = false;
+                ((Button)cv.GlobalOptions.Controls.Find("btnApply", true).Single()).PerformClick();
+                Assert.False(cv.singleChartDialog.Chart.Channels["Resp1"].Visible);
+                cv.CopyOutGlobalSettings();                                // as the autosave on exit does
+                Assert.False(cv.GlobalSettings.CvShowResp1);
+            }
+            finally
+            {
+                cv.ShowR1 = true;                                          // the setting saved on exit
+                Done(cv, folder);
+            }
+        }
+
+        [Fact]
+        public void ManualScoreIsSavedIntoTheCaliperAndTheMeasurements()
+        {
+            string folder, name = NewSession(out folder);
+            var cv = Open(name);
+            try
+            {
+                cv.tsbShowHideScoringTool.PerformClick();
+                Application.DoEvents();
+                MeasurementCaliper eda = cv.GetMeasurementCaliper("R5", "EDA");
+                eda.menuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "ASSIGN MANUAL SCORE").PerformClick();
+                Assert.True(cv.CellArtifact.Visible);
+                string measured = cv.CellArtifact.ActualMeasurement;
+                cv.CellArtifact.ArtifactReason = "Movement";
+                cv.CellArtifact.AdjustedMeasurement = 0.25;
+                Find<Button>(cv.CellArtifact).Parent.Controls.Cast<Control>().OfType<Button>().Single(b => b.Text == "Apply").PerformClick();
+                Assert.Equal(MeasurementCaliper.CALIPER_MODE_MANUAL, eda.GetStatus());
+                Assert.Equal(measured + "\\Movement\\0.25", eda.GetText());
+                cv.CreateCSVFile("E1/C1");
+                Assert.Contains("\"R5\",\"" + measured + "\\Movement\\0.25\"", File.ReadAllText(folder + "\\E1_C1_Measurements.csv"));
             }
             finally { Done(cv, folder); }
         }

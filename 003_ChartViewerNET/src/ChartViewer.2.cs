@@ -636,7 +636,7 @@ namespace ChartViewerNET
                 {
                     // The scoring CSV is updated and the grid hidden before the chart is saved, so
                     // the save does not capture the grid's state.
-                    ScoringForm.UpdateCSVFile();
+                    ScoringForm.CreateCSVFile(LastSessionLoaded);
 
                     ScoringForm.HideMeasurementGrid();
                 }

@@ -765,7 +765,7 @@ namespace ChartViewerNET
 			PushDeltaXCaliperSettings();
 			ClearAllSecInchCheckMarks();
 			secInchToolStripMenuItem3.Checked = true;
-			singleChartDialog.SetChartTimeScale(10);
+			singleChartDialog.SetChartTimeScale(10.0);
 			GlobalSettings.XAxisScaleFactor = 10.0;
 			singleChartDialog.StopScrolling();
 			PopDeltaXCaliperSettings();
@@ -784,7 +784,7 @@ namespace ChartViewerNET
 		{
 			PushDeltaXCaliperSettings();
 			ClearAllSecInchCheckMarks();
-			singleChartDialog.SetChartTimeScale(5);
+			singleChartDialog.SetChartTimeScale(5.0);
 			GlobalSettings.XAxisScaleFactor = 5.0;
 			secInchToolStripMenuItem1.Checked = true;
 			singleChartDialog.StopScrolling();
@@ -804,7 +804,7 @@ namespace ChartViewerNET
 		{
 			PushDeltaXCaliperSettings();
 			ClearAllSecInchCheckMarks();
-			singleChartDialog.SetChartTimeScale(10);
+			singleChartDialog.SetChartTimeScale(10.0);
 			GlobalSettings.XAxisScaleFactor = 10.0;
 			secInchToolStripMenuItem3.Checked = true;
 			singleChartDialog.StopScrolling();

@@ -272,6 +272,7 @@ namespace ChartViewerNET
             ScoringForm = new ScoringForm(this);
             VideoPlayback = new VideoPlayback();
             CellArtifact = new CellArtifact();
+            CellArtifact.ApplyChanges += CellArtifact_ApplyChanges;
             TraceOptionsForm.Visible = false;
 
             GlobalOptions = new GlobalOptionsForm();
@@ -301,8 +302,23 @@ namespace ChartViewerNET
             ChartDataEdited = true;
         }
 
+        /// <summary>
+        /// The manual score set in CellArtifact goes into its caliper as "measurement\reason\adjusted", the text
+        /// that DoManualScore splits and the grid and the measurements CSV show.
+        /// </summary>
+        private void CellArtifact_ApplyChanges(object sender, EventArgs e)
+        {
+            MeasurementCaliper cal = GetMeasurementCaliper(CellArtifact.QuestionLabel, CellArtifact.ChannelName);
+            if (cal == null) return;
+            cal.SetStatus(MeasurementCaliper.CALIPER_MODE_MANUAL);
+            cal.m_ManualMeasurement = CellArtifact.ActualMeasurement + "\\" + CellArtifact.ArtifactReason + "\\" + CellArtifact.AdjustedMeasurement.ToString("F2");
+            cal.SetText(cal.m_ManualMeasurement);
+            SelectCellUpdateProgramState(CellArtifact.RowNum, CellArtifact.ColNum);
+        }
+
         private void GlobalOptions_ApplySettings(object sender, EventArgs e)
         {
+            CopyInGlobalSettings();
             ImplementConfigurationChanges();
             ImplementGlobalSettings();
             GlobalSettings.Save();

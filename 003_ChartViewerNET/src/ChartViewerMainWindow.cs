@@ -33,7 +33,7 @@ namespace ChartViewerNET
         {
             PushDeltaXCaliperSettings();
             ClearAllSecInchCheckMarks();
-            singleChartDialog.SetChartTimeScale(15);
+            singleChartDialog.SetChartTimeScale(15.0);
             GlobalSettings.XAxisScaleFactor = 15;
             secInchToolStripMenuItem5.Checked = true;
             singleChartDialog.StopScrolling();
@@ -45,7 +45,7 @@ namespace ChartViewerNET
         {
             PushDeltaXCaliperSettings();
             ClearAllSecInchCheckMarks();
-            singleChartDialog.SetChartTimeScale(20);
+            singleChartDialog.SetChartTimeScale(20.0);
             GlobalSettings.XAxisScaleFactor = 20;
             secInchToolStripMenuItem6.Checked = true;
             singleChartDialog.StopScrolling();
@@ -57,7 +57,7 @@ namespace ChartViewerNET
         {
             PushDeltaXCaliperSettings();
             ClearAllSecInchCheckMarks();
-            singleChartDialog.SetChartTimeScale(25);
+            singleChartDialog.SetChartTimeScale(25.0);
             GlobalSettings.XAxisScaleFactor = 25;
             secInchToolStripMenuItem7.Checked = true;
             singleChartDialog.StopScrolling();
@@ -69,7 +69,7 @@ namespace ChartViewerNET
         {
             PushDeltaXCaliperSettings();
             ClearAllSecInchCheckMarks();
-            singleChartDialog.SetChartTimeScale(30);
+            singleChartDialog.SetChartTimeScale(30.0);
             GlobalSettings.XAxisScaleFactor = 30;
             secInchToolStripMenuItem8.Checked = true;
             singleChartDialog.StopScrolling();
@@ -80,7 +80,7 @@ namespace ChartViewerNET
         {
             PushDeltaXCaliperSettings();
             ClearAllSecInchCheckMarks();
-            singleChartDialog.SetChartTimeScale(35);
+            singleChartDialog.SetChartTimeScale(35.0);
             GlobalSettings.XAxisScaleFactor = 35;
             secInchToolStripMenuItem9.Checked = true;
             singleChartDialog.StopScrolling();
@@ -91,7 +91,7 @@ namespace ChartViewerNET
         {
             PushDeltaXCaliperSettings();
             ClearAllSecInchCheckMarks();
-            singleChartDialog.SetChartTimeScale(40);
+            singleChartDialog.SetChartTimeScale(40.0);
             GlobalSettings.XAxisScaleFactor = 40;
             secInchToolStripMenuItem10.Checked = true;
             singleChartDialog.StopScrolling();
@@ -102,7 +102,7 @@ namespace ChartViewerNET
         {
             PushDeltaXCaliperSettings();
             ClearAllSecInchCheckMarks();
-            singleChartDialog.SetChartTimeScale(45);
+            singleChartDialog.SetChartTimeScale(45.0);
             GlobalSettings.XAxisScaleFactor = 45;
             secInchToolStripMenuItem11.Checked = true;
             singleChartDialog.StopScrolling();
@@ -113,7 +113,7 @@ namespace ChartViewerNET
         {
             PushDeltaXCaliperSettings();
             ClearAllSecInchCheckMarks();
-            singleChartDialog.SetChartTimeScale(50);
+            singleChartDialog.SetChartTimeScale(50.0);
             GlobalSettings.XAxisScaleFactor = 50;
             secInchToolStripMenuItem12.Checked = true;
             singleChartDialog.StopScrolling();
@@ -126,7 +126,7 @@ namespace ChartViewerNET
             ClearAllSecInchCheckMarks();
             // -1 is the value used throughout for the compressed full chart view, in both the
             // dialog and GlobalSettings.
-            singleChartDialog.SetChartTimeScale(-1);
+            singleChartDialog.SetChartTimeScale(-1.0);
             GlobalSettings.XAxisScaleFactor = -1;
             compressedFullChartViewToolStripMenuItem.Checked = true;
             singleChartDialog.StopScrolling();

@@ -155,20 +155,45 @@ namespace ChartViewerNET
         }
     }
 
-    /// <summary>Shows a caliper's measurement and artifact reason for a manual score (the viewer applies no change made here).</summary>
+    /// <summary>
+    /// The manual score of one caliper: shows its measurement and lets the examiner set the artifact reason and
+    /// the adjusted measurement; Apply raises ApplyChanges, on which the viewer saves them into the caliper.
+    /// </summary>
     public class CellArtifact : ToolWindow
     {
         public int RowNum, ColNum;
-        public string QuestionLabel = "", ChannelName = "", ArtifactReason = "", ActualMeasurement = "";
-        public double AdjustedMeasurement;
-        private readonly Label lbText = new Label { Dock = DockStyle.Fill };
+        public string QuestionLabel = "", ChannelName = "", ActualMeasurement = "";
+        public event EventHandler ApplyChanges;
+        private readonly Label lbText = new Label { Dock = DockStyle.Top, Height = 32 };
+        private readonly TextBox tbReason = new TextBox { Dock = DockStyle.Top, TabIndex = 0 };
+        private readonly TextBox tbAdjusted = new TextBox { Dock = DockStyle.Top, TabIndex = 1 };
 
-        public CellArtifact() : base("Manual Score", 300, 90)
+        public CellArtifact() : base("Manual Score", 300, 150)
         {
+            Button apply = new Button { Text = "Apply", Dock = DockStyle.Right };
+            Button cancel = new Button { Text = "Cancel", Dock = DockStyle.Right };
+            Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 28 };
+            buttons.Controls.Add(apply);
+            buttons.Controls.Add(cancel);
+            Controls.Add(tbAdjusted);
+            Controls.Add(new Label { Text = "Adjusted measurement:", Dock = DockStyle.Top, Height = 18 });
+            Controls.Add(tbReason);
+            Controls.Add(new Label { Text = "Artifact reason:", Dock = DockStyle.Top, Height = 18 });
             Controls.Add(lbText);
-            VisibleChanged += (s, e) => lbText.Text = QuestionLabel + " " + ChannelName + "\r\nMeasurement: " + ActualMeasurement
-                + "\r\nArtifact: " + ArtifactReason + "\r\nScore: " + AdjustedMeasurement.ToString("F2");
+            Controls.Add(buttons);
+            VisibleChanged += (s, e) => lbText.Text = QuestionLabel + " " + ChannelName + "\r\nMeasurement: " + ActualMeasurement;
+            cancel.Click += (s, e) => Hide();
+            apply.Click += (s, e) =>
+            {
+                double v;
+                if (!double.TryParse(tbAdjusted.Text, out v)) return;
+                Hide();
+                ApplyChanges?.Invoke(this, EventArgs.Empty);
+            };
         }
+
+        public string ArtifactReason { get { return tbReason.Text.Trim(); } set { tbReason.Text = value; } }
+        public double AdjustedMeasurement { get { return Convert.ToDouble(tbAdjusted.Text); } set { tbAdjusted.Text = value.ToString("F2"); } }
     }
 
     /// <summary>

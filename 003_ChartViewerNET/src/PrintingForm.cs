@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Common;
 using System.IO;
+using System.Linq;
 using MultiLang;
 using ChartViewerNET.Properties;
 
@@ -181,9 +182,9 @@ namespace ChartViewerNET
                 //
                 // use legacy file name format
                 //
-                foreach (string ChartFileName in Directory.EnumerateFiles(SessionFolder, SessionName + "_E*.ltc"))
+                foreach (string ChartFileName in Directory.EnumerateFiles(SessionFolder, SessionName + "_E*.ltc").OrderBy(f => f))
                 {
-                    // ".ltc" in this pattern also matches ".ltcX" files.
+                    // ".ltc" in this pattern also matches ".ltcX" files; taken in name order, as Windows lists them.
                     FileList.Add(ChartFileName);
                 }//foreach
             }//legacy
@@ -205,9 +206,9 @@ namespace ChartViewerNET
             tvMain.Nodes.Add(DocumentsNode);
             foreach (string FileName in DocumentsList)
             {
-                // Strips everything through the last "\Documents\" (11 characters), matched in any
-                // case, and keeps the file name's own case. Only top-level files are listed.
-                string NodeName = FileName.Substring(FileName.ToUpper().LastIndexOf("\\DOCUMENTS\\") + 11);
+                // Keeps the file name in its own case (Mono's returned paths are joined with '/'). Only
+                // top-level files are listed.
+                string NodeName = Path.GetFileName(FileName);
                 DocumentsNode.Nodes.Add(NodeName);
             }//foreach document
 

@@ -345,7 +345,7 @@ namespace ChartViewerNET
 				// hidden so they are not kept with the saved chart.
 				if (IsAllMeasurementsAccepted())
 				{
-					UpdateCSVFile();
+					CreateCSVFile(TabName);
 				}
 				if (m_MeasurementGrid != null)
 				{
