@@ -107,7 +107,7 @@ namespace SuiteTests
                 Assert.True(recording);
                 Assert.True(sound);
             }
-            Assert.True(Directory.Exists(Path.Combine(session, "biometrics")));
+            Assert.True(Directory.Exists(Path.Combine(session, "Biometrics")));
             Assert.True(File.Exists(Path.Combine(session, "Case8.wma")));
             Directory.Delete(Path.GetDirectoryName(session), true);
         }

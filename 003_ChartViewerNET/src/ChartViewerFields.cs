@@ -266,6 +266,7 @@ namespace ChartViewerNET
             PDDExportForm.BeginExporting += (s, e) => PDDExportFormInvoked();
             VitalStatistics = new ChartVitalStatistics();
             ExamineeImageSelector = new ExamineeImageSelector();
+            ExamineeImageSelector.ApplyChanges += ExamineeImageSelector_ApplyChanges;
             CaliperForm = new CaliperForm(singleChartDialog, GlobalSettings);
             CaliperForm.Location = new Point(GlobalSettings.CvCaliperX, GlobalSettings.CvCaliperY);
             CaliperForm.Size = new Size(GlobalSettings.CvCaliperWidth, GlobalSettings.CvCaliperHeight);
@@ -300,6 +301,15 @@ namespace ChartViewerNET
             singleChartDialog.DrawText(singleChartDialog.NoteEditor.Text, GlobalSettings.CvoAnnotationTextColor, t, singleChartDialog.NoteEditor.YReference,
                                        StringAlignment.Near, "AnnotationNote", 12, 0, true, true, "Base", false);
             ChartDataEdited = true;
+        }
+
+        /// <summary>The photo chosen in the examinee image selector becomes Biometrics\subject_photo.bmp, the one the chart shows.</summary>
+        private void ExamineeImageSelector_ApplyChanges(object sender, EventArgs e)
+        {
+            if (ExamineeImageSelector.SelectedFile == null) return;
+            using (System.IO.Stream file = System.IO.File.Create(SessionFolder + "\\Biometrics\\subject_photo.bmp"))
+                ExamineeImageSelector.SelectedImage.Save(file, System.Drawing.Imaging.ImageFormat.Bmp);
+            singleChartDialog.UpdateBiometrics(SessionFolder, GlobalSettings.CvoShowBiometrics);
         }
 
         /// <summary>

@@ -454,10 +454,10 @@ namespace ChartViewerNET
             }
 
             string filepath = SessionFolder + "\\" + vItem.VideoFile;
-            // The path is trimmed and upper-cased before comparing with LastVideoLoaded, so a
-            // change in case alone does not reload the same file.
-            filepath = filepath.Trim().ToUpper();
-            if (filepath != LastVideoLoaded)
+            // The path, trimmed and upper-cased, is the key compared with LastVideoLoaded, so a
+            // change in case alone does not reload the same file; the file is tested and loaded as written.
+            string key = filepath.Trim().ToUpper();
+            if (key != LastVideoLoaded)
             {
                 if (File.Exists(filepath))
                 {
@@ -472,7 +472,7 @@ namespace ChartViewerNET
 
                 // LastVideoLoaded is set even when the file is missing, so the load is not retried
                 // on every tick.
-                LastVideoLoaded = filepath;
+                LastVideoLoaded = key;
 
                 VideoHoldoff = 5;
                 VideoSeekRequired = true;

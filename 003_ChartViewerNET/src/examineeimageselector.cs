@@ -65,10 +65,11 @@ namespace ChartViewerNET {
                 cur = txtDirectory + @"\subject_photo.bmp";
             if(!File.Exists(cur)) {
                 pbSelected.Image = null;
+                Visible = true;
                 return;
             }
             //To load the image without locking the file: if we don't do a deep´ copy, then the file will be locked 
-            Bitmap bmOrg = (Bitmap)Image.FromFile(cur);
+            Bitmap bmOrg = (Bitmap)Image.FromStream(new MemoryStream(File.ReadAllBytes(cur)));
             // The copy must be made before bmOrg is disposed; it holds its own pixels once made.
             Bitmap bmCopy = new Bitmap(bmOrg);
             pbSelected.Image = bmCopy;
@@ -106,7 +107,7 @@ namespace ChartViewerNET {
             foreach (string fileName in images) { 
                 var pic = new PictureBox {
                     ClientSize = new Size(ThumbWidth, ThumbHeight),
-                    Image = new Bitmap(fileName),
+                    Image = new Bitmap(new MemoryStream(File.ReadAllBytes(fileName))),
                     SizeMode = PictureBoxSizeMode.Zoom
                 };
                 pic.DoubleClick += Pic_DoubleClick;
@@ -134,7 +135,7 @@ namespace ChartViewerNET {
             }
             //Set the new file to be the selected image, full size
             pbSelected.Tag = fileName;
-            Bitmap bmOrg = (Bitmap)Image.FromFile(fileName);
+            Bitmap bmOrg = (Bitmap)Image.FromStream(new MemoryStream(File.ReadAllBytes(fileName)));
             Bitmap bmCopy = new Bitmap(bmOrg);
             pbSelected.Image = bmCopy;
             bmOrg.Dispose();

@@ -59,14 +59,14 @@ namespace ZalriRio
                     if (annotation.Name.ToUpper().Trim() == "VIDEOSTART")
                     {
                         v = new VideoItem();
-                        string AText = annotation.Text.ToUpper().Trim();
+                        string AText = annotation.Text.Trim();      // the file name keeps its case (file names are case-sensitive here)
                         if (AText.ToUpper().Contains(".WMV"))
                         {
                             // With ".WMV " present, x lands just past the space after the
                             // extension: Parts[0] is the file name including ".WMV" and Parts[1]
                             // the offset text. Example: "CLIP.WMV 12.5" gives x = 9, Parts[0] =
                             // "CLIP.WMV", Parts[1] = "12.5".
-                            x = AText.LastIndexOf(".WMV ") + 5;
+                            x = AText.ToUpper().LastIndexOf(".WMV ") + 5;
                             Parts[0] = AText.Substring(0, x - 1);
                             Parts[1] = AText.Substring(x);
                         }

@@ -695,10 +695,10 @@ namespace ZalriRio
                     if (file.ToUpper().EndsWith(".JPG"))
                     {
                         //load the JPEG image, convert to 24BPP bitmap, save it to the path
-                        Bitmap old_b = (Bitmap)System.Drawing.Image.FromFile(file);
+                        Bitmap old_b = (Bitmap)System.Drawing.Image.FromStream(new MemoryStream(File.ReadAllBytes(file)));
                         Bitmap new_b = new Bitmap(old_b.Width, old_b.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
                         System.Drawing.Graphics.FromImage(new_b).DrawImageUnscaled(old_b, 0, 0);
-                        new_b.Save(path + "\\subject_photo.bmp", System.Drawing.Imaging.ImageFormat.Bmp);
+                        using (Stream s = File.Create(path + "\\subject_photo.bmp")) new_b.Save(s, System.Drawing.Imaging.ImageFormat.Bmp);
                         old_b.Dispose();
                         new_b.Dispose();
 
@@ -935,7 +935,7 @@ namespace ZalriRio
             {
                 // The image is copied and the loaded original disposed, so the file is not left
                 // locked by Image.FromFile.
-                Bitmap b1 = (Bitmap)System.Drawing.Image.FromFile(FileName);
+                Bitmap b1 = (Bitmap)System.Drawing.Image.FromStream(new MemoryStream(File.ReadAllBytes(FileName)));
                 b_src = new Bitmap(b1);
                 b1.Dispose();
             }

@@ -377,7 +377,7 @@ namespace MultivideoWindow
                {
                   dictationSlash = "";
                }
-               String subDir = argSessionFolder + dictationSlash + "biometrics";
+               String subDir = argSessionFolder + dictationSlash + "Biometrics";
                if (!Directory.Exists(subDir))
                {
                   Directory.CreateDirectory(subDir);
@@ -1570,15 +1570,15 @@ namespace MultivideoWindow
              {
                  folderSlash = "\\";
              }
-             String subDir = SnapshotFolder + folderSlash + "biometrics";
+             String subDir = SnapshotFolder + folderSlash + "Biometrics";
              if (!Directory.Exists(subDir))
              {
                  Directory.CreateDirectory(subDir);
              }
 
-             // The path is <SnapshotFolder>\biometrics\<SnapshotPrefix><count>.jpg. The count is
+             // The path is <SnapshotFolder>\Biometrics\<SnapshotPrefix><count>.jpg. The count is
              // not padded and goes up on every shot, including shots that fail to save.
-             string fNameCompile = SnapshotFolder + folderSlash + @"biometrics\" + SnapshotPrefix + SnapshotCount + ".jpg";
+             string fNameCompile = SnapshotFolder + folderSlash + @"Biometrics\" + SnapshotPrefix + SnapshotCount + ".jpg";
              switch (SnapshotCameraSelect)
              {
                  case 0:      // Take a full video snapshot
