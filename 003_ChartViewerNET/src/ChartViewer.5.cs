@@ -453,10 +453,10 @@ namespace ChartViewerNET
             }
             else if (C == MeasurementCaliper.CALIPER_MODE_IGNORE)
             {
-                // The caliper text of an ignored cell is split on backslash as measurement\reason.
-                // For example, "3.25\None" gives ActualMeasurement "3.25" and ArtifactReason
-                // "None". At least two parts are required.
-                string[] T = cal.GetText().Split('\\');
+                // An ignored cell reads measurement\reason as the grid and the CSV show it (its
+                // caliper text keeps no reason). For example, "3.25\None" gives ActualMeasurement
+                // "3.25" and ArtifactReason "None".
+                string[] T = (cal.GetMeasurement().ToString("F2") + "\\None").Split('\\');
                 CellArtifact.ArtifactReason = T[1].Trim();
                 CellArtifact.ActualMeasurement = T[0].Trim();
                 // An ignored cell is scored as 0.0 regardless of its measured value.
