@@ -266,12 +266,14 @@ namespace ChartViewerNET
             PDDExportForm.BeginExporting += (s, e) => PDDExportFormInvoked();
             VitalStatistics = new ChartVitalStatistics();
             ExamineeImageSelector = new ExamineeImageSelector();
+            ExamineeImageSelector.ApplyChanges += ExamineeImageSelector_ApplyChanges;
             CaliperForm = new CaliperForm(singleChartDialog, GlobalSettings);
             CaliperForm.Location = new Point(GlobalSettings.CvCaliperX, GlobalSettings.CvCaliperY);
             CaliperForm.Size = new Size(GlobalSettings.CvCaliperWidth, GlobalSettings.CvCaliperHeight);
             ScoringForm = new ScoringForm(this);
             VideoPlayback = new VideoPlayback();
             CellArtifact = new CellArtifact();
+            CellArtifact.ApplyChanges += CellArtifact_ApplyChanges;
             TraceOptionsForm.Visible = false;
 
             GlobalOptions = new GlobalOptionsForm();
@@ -301,8 +303,32 @@ namespace ChartViewerNET
             ChartDataEdited = true;
         }
 
+        /// <summary>The photo chosen in the examinee image selector becomes Biometrics\subject_photo.bmp, the one the chart shows.</summary>
+        private void ExamineeImageSelector_ApplyChanges(object sender, EventArgs e)
+        {
+            if (ExamineeImageSelector.SelectedFile == null) return;
+            using (System.IO.Stream file = System.IO.File.Create(SessionFolder + "\\Biometrics\\subject_photo.bmp"))
+                ExamineeImageSelector.SelectedImage.Save(file, System.Drawing.Imaging.ImageFormat.Bmp);
+            singleChartDialog.UpdateBiometrics(SessionFolder, GlobalSettings.CvoShowBiometrics);
+        }
+
+        /// <summary>
+        /// The manual score set in CellArtifact goes into its caliper as "measurement\reason\adjusted", the text
+        /// that DoManualScore splits and the grid and the measurements CSV show.
+        /// </summary>
+        private void CellArtifact_ApplyChanges(object sender, EventArgs e)
+        {
+            MeasurementCaliper cal = GetMeasurementCaliper(CellArtifact.QuestionLabel, CellArtifact.ChannelName);
+            if (cal == null) return;
+            cal.SetStatus(MeasurementCaliper.CALIPER_MODE_MANUAL);
+            cal.m_ManualMeasurement = CellArtifact.ActualMeasurement + "\\" + CellArtifact.ArtifactReason + "\\" + CellArtifact.AdjustedMeasurement.ToString("F2");
+            cal.SetText(cal.m_ManualMeasurement);
+            SelectCellUpdateProgramState(CellArtifact.RowNum, CellArtifact.ColNum);
+        }
+
         private void GlobalOptions_ApplySettings(object sender, EventArgs e)
         {
+            CopyInGlobalSettings();
             ImplementConfigurationChanges();
             ImplementGlobalSettings();
             GlobalSettings.Save();
