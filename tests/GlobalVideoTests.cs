@@ -42,7 +42,7 @@ namespace SuiteTests
             string config() => Directory.GetFiles(home, "user.config", SearchOption.AllDirectories).FirstOrDefault();
             using (Process p = Start(home, "\"" + session + "\" first"))
             {
-                WaitFor(() => config() != null);
+                WaitFor(() => config() != null && File.ReadAllText(config()).Contains("</configuration>"));   // written whole
                 p.Kill();
                 p.WaitForExit();
                 *shared = default(CSharedMemory.videoSharedVariables);   // as after the window has closed

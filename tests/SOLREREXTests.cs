@@ -162,7 +162,7 @@ namespace SuiteTests
             timer.Tick += (s, e) =>   // the examiner presses Print in the print dialog
             {
                 foreach (Form open in Application.OpenForms)
-                    if (open != f && open.AcceptButton != null) { timer.Stop(); open.AcceptButton.PerformClick(); return; }
+                    if (open != f && open.Modal && open.AcceptButton != null) { timer.Stop(); open.AcceptButton.PerformClick(); return; }
             };
             timer.Start();
             Call(f, "toolStripButtonPrint_Click", f, EventArgs.Empty);
