@@ -239,6 +239,8 @@ namespace SuiteTests
             Assert.Equal(new[] { "ESS Worksheet E1", "Scratch Pad E1" }, sheets.TabPages.Cast<TabPage>().Select(t => t.Text));
             Find<DataGridView>(sheets.TabPages[0]).Rows[3].Cells[2].Value = "2";      // C4: chart 1, Resp, question 1
             Find<DataGridView>(sheets.TabPages[1]).Rows[0].Cells[0].Value = "R5 +2";  // A1
+            cv.tsbMeasurements.PerformClick();   // hidden and shown again: the pages are saved, then reloaded
+            cv.tsbMeasurements.PerformClick();
             cv.Close();
             Assert.Equal("2,,,", new System.Xml.XmlDocument { InnerXml = File.ReadAllText(folder + "\\Documents\\ESSQ_000.xml") }.SelectSingleNode("//chart1/resp").InnerText);
             Assert.True(File.Exists(folder + "\\Documents\\ScoreSheet_000.xls"));
