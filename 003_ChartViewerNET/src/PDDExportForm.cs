@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
+using System.Linq;
 using MultiLang;
 using ChartViewerNET.Properties;
 
@@ -161,10 +162,10 @@ namespace ChartViewerNET
                 //
                 // use legacy file name format
                 //
-                foreach (string ChartFileName in Directory.EnumerateFiles(SessionFolder, SessionName + "_E*.ltc"))
+                foreach (string ChartFileName in Directory.EnumerateFiles(SessionFolder, SessionName + "_E*.ltc").OrderBy(f => f))
                 {
                     // A three-character extension like ".ltc" in this pattern also matches
-                    // ".ltcX", so both copies of one chart can be listed.
+                    // ".ltcX", so both copies of one chart can be listed. Taken in name order, as Windows lists them.
                     FileList.Add(ChartFileName);
                 }//foreach
             }//legacy
