@@ -151,6 +151,17 @@ namespace SuiteTests
             string pdf = null;
             for (int i = 0; i < 300 && pdf == null; i++) { Thread.Sleep(200); pdf = Directory.GetFiles(pdfDir).Except(before).FirstOrDefault(); }
             Assert.NotNull(pdf);
+            for (long size = -1; size != new FileInfo(pdf).Length; Thread.Sleep(500)) size = new FileInfo(pdf).Length;
+            string png = Path.GetTempFileName();
+            Process.Start("pdftoppm", "-r 50 -png -singlefile \"" + pdf + "\" \"" + png + "\"").WaitForExit();
+            using (var page = new System.Drawing.Bitmap(png + ".png"))
+            {
+                // The chart fills the page inside its quarter-inch margins (12 pixels at 50 dpi), down to its time scale.
+                Func<int, int, float> at = (x, y) => page.GetPixel(x, y).GetBrightness();
+                Assert.DoesNotContain(Enumerable.Range(0, page.Width * page.Height).Where(i => i % page.Width >= page.Width - 12 || i / page.Width >= page.Height - 12),
+                    i => at(i % page.Width, i / page.Width) < 0.98f);
+                Assert.Contains(Enumerable.Range(0, page.Width * 18), i => at(i % page.Width, page.Height - 30 + i / page.Width) < 0.5f);
+            }
         }
 
         [Fact]

@@ -239,11 +239,19 @@ namespace SuiteTests
             Assert.Equal(new[] { "ESS Worksheet E1", "Scratch Pad E1" }, sheets.TabPages.Cast<TabPage>().Select(t => t.Text));
             Find<DataGridView>(sheets.TabPages[0]).Rows[3].Cells[2].Value = "2";      // C4: chart 1, Resp, question 1
             Find<DataGridView>(sheets.TabPages[1]).Rows[0].Cells[0].Value = "R5 +2";  // A1
+            ESSWorksheet ess = (ESSWorksheet)sheets.TabPages[0];
+            ess.Controls.OfType<ToolStrip>().Single().Items.OfType<ToolStripComboBox>().Single().SelectedItem = "3Q Event Specific";
+            Assert.False(ess.workbook.Worksheets["Worksheet"].Cells["E:E"].Hidden);   // a third question column
             cv.tsbMeasurements.PerformClick();   // hidden and shown again: the pages are saved, then reloaded
             cv.tsbMeasurements.PerformClick();
             cv.Close();
             Assert.Equal("2,,,", new System.Xml.XmlDocument { InnerXml = File.ReadAllText(folder + "\\Documents\\ESSQ_000.xml") }.SelectSingleNode("//chart1/resp").InnerText);
             Assert.True(File.Exists(folder + "\\Documents\\ScoreSheet_000.xls"));
+            // ESSReport shows the chosen test type's report sheet with the session's details.
+            new Lorronix.DetailsTXT.DetailsTXT { SessionName = name, Examinee = "Bob Examinee", Examiner = "Ann Examiner", ModifyDate = "2024/01/02 10:00" }.Save(folder + "\\Details.txt");
+            var report = ESSReportTests.Report(folder + "\\Documents\\ESSQ_000.xml", folder, name + "-ESSReport._000.xls");
+            Assert.Equal(report.GetSheetIndex("3Q Event Specific"), report.ActiveSheetIndex);
+            Assert.Equal(name, report.GetSheet("3Q Event Specific").GetRow(5).GetCell(3).StringCellValue);   // D6
 
             cv = Open(name);
             try

@@ -32,21 +32,14 @@ namespace SuiteTests
             using (var f = File.Create(file)) new XmlSerializer(typeof(ESSWorkspace)).Serialize(f, ws);
         }
 
-        [Fact]
-        public void ReportHoldsTheWorkspaceAndSessionValues()
+        /// <summary>ESSReport started as its users start it, with Windows-style paths (MONO_IOMAP=all maps them), on the
+        /// workspace and session; the report it saves in the session's Documents, or null.</summary>
+        internal static HSSFWorkbook Report(string workspace, string session, string reportName)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "essreport" + Guid.NewGuid().ToString("N"));
-            string session = Path.Combine(dir, "Session7");
-            Directory.CreateDirectory(session);
-            Write(Workspace("3Q Event Specific"), Path.Combine(dir, "ESSQ_2.xml"));
-            var details = new Lorronix.DetailsTXT.DetailsTXT { SessionName = "S-7", Examinee = "J. Doe", Examiner = "A. Smith", ModifyDate = "2024/03/15 10:30" };
-            details.Save(Path.Combine(session, "Details.txt"));
-
-            // The program is started as its users start it, with Windows-style paths (MONO_IOMAP=all maps them).
-            var psi = new ProcessStartInfo("mono", "ESSReport.exe \"" + Path.Combine(dir, "ESSQ_2.xml").Replace('/', '\\') + "\" \"" + session.Replace('/', '\\') + "\"")
+            var psi = new ProcessStartInfo("mono", "ESSReport.exe \"" + workspace.Replace('/', '\\') + "\" \"" + session.Replace('/', '\\') + "\"")
             { WorkingDirectory = Path.GetDirectoryName(Bin("ESSReport.exe")), UseShellExecute = false };
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
-            string report = Path.Combine(session, "Documents", "Session7-ESSReport._2.xls");
+            string report = Path.Combine(session, "Documents", reportName);
             HSSFWorkbook book = null;
             using (Process p = Process.Start(psi))
             {
@@ -58,6 +51,20 @@ namespace SuiteTests
                 }
                 if (!p.HasExited) p.Kill();
             }
+            return book;
+        }
+
+        [Fact]
+        public void ReportHoldsTheWorkspaceAndSessionValues()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "essreport" + Guid.NewGuid().ToString("N"));
+            string session = Path.Combine(dir, "Session7");
+            Directory.CreateDirectory(session);
+            Write(Workspace("3Q Event Specific"), Path.Combine(dir, "ESSQ_2.xml"));
+            var details = new Lorronix.DetailsTXT.DetailsTXT { SessionName = "S-7", Examinee = "J. Doe", Examiner = "A. Smith", ModifyDate = "2024/03/15 10:30" };
+            details.Save(Path.Combine(session, "Details.txt"));
+
+            HSSFWorkbook book = Report(Path.Combine(dir, "ESSQ_2.xml"), session, "Session7-ESSReport._2.xls");
             Assert.NotNull(book);
             ISheet input = book.GetSheet("Input");
             Assert.Equal("Chart 5", input.GetRow(24).GetCell(0).StringCellValue);             // A25

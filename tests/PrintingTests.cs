@@ -223,6 +223,7 @@ namespace SuiteTests
             answer.Stop();
             var chart = ((SingleChartDialog)typeof(PDFConversionUtility.PDFConversion).GetField("singleChartDialog", hidden).GetValue(form)).Chart;
             Assert.False(chart.Channels["Resp1"].Visible);
+            Assert.False(pens.mbPupil.Visible || pens.mbBlink.Visible);   // no channel setting for them
             Assert.Equal(4, chart.Channels.Trace["EDA"].Trace.Thickness);
             form.Close();
             Assert.Equal(4, settings.ThicknessEDA);   // kept, not the loaded chart's

@@ -71,6 +71,7 @@ namespace SuiteTests
                     Assert.True(WaitFor(() => shared->positionOutput > 1000), "play " + shared->positionOutput); // milliseconds
                     shared->command = 6;                                     // close
                     Assert.True(p.WaitForExit(20000));
+                    Assert.True(shared->windowHandle == 0 && !shared->isVisible, "closed");   // so the next Video starts it again
                 }
                 finally
                 {

@@ -9,8 +9,8 @@ namespace ChartViewerNET
     /// The "Measurements & Scoring" window (the first commit uses it but holds no such type; written for the
     /// gap): the charts to score and the scoring calipers of the shown chart with their measurements. The CSV,
     /// question-list, scoring-configuration and scoring-program steps are the viewer's own scoring-tool code of
-    /// the same names. Below them, per exam of the session (the n-th exam, n from 0), an ESS worksheet kept as
-    /// <S>\Documents\ESSQ_<nnn>.xml (the workspace ESSReport reads) and a scratch pad kept as
+    /// the same names. Below them, per exam of the session (the n-th exam, n from 0), an ESS worksheet with its
+    /// test type, kept as <S>\Documents\ESSQ_<nnn>.xml (the workspace ESSReport reads) and a scratch pad kept as
     /// <S>\Documents\ScoreSheet_<nnn>.xls (as the session report reads them), each a ZalriRio ESSWorksheet page.
     /// </summary>
     public class ScoringForm : ToolWindow
@@ -116,6 +116,14 @@ namespace ChartViewerNET
             return SessionFolder + "\\Documents\\" + prefix + exam.ToString("000") + extension;
         }
 
+        /// <summary>The test types the worksheet's columns and ESSReport's report sheets are chosen by.</summary>
+        private static readonly object[] TestTypes =
+        {
+            "2Q Event Specific", "3Q Event Specific", "2Q Multitests", "3Q Multitests", "4Q Multitests",
+            "ESSM - 2Q Diagnostic", "ESSM - 3Q Diagnostic", "ESSM - 4Q Diagnostic",
+            "ESSM - 2Q Multi-issue", "ESSM - 3Q Multi-issue", "ESSM - 4Q Multi-issue"
+        };
+
         /// <summary>A missing workspace file leaves the worksheet's empty template.</summary>
         public void LoadAllSessionESSWorksheets()
         {
@@ -126,6 +134,14 @@ namespace ChartViewerNET
                 w.LoadSpreadsheet();
                 if (File.Exists((string)w.Tag)) w.LoadESSWorkspace((string)w.Tag);
                 w.SynchronizeColumnCount();
+                ToolStripComboBox cbTestType = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 180 };
+                cbTestType.Items.AddRange(TestTypes);
+                cbTestType.SelectedItem = w.Workspace.testtype;
+                cbTestType.SelectedIndexChanged += (s, e) => { w.Workspace.testtype = (string)cbTestType.SelectedItem; w.SynchronizeColumnCount(); };
+                ToolStrip tsTestType = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden };
+                tsTestType.Items.Add(new ToolStripLabel("Test type:"));
+                tsTestType.Items.Add(cbTestType);
+                w.Controls.Add(tsTestType);
                 essWorksheets.Add(w);
                 tcSheets.TabPages.Add(w);
             }

@@ -720,7 +720,7 @@ namespace ZalriRio
             // The snapshot is cropped by 3 pixels at the top and left before it is scaled into the
             // page margins.
             Rectangle bounds = new Rectangle(3, 3, Chart.SnapShot.Width - 3, Chart.SnapShot.Height - 3);
-            gfx.DrawImage(Chart.SnapShot, ev.MarginBounds, bounds, GraphicsUnit.Pixel);
+            gfx.DrawImage(Chart.SnapShot.Clone(bounds, System.Drawing.Imaging.PixelFormat.Format32bppArgb), ev.MarginBounds);
 
             CutSheetCount++;
             if (CutSheetCount < PageCount)

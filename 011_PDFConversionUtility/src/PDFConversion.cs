@@ -87,6 +87,8 @@ namespace PDFConversionUtility
                 MovingButtonPanel.mbVMR.Visible = false;
                 MovingButtonPanel.mbRE1.Visible = false;
                 MovingButtonPanel.mbRE2.Visible = false;
+                MovingButtonPanel.mbPupil.Visible = false;
+                MovingButtonPanel.mbBlink.Visible = false;
 
                 // Setup XCeed Zip Utility
                 m_XCeedZip.IgnoredExtraHeaders |= xcdExtraHeader.xehSecurityDescriptor;
@@ -1246,9 +1248,11 @@ namespace PDFConversionUtility
             MovingButtonPanel.mbMMS4.Visible = Properties.Settings.Default.ShowMMS4;
             MovingButtonPanel.mbMMS5.Visible = Properties.Settings.Default.ShowMMS5;
             MovingButtonPanel.mbMMSCombined.Visible = Properties.Settings.Default.ShowMMSCombined;
-            // VMR and HRV stay hidden whatever the settings say.
+            // VMR, HRV, Pupil and Blink stay hidden whatever the settings say.
             MovingButtonPanel.mbVMR.Visible = false;
             MovingButtonPanel.mbHRV.Visible = false;
+            MovingButtonPanel.mbPupil.Visible = false;
+            MovingButtonPanel.mbBlink.Visible = false;
         }
 
         public void ShowHideChannels()

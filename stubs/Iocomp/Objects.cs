@@ -138,8 +138,10 @@ namespace Iocomp.Classes
 
     public class PlotAnnotationImage : PlotAnnotationBase
     {
-        public double Width { get; set; } = 16;
-        public double Height { get; set; } = 16;
+        private double? width, height;
+        /// <summary>Unset, a fixed-size annotation takes its image's own size; else 16.</summary>
+        public double Width { get { return width ?? (FixedSize && Image != null ? Image.Width : 16); } set { width = value; } }
+        public double Height { get { return height ?? (FixedSize && Image != null ? Image.Height : 16); } set { height = value; } }
         public int ImageIndex { get; set; } = -1;
         public Image Image { get; set; }
         public double Rotation { get; set; }

@@ -290,7 +290,7 @@ namespace PDFConversionUtility.Properties {
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("18")]
+        [global::System.Configuration.DefaultSettingValueAttribute("50")]
         public int PosEDA {
             get { return ((int)(this["PosEDA"])); }
             set { this["PosEDA"] = value; }
@@ -304,21 +304,21 @@ namespace PDFConversionUtility.Properties {
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("15")]
+        [global::System.Configuration.DefaultSettingValueAttribute("75")]
         public int PosBP {
             get { return ((int)(this["PosBP"])); }
             set { this["PosBP"] = value; }
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("7")]
+        [global::System.Configuration.DefaultSettingValueAttribute("10")]
         public int PosResp1 {
             get { return ((int)(this["PosResp1"])); }
             set { this["PosResp1"] = value; }
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("10")]
+        [global::System.Configuration.DefaultSettingValueAttribute("20")]
         public int PosResp2 {
             get { return ((int)(this["PosResp2"])); }
             set { this["PosResp2"] = value; }

@@ -1704,10 +1704,16 @@ namespace Video_Annotation_Tool
 
         }
 
-        public void Form1_Disposed(object sender, System.EventArgs e)
+        public unsafe void Form1_Disposed(object sender, System.EventArgs e)
         {
             // MLRuntime.MLRuntime fires the static LanguageChanged event as App terminates
             MLRuntime.MLRuntime.LanguageChanged -= ml_UpdateControls;
+            // The closed tool gives up its slot here too, as ~Form1 does: not every runtime finalizes at exit.
+            if (!Aborting && SharedMemory != null)
+            {
+                SharedMemory->windowHandle = 0;
+                SharedMemory->isVisible = false;
+            }
         }
         #endregion
 
