@@ -25,8 +25,8 @@ namespace SuiteTests
         }
 
         /// <summary>Runs the print job to the default printer (the cups-pdf queue .ci/printer sets up) and
-        /// returns the text pdftotext reads from each new PDF in ~/PDF, and their page counts.</summary>
-        internal static (string text, int pages, int ink)[] Printed(Action job, int jobs = 1)
+        /// returns the text pdftotext reads from each new PDF in ~/PDF, their page counts and the ink on page 1 (in inkArea, as parts of the page).</summary>
+        internal static (string text, int pages, int ink)[] Printed(Action job, int jobs = 1, RectangleF? inkArea = null)
         {
             Process.Start("bash", "\"" + Bin(Path.Combine("..", ".ci", "printer")) + "\"").WaitForExit();
             Directory.CreateDirectory(PdfDir);
@@ -45,18 +45,19 @@ namespace SuiteTests
             Assert.True(pdfs.Length >= jobs);
             // Now and then CUPS adds a blank job of its own: the largest files are the jobs.
             var result = pdfs.OrderByDescending(f => new FileInfo(f).Length).Take(jobs).OrderBy(File.GetLastWriteTimeUtc).Select(pdf => (Run("pdftotext", "-layout \"" + pdf + "\" -"),
-                int.Parse(System.Text.RegularExpressions.Regex.Match(Run("pdfinfo", "\"" + pdf + "\""), @"Pages:\s+(\d+)").Groups[1].Value), Ink(pdf))).ToArray();
+                int.Parse(System.Text.RegularExpressions.Regex.Match(Run("pdfinfo", "\"" + pdf + "\""), @"Pages:\s+(\d+)").Groups[1].Value), Ink(pdf, inkArea ?? new RectangleF(0, 0, 1, 1)))).ToArray();
             foreach (string pdf in pdfs) File.Delete(pdf);
             return result;
         }
 
-        /// <summary>The dark pixels of the first page at 50 dpi.</summary>
-        static int Ink(string pdf)
+        /// <summary>The dark pixels of the first page at 50 dpi, in an area given as parts of the page.</summary>
+        static int Ink(string pdf, RectangleF area)
         {
             string png = Path.GetTempFileName();
             Run("pdftoppm", "-r 50 -png -singlefile \"" + pdf + "\" \"" + png + "\"");
             using (var page = new Bitmap(png + ".png"))
-                return Enumerable.Range(0, page.Width * page.Height).Count(i => page.GetPixel(i % page.Width, i / page.Width).GetBrightness() < 0.5);
+                return Enumerable.Range(0, page.Width * page.Height).Where(i => area.Contains((float)(i % page.Width) / page.Width, (float)(i / page.Width) / page.Height))
+                    .Count(i => page.GetPixel(i % page.Width, i / page.Width).GetBrightness() < 0.5);
         }
 
         static string Run(string exe, string args)
@@ -132,10 +133,12 @@ namespace SuiteTests
             scd.SaveChartLTC(session + "\\Session1_E001C002.ltc", "", "", 1, 2, "Session1", "Ann Examiner", "Bob Examinee", "1/2/2024", "10:00 AM",
                 "Exam1", "Device", "", false);
             var pm = new PrintingModule { Settings = s };
-            var pdf = Printed(() => pm.PrintFile(session + "\\Session1_E001C002.ltc")).Single();
+            // The ink counted is where the session details' lines run, from 5 s after the page's start, below the title.
+            var pdf = Printed(() => pm.PrintFile(session + "\\Session1_E001C002.ltc"), 1, new RectangleF(.15f, .3f, .2f, .35f)).Single();
             // 10 s an inch over the page's width: 250 s of chart take three pages.
             Assert.Equal(3, pdf.pages);
             Assert.Contains("Session1 Exam #1 Chart #2 Page 3", pdf.text);
+            Assert.True(pdf.ink > 200, "the session details are cut off page 1");
         }
 
         [Fact]

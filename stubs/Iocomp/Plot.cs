@@ -341,11 +341,11 @@ namespace Iocomp.Instrumentation.Plotting
             if (text != null)
             {
                 SizeF s = g.MeasureString(text.Text, text.Font);
-                float ox = Offset(text.TextLayout.AlignmentHorizontal.Style, s.Width), oy = Offset(text.TextLayout.AlignmentVertical.Style, s.Height);
+                float ox = Offset(text.TextLayout.AlignmentHorizontal.Style, s.Width, StringAlignment.Far), oy = Offset(text.TextLayout.AlignmentVertical.Style, s.Height, StringAlignment.Near);
                 using (var m = new Matrix())
                 {
                     m.Translate(x, y);
-                    m.Rotate(-(float)text.Rotation);
+                    m.Rotate((float)text.Rotation);
                     PointF[] corners = { new PointF(ox, oy), new PointF(ox + s.Width, oy), new PointF(ox, oy + s.Height), new PointF(ox + s.Width, oy + s.Height) };
                     m.TransformPoints(corners);
                     a.Drawn = RectangleF.FromLTRB(corners.Min(p => p.X), corners.Min(p => p.Y), corners.Max(p => p.X), corners.Max(p => p.Y));
@@ -378,7 +378,9 @@ namespace Iocomp.Instrumentation.Plotting
             }
         }
 
-        private static float Offset(StringAlignment al, float size) { return al == StringAlignment.Near ? 0 : al == StringAlignment.Far ? -size : -size / 2; }
+        /// <summary>Where a text starts from its point: along the text a Far text starts there and a Near text ends there
+        /// (Rotation turns the text clockwise, so 270 reads upward); across it a Near text starts there.</summary>
+        private static float Offset(StringAlignment al, float size, StringAlignment start) { return al == start ? 0 : al == StringAlignment.Center ? -size / 2 : -size; }
 
         /// <summary>Pixel positions of a cursor's lines (x for vertical lines, y for horizontal ones).</summary>
         private static float[] CursorLines(PlotDataCursorXY c, Rectangle r)
