@@ -89,9 +89,7 @@ namespace SuiteTests
         {
             Click("btnStartStop_Click");
             Pump(2);
-            rec.AskQuestionStart();
-            Pump(1);
-            rec.AskQuestionStop();
+            AskQuestion();
             Pump(1);
             Click("btnStartStop_Click");
             var chart = new SingleChartDialog();
@@ -100,6 +98,16 @@ namespace SuiteTests
                 out date, out time, out examFile, out device, out settings);
             Assert.Equal(new object[] { "Case2", "Ann Examiner", "Bob Examinee", "Basic.exam", "PGN-000001" }, new object[] { name, examiner, examinee, examFile, device });
             return chart;
+        }
+
+        /// <summary>Ask Question held down for a second, as the mouse presses and releases the button.</summary>
+        void AskQuestion()
+        {
+            var button = (Button)Field("btnAskQuestion");
+            MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
+            wndProc.Invoke(button, new object[] { Message.Create(button.Handle, 0x201, (IntPtr)1, IntPtr.Zero) });   // WM_LBUTTONDOWN
+            Pump(1);
+            wndProc.Invoke(button, new object[] { Message.Create(button.Handle, 0x202, IntPtr.Zero, IntPtr.Zero) });   // WM_LBUTTONUP
         }
 
         object Field(string name) => typeof(ChartRecorder).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rec);

@@ -699,8 +699,8 @@ namespace ChartRecorderNET
 
         private void OnAskBtnUp(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            // Only do releasing if not already released.
-            if (btnAskQuestion.Capture == true)
+            // Only do releasing if not already released (Mono lets go of the capture before MouseUp).
+            if (btnAskQuestion.Capture == true || AskQuestionInProgress)
             {
                 //  Release the button.
                 btnAskQuestion.Capture = false;
