@@ -196,6 +196,10 @@ namespace SuiteTests
                 zip.CreateEntryFromFile(ltc, "polygraphpro/sessions/S1/S1_E002C003.ltc");
 
             var settings = PDFConversionUtility.Properties.Settings.Default;
+            // The program's first start: no settings saved yet.
+            foreach (string saved in Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "user.config", SearchOption.AllDirectories).Where(f => f.Contains("SuiteTests")))
+                File.Delete(saved);
+            settings.Reload();
             settings.RootFolder = root;
             settings.CurrentStep = 0;
             var boxes = new System.Collections.Generic.List<string>();
@@ -216,12 +220,14 @@ namespace SuiteTests
             settings.ShowResp1 = false;
             form.ApplyProgramOptions();
             var hidden = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            var run = typeof(PDFConversionUtility.PDFConversion).GetMethod("btnRun_Click", hidden);
+            run.Invoke(form, new object[] { null, EventArgs.Empty });   // Run: lists the archives
+            settings.Reload();   // as a start after a crash reads them: the step saved, and the trace colours left at their defaults
+            Assert.Equal(Color.Red, settings.ColorBP);
             var pens = (ChartPenPanel)typeof(PDFConversionUtility.PDFConversion).GetField("MovingButtonPanel", hidden).GetValue(form);
             form.MovingButtonPanel_IndicatorRightClicked(pens.mbEDA, EventArgs.Empty);
             form.TraceOptionsForm.Thickness = 4;
             ((System.Windows.Forms.Button)form.TraceOptionsForm.Controls.Cast<System.Windows.Forms.Control>().Single(c => c.Text == "OK")).PerformClick();
-            var run = typeof(PDFConversionUtility.PDFConversion).GetMethod("btnRun_Click", hidden);
-            run.Invoke(form, new object[] { null, EventArgs.Empty });   // Run: lists the archives
             run.Invoke(form, new object[] { null, EventArgs.Empty });   // Run: converts them
             answer.Stop();
             var chart = ((SingleChartDialog)typeof(PDFConversionUtility.PDFConversion).GetField("singleChartDialog", hidden).GetValue(form)).Chart;

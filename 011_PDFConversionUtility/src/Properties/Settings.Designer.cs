@@ -9,6 +9,13 @@ namespace PDFConversionUtility.Properties {
             get { return defaultInstance; }
         }
 
+        // Mono writes a setting still at its default as an empty value, which reads back empty (a colour as Color.Empty,
+        // so the next start drew no traces): each value is set before saving, so that it is written.
+        protected override void OnSettingsSaving(object sender, global::System.ComponentModel.CancelEventArgs e) {
+            foreach (global::System.Configuration.SettingsPropertyValue v in PropertyValues) v.PropertyValue = v.PropertyValue;
+            base.OnSettingsSaving(sender, e);
+        }
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("Green")]
         public global::System.Drawing.Color ColorEDA {
