@@ -48,6 +48,7 @@ namespace SuiteTests
                 *shared = default(CSharedMemory.videoSharedVariables);   // as after the window has closed
             }
             XDocument settings = XDocument.Load(config());
+            Assert.Equal("Video In 1", settings.Descendants("setting").First(s => (string)s.Attribute("name") == "Channel1Caption").Element("value").Value);   // at its default, written too
             foreach (string name in new[] { "Channel1VideoDeviceIndex", "NormalModeAudioDeviceIndex" })
                 settings.Descendants("setting").First(s => (string)s.Attribute("name") == name).Element("value").Value = "1";
             settings.Save(config());

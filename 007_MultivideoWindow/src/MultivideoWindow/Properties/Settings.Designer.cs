@@ -11,6 +11,13 @@ namespace MultivideoWindow.Properties {
             }
         }
 
+        // Mono writes a setting still at its default as an empty value, which reads back empty (the channel captions
+        // were gone at the next start): each value is set before saving, so that it is written.
+        protected override void OnSettingsSaving(object sender, global::System.ComponentModel.CancelEventArgs e) {
+            foreach (global::System.Configuration.SettingsPropertyValue v in PropertyValues) v.PropertyValue = v.PropertyValue;
+            base.OnSettingsSaving(sender, e);
+        }
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("True")]
         public bool Channel1Enabled {
