@@ -186,14 +186,21 @@ namespace SuiteTests
             scd.MarkBeginChart(0, "1", "2", "S1", "Ann Examiner", "Bob Examinee", "1/2/2024", "10:00 AM", "Exam1", "1", "1", "1", "1", "1", "", "", "Device", false, s);
             for (int i = 0; i <= 300; i++)
             {
-                scd.Chart.Channels["EDA"].AddXY(i / 10.0, 100 + Math.Sin(i / 10.0));
+                scd.Chart.Channels["EDA"].AddXY(i / 10.0, i < 150 ? 2 : 8);   // a step: low, then high
                 scd.Chart.Channels["Base"].AddXY(i / 10.0, 0);
             }
             scd.MarkEndChart(s, 30, "1", "", "", Color.Black, Color.Gray);
             string ltc = Path.Combine(root, "S1_E002C003.ltc");
             scd.SaveChartLTC(ltc, "R|Did you take the money?|NONE|NO|NO|0|1|R5|~", "", 2, 3, "S1", "Ann Examiner", "Bob Examinee", "1/2/2024", "10:00 AM", "Exam1", "Device", "", false);
+            // ChartViewer's autosave of the chart, edited: its own data, taken in place of the .ltc's.
+            string edited = "";
+            scd.SetSettingsValue("ChartDataEdited", "1", ref edited);
+            scd.SaveChartLTC(ltc + "X", "R|Did you take the money?|NONE|NO|NO|0|1|R5|~", "", 2, 3, "S1", "Ann Examiner", "Bob Examinee", "1/2/2024", "10:00 AM", "Exam1", "Device", edited, true);
             using (var zip = ZipFile.Open(lip, ZipArchiveMode.Create))
+            {
                 zip.CreateEntryFromFile(ltc, "polygraphpro/sessions/S1/S1_E002C003.ltc");
+                zip.CreateEntryFromFile(ltc + "X", "polygraphpro/sessions/S1/S1_E002C003.ltcX");
+            }
 
             var settings = PDFConversionUtility.Properties.Settings.Default;
             // The program's first start: no settings saved yet.
@@ -242,6 +249,8 @@ namespace SuiteTests
             string pdf = Path.Combine(root, "Clinic", "S1 E2 C3");
             Assert.Matches(@"Session: S1\s+Exam: 2\s+Chart: 3\s+R\s+Did you take the money\?", Run("pdftotext", "\"" + pdf + ".exam.pdf\" -"));
             Assert.Matches(@"Pages:\s+1\n", Run("pdfinfo", "\"" + pdf + ".chart.pdf\""));
+            // The step drawn once: no ink between the low level and the line back from the end's high level to the start.
+            Assert.Equal(0, Ink(pdf + ".chart.pdf", new RectangleF(.05f, .43f, .05f, .05f)));
             string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "LTPDF Conversion");
             Assert.Equal(lip + ",1,1", File.ReadAllText(Path.Combine(data, "ConversionLog.txt")).Trim());
             Assert.Equal(PDFConversionUtility.ProgramSteps.Finished, form.CurrentStep);

@@ -177,10 +177,11 @@ namespace ChartRecorderNET
                 string attendantID;
                 string accountNumber;
                 string patientName;
+                string settingsText;
                 // Several out arguments share one variable. C# assigns them in order, so examName
-                // and annoFontName keep the value of their last position. Only penXmlData and
-                // sessionPath are used below.
-                dialog.LoadChartLTCFile(lastChartFile, out annoFontName, out penXmlData, out annotationsFontScale, out unusedValue, out sessionPath, out examName, out attendantID, out accountNumber, out patientName, out examName, out annoFontName, out annoFontName);
+                // and annoFontName keep the value of their last position. The settings get their
+                // own, since the load reads them back. Only penXmlData and sessionPath are used below.
+                dialog.LoadChartLTCFile(lastChartFile, out annoFontName, out penXmlData, out annotationsFontScale, out unusedValue, out sessionPath, out examName, out attendantID, out accountNumber, out patientName, out examName, out annoFontName, out settingsText);
                 string polyFolder = this.GetPolyFolder();
                 // The session folder is rebuilt from the current poly folder and the session path
                 // stored in the chart file. Biometrics come from wherever that folder is now, not

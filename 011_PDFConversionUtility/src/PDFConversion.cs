@@ -719,9 +719,11 @@ namespace PDFConversionUtility
                                 chartPath = chartPath + "X";
                             }
                             string empty = "";
+                            string settings;
                             // Only content and the exam and chart IDs are kept. The other outputs
-                            // all land in a scratch variable.
-                            singleChartDialog.LoadChartLTCFile(chartPath, out content, out empty, out ExamID, out ChartID, out empty, out empty, out empty, out empty, out empty, out empty, out empty, out empty);
+                            // land in a scratch variable, except the settings, which the load reads
+                            // back itself.
+                            singleChartDialog.LoadChartLTCFile(chartPath, out content, out empty, out ExamID, out ChartID, out empty, out empty, out empty, out empty, out empty, out empty, out empty, out settings);
                         }
 
                         SyncChartTracesToButtons();
