@@ -209,14 +209,11 @@ namespace SuiteTests
             using (Process p = Process.Start(psi))
             {
                 // Help → About..., then the About window (shown only past its version check) is closed.
-                var about = Process.Start(new ProcessStartInfo("xdotool", "search --sync --onlyvisible --name ChartRecorder sleep 3 " +
-                    "mousemove --window %1 445 14 click 1 sleep 1 mousemove --window %1 487 38 click 1 " +
-                    "search --sync --name \"About Polygraph Pro Suite\" windowfocus --sync key Return") { UseShellExecute = false });
-                bool shown = about.WaitForExit(60000);
-                if (!shown) about.Kill();
+                bool shown = GlobalVideoTests.Xdotool("search --onlyvisible --name ChartRecorder sleep 3 " +
+                    "mousemove --window %1 445 14 click 1 sleep 1 mousemove --window %1 487 38 click 1") &&
+                    GlobalVideoTests.Xdotool("search --onlyvisible --name \"About Polygraph Pro Suite\" windowfocus --sync key Return");
                 p.Kill();
                 Assert.True(shown);
-                Assert.Equal(0, about.ExitCode);
             }
         }
 

@@ -33,7 +33,8 @@ namespace SuiteTests
 
         /// <summary>
         /// A fresh home whose settings name the first camera for channel 1 and the first microphone, as
-        /// Tools > Options saves them: the program writes its settings file at its first start.
+        /// Tools > Options saves them: the program writes its settings file at its first start, then warns
+        /// that no device is chosen.
         /// </summary>
         static string HomeWithDevices(string session)
         {
@@ -42,7 +43,7 @@ namespace SuiteTests
             string config() => Directory.GetFiles(home, "user.config", SearchOption.AllDirectories).FirstOrDefault();
             using (Process p = Start(home, "\"" + session + "\" first"))
             {
-                WaitFor(() => config() != null && File.ReadAllText(config()).Contains("</configuration>"));   // written whole
+                Xdotool("search --onlyvisible --name \"WARNING: Hardware Devices Removed\"");   // written, and no more till it is answered
                 p.Kill();
                 p.WaitForExit();
                 *shared = default(CSharedMemory.videoSharedVariables);   // as after the window has closed
@@ -92,14 +93,19 @@ namespace SuiteTests
             Directory.Delete(Path.GetDirectoryName(session), true);
         }
 
-        /// <summary>Runs xdotool on the test's display; true when it found the window.</summary>
-        static bool Xdotool(string args)
+        /// <summary>
+        /// Runs xdotool on the test's display until it finds the window, for up to a minute (a search that meets
+        /// a window going away fails, and is run again); true when it did.
+        /// </summary>
+        internal static bool Xdotool(string args)
         {
-            using (Process x = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false }))
-            {
-                x.WaitForExit();
-                return x.ExitCode == 0;
-            }
+            for (int i = 0; i < 600; i++, Thread.Sleep(100))
+                using (Process x = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false }))
+                {
+                    if (!x.WaitForExit(30000)) x.Kill();
+                    else if (x.ExitCode == 0) return true;
+                }
+            return false;
         }
 
         [Fact]
@@ -112,7 +118,7 @@ namespace SuiteTests
             const string record = " windowfocus --sync key alt+r";
             using (Process p = Start(home, "\"" + session.Replace('/', '\\') + "\" \"Case9\" \"VIDEO\" \"PREVIEW\""))
             {
-                bool previewing = WaitFor(() => Xdotool("search --name \"Multivideo - PREVIEW VIDEO\""));
+                bool previewing = Xdotool("search --name \"Multivideo - PREVIEW VIDEO\"");
                 bool idle = !shared->runRecording && !File.Exists(Path.Combine(session, "Case9.wmv"));
                 Xdotool("search --name \"Multivideo - PREVIEW VIDEO\"" + record);
                 bool first = WaitFor(() => shared->runRecording && shared->video1Seconds > 0);

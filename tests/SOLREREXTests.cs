@@ -86,11 +86,11 @@ namespace SuiteTests
             using (Process p = Process.Start(psi))
             {
                 // The dialog offers no way to register; closing it ends the program before any window of its own.
-                var close = Process.Start(new ProcessStartInfo("xdotool", "search --sync --name \"SOLREREX REGISTRATION\" windowfocus --sync key Escape") { UseShellExecute = false });
-                bool ended = close.WaitForExit(60000) && p.WaitForExit(30000);
-                if (!ended) { if (!close.HasExited) close.Kill(); if (!p.HasExited) p.Kill(); }
+                bool closed = GlobalVideoTests.Xdotool("search --onlyvisible --name \"SOLREREX REGISTRATION\" windowfocus --sync key Escape");
+                bool ended = p.WaitForExit(30000);
+                if (!ended) p.Kill();
+                Assert.True(closed);     // the registration dialog was there
                 Assert.True(ended);
-                Assert.Equal(0, close.ExitCode);     // the registration dialog was there
                 Assert.Equal(0, p.ExitCode);
             }
             Assert.False(Directory.Exists(Local(session) + "/Documents"));
