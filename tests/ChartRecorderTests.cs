@@ -228,6 +228,18 @@ namespace SuiteTests
         }
 
         [Fact]
+        public void StoppingTheEyeTrackerSoftwareIsNotUpsetByProcessesEndingMeanwhile()
+        {
+            // The acquisition thread ends by stopping the tracker's software; an error there leaves the thread
+            // unfinished, and File > Exit waits for it for ever.
+            bool others = true;
+            var t = new Thread(() => { while (others) Process.Start("true").WaitForExit(); });
+            t.Start();
+            try { for (int i = 0; i < 20; i++) new GazeptGP3HD150().StopGazepoint(); }
+            finally { others = false; t.Join(); }
+        }
+
+        [Fact]
         public void SimulationModeReplaysTheSimulationData()
         {
             Start();

@@ -99,7 +99,7 @@ namespace SuiteTests
         /// </summary>
         internal static bool Xdotool(string args)
         {
-            for (int i = 0; i < 600; i++, Thread.Sleep(100))
+            for (var w = Stopwatch.StartNew(); w.Elapsed.TotalSeconds < 60; Thread.Sleep(100))
                 using (Process x = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false }))
                 {
                     if (!x.WaitForExit(30000)) x.Kill();

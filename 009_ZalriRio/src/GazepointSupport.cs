@@ -235,7 +235,7 @@ namespace ZalriRio
         {
             lock (Serialize)
             {
-                Process[] processlist = Process.GetProcesses();
+                Process[] processlist = Process.GetProcessesByName("Gazepoint");   // by name: a process that ends meanwhile is passed over
                 foreach (Process p in processlist)
                 {
                     if (p.ProcessName.Trim().ToUpper() == "GAZEPOINT")
