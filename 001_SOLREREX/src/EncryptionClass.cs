@@ -259,11 +259,12 @@ namespace SOLREREX
 
                 string outString = "";
                 bool firstOne = true;
-                foreach (string strItem in fName.Split(delimiterChars))
+                foreach (string strItem in Path.GetFileName(fName).Split(delimiterChars))
                 {
                     if (firstOne) { outString = strItem + ".enc"; firstOne = false; }
                     else outString = outString + "." + strItem;
                 }
+                outString = Path.Combine(Path.GetDirectoryName(fName), outString);
 
                 FileStream fs = null;
                 try
