@@ -1181,10 +1181,10 @@ namespace ChartRecorderNET
 
                 File.Copy(fn, s, true);
 
-                // This search is case-sensitive, unlike the one in OnExamFileWatcher. A name
-                // without a lowercase ".exam" makes LastIndexOf return -1, and Substring then
+                // This search ignores case, like the one in OnExamFileWatcher. A name without
+                // ".exam" in any case makes LastIndexOf return -1, and Substring then
                 // throws.
-                string sz = s.Substring(0, s.LastIndexOf(".exam"));
+                string sz = s.Substring(0, s.LastIndexOf(".exam", StringComparison.OrdinalIgnoreCase));
                 sz = sz.Substring(sz.LastIndexOf('\\') + 1);
 
                 AppendExamOrderText(SessionPath + "\\QuestionSets\\" + "ExamOrder.dat", sz);
