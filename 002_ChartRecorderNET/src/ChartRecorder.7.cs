@@ -67,8 +67,8 @@ namespace ChartRecorderNET
 
         public void EditSequence()
         {
-            // The busy flag blocks a second editor. It is cleared only by the poll timer once the
-            // editor process has exited.
+            // The busy flag blocks a second editor. It is cleared by the poll timer once the
+            // editor process has exited, or at once if the editor fails to start.
             if (!this.EditSequenceBusy)
             {
                 this.EditSequenceBusy = true;
@@ -84,6 +84,7 @@ namespace ChartRecorderNET
                 }
                 else
                 {
+                    this.EditSequenceBusy = false;
                     MessageBox.Show(Localizer.ml_string(100, "Unable to start the sequence editor."), "ERROR");
                 }
             }
@@ -241,7 +242,10 @@ namespace ChartRecorderNET
             // instead of == still stops the timer if the count has already gone below zero.
             if (this.PostChartCount <= 0)
             {
-                this.DownCounterForm.Visible = false;
+                if (this.DownCounterForm != null)
+                {
+                    this.DownCounterForm.Visible = false;
+                }
                 this.DownCounterForm = null;
                 this.PostChartTimer.Enabled = false;
                 this.FinalizeRecording();
@@ -761,7 +765,7 @@ namespace ChartRecorderNET
         public void ReadCalibrateINI()
         {
             string file;
-            // The flag starts false so a missing file leaves calibration off.
+            // The flag starts false so a missing or unreadable file leaves calibration off.
             this.UseCalibrateINI = false;
             file = this.GetPolyFolder() + @"\Configuration\Calibrate.ini";
             if (File.Exists(file))
@@ -782,8 +786,8 @@ namespace ChartRecorderNET
                     offsetText = offsetText.Substring(offsetText.IndexOf('=') + 1).Trim();
                     this.MSlope = Convert.ToDouble(slopeText);
                     this.MOffset = Convert.ToDouble(offsetText);
+                    this.UseCalibrateINI = true;
                 }
-                this.UseCalibrateINI = true;
             }
         }
 
