@@ -282,7 +282,7 @@ namespace ChartViewerNET
 		public void UpdateCSVFile()
 		{
 			if (tcChartSelect.SelectedTab == null) return;
-			string tabtext = tcChartSelect.SelectedTab.Text;
+			string tabtext = tcChartSelect.SelectedTab.Text.Trim();
 			string csvfilename = BuildCSVFileNameFromTabText(tabtext);
 			BuildCSVFile(csvfilename);
 		}
@@ -344,10 +344,9 @@ namespace ChartViewerNET
 						if (IsScoreableChannel(chanName))
 						{
 							MeasurementCaliper caliper = m_MeasurementGrid.FindCaliper(chanName, questLabel);
-							// A channel with no caliper for this question is skipped without
-							// writing its two cells, which shifts later cells relative to the
-							// header.
-							if (caliper == null) continue;
+							// A channel with no caliper for this question writes two empty cells
+							// so later cells stay under their header columns.
+							if (caliper == null) { sb.Append(",\"\",\"\""); continue; }
 							string valueStr = caliper.GetMeasurement().ToString("F2");
 							// Manual calipers export the text the user typed; ignored ones export
 							// the measured value with a "\None" suffix.
