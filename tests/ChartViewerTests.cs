@@ -14,7 +14,7 @@ namespace SuiteTests
     /// <summary>ChartViewer's jobs on a session it opens from the data root, driven through its menus, toolbar and dialogs.</summary>
     public class ChartViewerTests
     {
-        const string Exam = "R5|Did you take the money?|none|NO|NO|0|0|10|~C4|Before this year, did you ever lie?|none|NO|NO|0|0|10|~";
+        const string Exam = "R5|Did you take the money?|none|NO|NO|0|0|10|~C4|Before this year, did you ever lie & steal?|none|NO|NO|0|0|10|~";
 
         /// <summary>A session of the data root with two (or more) charts as the recorder saves them: 60 s of EDA, Resp1 and Cardio, questions R5 at 20 s and C4 at 40 s.</summary>
         static string NewSession(out string folder, int charts = 2)
@@ -151,6 +151,9 @@ namespace SuiteTests
                 Assert.StartsWith("\"Questions\",\"EDA\",\"EDA_tSpan\"", csv);
                 string config = File.ReadAllText(folder + "\\LTScoringConfig.xml", System.Text.Encoding.Unicode);
                 Assert.Contains("<RelevantQuestion label=\"R5\">", config);
+                var xml = new System.Xml.XmlDocument();
+                xml.LoadXml(config);                                // question text with '&' is escaped
+                Assert.Contains("lie & steal?", xml.SelectSingleNode("//ComparisonQuestion").InnerText);
                 Assert.Contains("<MeasurementsFile>" + folder + "\\E1_C1_Measurements.csv</MeasurementsFile>", config);
                 Assert.True(launched);
             }

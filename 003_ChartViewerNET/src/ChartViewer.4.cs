@@ -163,8 +163,8 @@ namespace ChartViewerNET
 		}
 		/// <summary>
 		/// This writes LTScoringConfig.xml in the session folder, and InvokeScoringProgram points
-		/// the external program at that file. Values are concatenated without XML escaping, so the
-		/// text is written into the markup exactly as it stands.
+		/// the external program at that file. Session details, question labels and text, and file
+		/// paths are escaped for XML; the other values are written as they stand.
 		/// </summary>
 		public void GenerateLTScoringConfig(bool ManualReview = false)
 		{
@@ -179,23 +179,23 @@ namespace ChartViewerNET
 			sb.AppendLine("<LTScoreSession>");
 			// The test type is written 1-based, so SelectedIndex 0 is written as 1.
 			sb.AppendLine  ("<TestType>" + (cbTestType.SelectedIndex + 1).ToString() + "</TestType>");
-			sb.AppendLine  ("<SessionName>" + SessionName + "</SessionName>");
-			sb.AppendLine  ("<Examiner>" + Examiner + "</Examiner>");
-			sb.AppendLine  ("<Examinee>" + Examinee + "</Examinee>");
-			sb.AppendLine  ("<ExamDate>" + SessionDate + "</ExamDate>");
+			sb.AppendLine  ("<SessionName>" + XmlText(SessionName) + "</SessionName>");
+			sb.AppendLine  ("<Examiner>" + XmlText(Examiner) + "</Examiner>");
+			sb.AppendLine  ("<Examinee>" + XmlText(Examinee) + "</Examinee>");
+			sb.AppendLine  ("<ExamDate>" + XmlText(SessionDate) + "</ExamDate>");
 			sb.AppendLine  ("<RelevantQuestionText>");
 			foreach (RelevantQuestionEntry obj in RelevantQuestions)
 			{
-				sb.AppendLine("<RelevantQuestion label=\"" + obj.Label + "\">");
-				sb.AppendLine(obj.QuestionText);
+				sb.AppendLine("<RelevantQuestion label=\"" + XmlText(obj.Label) + "\">");
+				sb.AppendLine(XmlText(obj.QuestionText));
 				sb.AppendLine("</RelevantQuestion>");
 			}
 			sb.AppendLine("</RelevantQuestionText>");
 			sb.AppendLine("<ComparisonQuestionText>");
 			foreach (ComparisonQuestionEntry obj in ComparisonQuestions)
 			{
-				sb.AppendLine("<ComparisonQuestion label=\"" + obj.Label + "\">");
-				sb.AppendLine(obj.QuestionText);
+				sb.AppendLine("<ComparisonQuestion label=\"" + XmlText(obj.Label) + "\">");
+				sb.AppendLine(XmlText(obj.QuestionText));
 				sb.AppendLine("</ComparisonQuestion>");
 			}
 			sb.AppendLine("</ComparisonQuestionText>");
@@ -227,7 +227,7 @@ namespace ChartViewerNET
 			//include file locations...
 			foreach (string s in ExamCSVFiles)
 			{
-				sb.AppendLine("<MeasurementsFile>" + s + "</MeasurementsFile>");
+				sb.AppendLine("<MeasurementsFile>" + XmlText(s) + "</MeasurementsFile>");
 			}
 			sb.AppendLine("</MeasurementData>");
 			sb.AppendLine("<ManualReview>" + (ManualReview ? "1" : "0") + "</ManualReview>");
@@ -238,6 +238,10 @@ namespace ChartViewerNET
 			sb.AppendLine("</LTScoreSession>");
 			File.WriteAllText(SessionFolder + "\\LTScoringConfig.xml",sb.ToString(),System.Text.Encoding.Unicode);
 			logman.StopSessionLogging(SessionFolder);
+		}
+		private static string XmlText(object v)
+		{
+			return v == null ? "" : System.Security.SecurityElement.Escape(v.ToString());
 		}
 		/// <summary>
 		/// ExamFileText is a list of records separated by '~', each holding "label|question text".
