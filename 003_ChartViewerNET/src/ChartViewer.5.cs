@@ -401,7 +401,7 @@ namespace ChartViewerNET
             string QLabel = cal.GetQuestionLabel();
             string Channel = cal.GetChannelName();
            
-            ResetCellToDefaultLocation(QLabel, Channel);
+            ResetCaliperDefaultLocationChannel(cal);
 
             int ColIndex = 1;
             int RowIndex = GetGridRow(Channel);
