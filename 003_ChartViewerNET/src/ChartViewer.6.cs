@@ -108,7 +108,7 @@ namespace ChartViewerNET
                 return;
             }
 
-            string ActiveTab = tcChartSelect.SelectedTab.Text;
+            string ActiveTab = tcChartSelect.SelectedTab.Text.Trim();
             string CSVFileName = BuildCSVFileNameFromTabText(ActiveTab);
 
             if(File.Exists(CSVFileName) == false)
@@ -256,7 +256,7 @@ namespace ChartViewerNET
         {
             bool CurrentChartSelectedSequenceIsAllChartsAccepted = IsAllMeasurementsAccepted();
 
-            string ActiveTab = tcChartSelect.SelectedTab.Text;
+            string ActiveTab = (tcChartSelect.SelectedTab == null) ? "" : tcChartSelect.SelectedTab.Text;
             ActiveTab = ActiveTab.Trim();
 
             foreach (ReviewedStatusEntry Entry1 in ReviewedConsensusCache)
@@ -323,7 +323,7 @@ namespace ChartViewerNET
                 return false;
             }
 
-            string ActiveTab = tcChartSelect.SelectedTab.Text;
+            string ActiveTab = (tcChartSelect.SelectedTab == null) ? "" : tcChartSelect.SelectedTab.Text;
             ActiveTab = ActiveTab.Trim();
 
             // The active chart's saved file may be stale while it is being edited, so its status
