@@ -389,7 +389,7 @@ namespace SOLREREX
                 FileStream fStream = null;
                 try
                 {
-                    fStream = File.OpenWrite(sTempReportPath);
+                    fStream = File.Create(sTempReportPath);
                     byte[] b = stream.ToArray();
                     fStream.Write(b, 0, b.Length);
                     fStream.Close();

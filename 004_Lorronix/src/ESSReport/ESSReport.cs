@@ -57,7 +57,7 @@ namespace ESSReport
             if (args.Length != 3)
             {
                 MessageBox.Show("Arguments count is invalild.\r\n\r\nArguments: <xml Input File> <session folder>", "ESS Report");
-                Application.Exit();
+                Environment.Exit(1);
             }
 
             // Load in the parameters which are the path to the Input file and the current session folder
@@ -68,21 +68,21 @@ namespace ESSReport
             if (File.Exists(InputFile) == false)
             {
                 MessageBox.Show("Input XML file path is invalid.  File doesn't exist:\r\n\r\n" + InputFile, "ESS Report");
-                Application.Exit();
+                Environment.Exit(1);
             }
 
             // Check the path for the session folder
             if (Directory.Exists(SessionFolder) == false)
             {
                 MessageBox.Show("Session folder is invalid.  Folder doesn't exist:\r\n\r\n" + SessionFolder, "ESS Report");
-                Application.Exit();
+                Environment.Exit(1);
             }
 
             // Parse the provided input file into the ESSWorkspace
             if (ParseInput() == false)
             {
                 MessageBox.Show("Fatal error processing the data in the input file.  This should never happen.  Contact support.", "ESS Report");
-                Application.Exit();
+                Environment.Exit(1);
             }
 
             // Determine if this is a ESSM report
@@ -99,7 +99,7 @@ namespace ESSReport
             if (LoadSpreadsheet(ESSMReportType) == false)
             {
                 MessageBox.Show("Fatal error loading the spreadsheet.  This should never happen.  Contact support.", "ESS Report");
-                Application.Exit();
+                Environment.Exit(1);
             }
 
             //Load the info from the details file
@@ -209,7 +209,7 @@ namespace ESSReport
             byte[] bytes = ms.ToArray();
             try
             {
-                FileStream fs = File.OpenWrite(XLSFile);
+                FileStream fs = File.Create(XLSFile);
                 fs.Write(bytes, 0, bytes.Length);
                 fs.Close();
 
