@@ -28,7 +28,7 @@ namespace Common
                         uint dwFileOffsetHigh,
                         uint dwFileOffsetLow,
                         IntPtr dwNumberOfBytesToMap);
-        [DllImport("msvcrt.dll", EntryPoint = "strcpy", CallingConvention = CallingConvention.Cdecl)]
+        [DllImport("msvcrt.dll", EntryPoint = "wcscpy", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
         unsafe public static extern char* strcpy(char* strDestination, string strSource);
 
         public static IntPtr BindMemory(string strname, int size)
