@@ -354,6 +354,7 @@ namespace Common
 				return true;
 			}
 
+            DatabaseLockFile = GetDatalockFile(dBaseServer, dBaseFolder);
             try
             {
                 if (!TryLock())
@@ -373,7 +374,6 @@ namespace Common
 			DatabaseFolder = dBaseFolder.Trim();
 			if (DatabaseServer.Length == 0 || DatabaseFolder.Length == 0) { RemoveLock(); CloseDatabase(); return false; }
 			DatabaseFile = GetDatasourceFile(dBaseServer, dBaseFolder);
-            DatabaseLockFile = GetDatalockFile(dBaseServer, dBaseFolder);
             if (DatabaseFile == null || DatabaseFile.Length == 0) { RemoveLock(); CloseDatabase(); return false; }
             if (DatabaseLockFile == null || DatabaseLockFile.Length == 0) { RemoveLock(); CloseDatabase(); return false; }
 
@@ -568,7 +568,7 @@ namespace Common
 					dbLock.RandomDelay();
                 }
             }
-			return true;
+			return dbLock.IsLocked();
 		}
         public void RemoveLock()
         {

@@ -52,9 +52,9 @@ namespace Common
             }
             catch (Exception excep)
             {
-                // Any failure releases the stream, but this returns UnlockDatabase's result, which
-                // is true, so callers see true on failure too.
-                return UnlockDatabase();
+                // Any failure releases the stream and reports false, so callers know no lock is held.
+                UnlockDatabase();
+                return false;
             }
         }
 
