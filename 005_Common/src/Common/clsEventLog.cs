@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using System.Xml.Serialization;
 
@@ -108,7 +109,7 @@ namespace Common
 
                 try
                 {
-                    fTime = Convert.ToDouble(strWord);
+                    fTime = Convert.ToDouble(strWord, CultureInfo.InvariantCulture);
                 }
                 catch
                 {
@@ -192,7 +193,7 @@ namespace Common
                         // "gsr" and 1.5; a non-number last word throws out of Open.
                         string[] words = strEvent.Split(delim);
                         string signal = words[0];
-                        double adjust = Convert.ToDouble(words[words.Length-1]);
+                        double adjust = Convert.ToDouble(words[words.Length-1], CultureInfo.InvariantCulture);
                         m_AdjustmentArr.Add(new CSignalAdjustment(signal, fTime, adjust));
                     }
                 }
