@@ -50,7 +50,8 @@ namespace SOLREREX
             catch { }
 
             if (myLCID == -1) { System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("en-US"); }
-            else System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(myLCID,false);
+            else try { System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(myLCID,false); }
+                catch { System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("en-US"); }
         }
 
 		public class MyApp : Microsoft.VisualBasic.ApplicationServices.WindowsFormsApplicationBase

@@ -57,7 +57,8 @@ namespace ChartRecorderNET
             if (iLCID == -1)
                 System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("en-US");
             else
-                System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(iLCID, false);
+                try { System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(iLCID, false); }
+                catch { System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("en-US"); }
         }
     }
 }

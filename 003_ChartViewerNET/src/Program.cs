@@ -60,7 +60,8 @@ namespace ChartViewerNET
             else
             {
                 // Passing false ignores the user's Control Panel overrides for this culture.
-                Thread.CurrentThread.CurrentUICulture = new CultureInfo(LCID, false);
+                try { Thread.CurrentThread.CurrentUICulture = new CultureInfo(LCID, false); }
+                catch { Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US"); }
             }
         }
 

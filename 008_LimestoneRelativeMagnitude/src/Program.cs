@@ -86,7 +86,8 @@ namespace Limestone_RelativeMagnitude
                 if (lcid == -1)
                     Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
                 else
-                    Thread.CurrentThread.CurrentUICulture = new CultureInfo(lcid);
+                    try { Thread.CurrentThread.CurrentUICulture = new CultureInfo(lcid); }
+                    catch { Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US"); }
             }
         }
     }

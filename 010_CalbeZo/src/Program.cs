@@ -55,7 +55,8 @@ namespace CalbeZo
                     catch { }
 
             if (lcid == -1) Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
-            else Thread.CurrentThread.CurrentUICulture = new CultureInfo(lcid, false);
+            else try { Thread.CurrentThread.CurrentUICulture = new CultureInfo(lcid, false); }
+                catch { Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US"); }
         }
     }
 }

@@ -65,7 +65,8 @@ namespace RuntimeDiagnostic
             }
             else
             {
-                Thread.CurrentThread.CurrentUICulture = new CultureInfo(lcid, false);
+                try { Thread.CurrentThread.CurrentUICulture = new CultureInfo(lcid, false); }
+                catch { Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US"); }
             }
         }
     }

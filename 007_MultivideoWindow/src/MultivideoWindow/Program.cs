@@ -61,7 +61,16 @@ namespace MultivideoWindow
 			if(langCode == -1)	// default to English-US
 				Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
 			else
-				Thread.CurrentThread.CurrentUICulture = new CultureInfo(langCode, false);
+			{
+				try
+				{
+					Thread.CurrentThread.CurrentUICulture = new CultureInfo(langCode, false);
+				}
+				catch
+				{
+					Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
+				}
+			}
 		}
     }
 }

@@ -72,7 +72,8 @@ namespace Video_Annotation_Tool
 			}
 			else
 			{
-				Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(iLCID, false);
+				try { Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(iLCID, false); }
+				catch { Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("en-US"); }
 			}
 		}
 	}
