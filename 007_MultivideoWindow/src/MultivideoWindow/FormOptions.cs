@@ -507,13 +507,13 @@ namespace MultivideoWindow
             tabPage2.Text                   = ml.ml_string(40, "Video In 1"); //TabPage
             tabPage3.Text                   = ml.ml_string(41, "Video In 2"); //TabPage
             tabPage4.Text                   = ml.ml_string(42, "Video In 3"); //TabPage
-            tbCaptionNormalMode.Lines[0]    = ml.ml_string(43, "Session Name Here"); //TextBox
+            tbCaptionNormalMode.Lines    = new string[] { ml.ml_string(43, "Session Name Here") }; //TextBox
             tbCaptionNormalMode.Text        = ml.ml_string(43, "Session Name Here"); //TextBox
-            tbCaptionVideoChannel1.Lines[0] = ml.ml_string(40, "Video In 1"); //TextBox
+            tbCaptionVideoChannel1.Lines = new string[] { ml.ml_string(40, "Video In 1") }; //TextBox
             tbCaptionVideoChannel1.Text     = ml.ml_string(40, "Video In 1"); //TextBox
-            tbCaptionVideoChannel2.Lines[0] = ml.ml_string(41, "Video In 2"); //TextBox
+            tbCaptionVideoChannel2.Lines = new string[] { ml.ml_string(41, "Video In 2") }; //TextBox
             tbCaptionVideoChannel2.Text     = ml.ml_string(41, "Video In 2"); //TextBox
-            tbCaptionVideoChannel3.Lines[0] = ml.ml_string(42, "Video In 3"); //TextBox
+            tbCaptionVideoChannel3.Lines = new string[] { ml.ml_string(42, "Video In 3") }; //TextBox
             tbCaptionVideoChannel3.Text     = ml.ml_string(42, "Video In 3"); //TextBox
         }
 

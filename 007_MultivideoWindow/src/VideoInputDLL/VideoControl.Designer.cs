@@ -545,12 +545,12 @@ namespace VideoInputDLL
             label6.Text = MultiLang.ml.ml_string(61, "Snapshot");
             label7.Text = MultiLang.ml.ml_string(62, "Shots:");
 
-            txtAudioSource.Lines[0] = MultiLang.ml.ml_string(5, "Off");
+            txtAudioSource.Lines = new string[] { MultiLang.ml.ml_string(5, "Off") };
             txtAudioSource.Text = MultiLang.ml.ml_string(5, "Off");
             txtMode.Text = MultiLang.ml.ml_string(57, "Preview");
-            txtSnapshotsTaken.Lines[0] = MultiLang.ml.ml_string(7, "0");
+            txtSnapshotsTaken.Lines = new string[] { MultiLang.ml.ml_string(7, "0") };
             txtSnapshotsTaken.Text = MultiLang.ml.ml_string(7, "0");
-            txtVideoSource.Lines[0] = MultiLang.ml.ml_string(5, "Off");
+            txtVideoSource.Lines = new string[] { MultiLang.ml.ml_string(5, "Off") };
             txtVideoSource.Text = MultiLang.ml.ml_string(5, "Off");
             
         }
