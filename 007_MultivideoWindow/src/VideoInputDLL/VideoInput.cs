@@ -521,8 +521,8 @@ namespace VideoInputDLL
 						// 32768.
 						sumL += v1;
 						sumR += v2;
-						if (Math.Abs(v1) > peakL) peakL = Math.Abs(v1);
-						if (Math.Abs(v2) > peakR) peakR = Math.Abs(v2);
+						if (Math.Abs((int)v1) > peakL) peakL = Math.Abs((int)v1);
+						if (Math.Abs((int)v2) > peakR) peakR = Math.Abs((int)v2);
 					}
 					numBytes = numBytes / 4;
 					VolumePeakL = peakL;
@@ -581,9 +581,9 @@ namespace VideoInputDLL
 				}
 				DoLayout();
 
-				// A negative rate gives a 20 ms tick. Otherwise the tick follows the rate: 25 fps
+				// A rate of zero or less gives a 20 ms tick. Otherwise the tick follows the rate: 25 fps
 				// gives 40 ms.
-				if (_idealFrameRate < 0)
+				if (_idealFrameRate <= 0)
 					frameTimer.Interval = 20;
 				else
 					frameTimer.Interval = 1000 / _idealFrameRate;
@@ -616,7 +616,7 @@ namespace VideoInputDLL
 				}
 				DoLayout();
 
-				if (_idealFrameRate < 0)
+				if (_idealFrameRate <= 0)
 					frameTimer.Interval = 20;
 				else
 					frameTimer.Interval = 1000 / _idealFrameRate;
@@ -654,7 +654,7 @@ namespace VideoInputDLL
 				if (VI_StartBmpToFile(_outputObject, 0, _currentAudio, avFileName, _bmpNormal.Width, _bmpNormal.Height, fps, videoQuality))
 				{
 					DoLayout();
-					if (_idealFrameRate < 0)
+					if (_idealFrameRate <= 0)
 						frameTimer.Interval = 20;
 					else
 						frameTimer.Interval = 1000 / _idealFrameRate;
