@@ -112,12 +112,14 @@ namespace Limestone_RelativeMagnitude
 
                 FileData.Close();
             }
-            catch
+            catch (Exception ex)
             {
                 if (FileData != null)
                 {
                     FileData.Close();
                 }
+                MessageBox.Show(MultiLang.ml.ml_string(32, "Error loading the LTScoringConfig file or the CSV files it specified!") + "\n" + ex.Message, MultiLang.ml.ml_string(7, "Limestone Relative Magnitude Report Viewer"));
+                Environment.Exit(-1);
             }
         }
 
