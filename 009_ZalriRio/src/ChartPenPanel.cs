@@ -280,6 +280,8 @@ namespace ZalriRio
                 Magnitude = 250;
             if (ChannelName == "EDA Raw")
                 Magnitude = 72;
+            if (ChannelName == "Pupil")
+                Magnitude = 100;
             double Span = Chart.Channels[ChannelName].YAxis.Span;
             if (Span <= 0.0)
                 Span = DefaultSpan;
