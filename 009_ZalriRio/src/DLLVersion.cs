@@ -20,6 +20,8 @@ namespace ZalriRio
                 {
                 // CodeBase is a URI with forward slashes, so the text after the last '/' is the
                 // file name.
+                if (assembly.IsDynamic)
+                    continue;
                 string codebase = assembly.CodeBase;
                 // extract the filename from the path/codebase of the assembly
                 string filename = codebase.Substring(codebase.LastIndexOf('/') + 1).Trim().ToUpper();
