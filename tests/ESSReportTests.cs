@@ -101,6 +101,10 @@ namespace SuiteTests
             // Two questions: columns E and F hidden, and the sheet protected again.
             Assert.True(sheet.workbook.Worksheets["Worksheet"].Cells["E:F"].Hidden);
             Assert.True(sheet.workbook.Worksheets["Worksheet"].ProtectContents);
+            // A chart name typed as a number is saved as its text.
+            sheet.workbook.Worksheets["Worksheet"].Cells["A4"].Value = 5.0;
+            sheet.SaveESSWorkspace(Path.Combine(dir, "out.xml"));
+            Assert.Equal("5", sheet.GetESSWorkspace(Path.Combine(dir, "out.xml")).chart1.name);
             Directory.Delete(dir, true);
         }
 

@@ -334,26 +334,26 @@ namespace ZalriRio
             IWorksheet worksheet = workbook.Worksheets["Worksheet"];
             string[] ss = new string[4];
             // Title
-            Workspace.title = (string)worksheet.Cells["A1"].Value;
+            Workspace.title = CellString(worksheet.Cells["A1"].Value);
             // chart1
-            Workspace.chart1.name = (string)worksheet.Cells["A4"].Value;
+            Workspace.chart1.name = CellString(worksheet.Cells["A4"].Value);
             // chart2
-            Workspace.chart2.name = (string)worksheet.Cells["A9"].Value;
+            Workspace.chart2.name = CellString(worksheet.Cells["A9"].Value);
             // chart3
-            Workspace.chart3.name = (string)worksheet.Cells["A14"].Value;
+            Workspace.chart3.name = CellString(worksheet.Cells["A14"].Value);
             // chart4
-            Workspace.chart4.name = (string)worksheet.Cells["A19"].Value;
+            Workspace.chart4.name = CellString(worksheet.Cells["A19"].Value);
             // chart5
-            Workspace.chart5.name = (string)worksheet.Cells["A24"].Value;
+            Workspace.chart5.name = CellString(worksheet.Cells["A24"].Value);
 
             // label1-4
             if (!noQOverwrite)
             {
                 // Question labels are kept as they are in Workspace when noQOverwrite is set.
-                Workspace.labelq1 = (string)worksheet.Cells["C3"].Value;
-                Workspace.labelq2 = (string)worksheet.Cells["D3"].Value;
-                Workspace.labelq3 = (string)worksheet.Cells["E3"].Value;
-                Workspace.labelq4 = (string)worksheet.Cells["F3"].Value;
+                Workspace.labelq1 = CellString(worksheet.Cells["C3"].Value);
+                Workspace.labelq2 = CellString(worksheet.Cells["D3"].Value);
+                Workspace.labelq3 = CellString(worksheet.Cells["E3"].Value);
+                Workspace.labelq4 = CellString(worksheet.Cells["F3"].Value);
             }
 
             // chart1 resp
@@ -496,6 +496,11 @@ namespace ZalriRio
             ss[3] = worksheet.Cells["F27"].Text;
             Workspace.chart5.ple = ss[0] + "," + ss[1] + "," + ss[2] + "," + ss[3];
             workbookView1.ReleaseLock();
+        }
+
+        private static string CellString(object value)
+        {
+            return value == null ? null : value.ToString();
         }
 
         public void LoadESSWorkspace(string FName)
