@@ -117,6 +117,7 @@ namespace ZalriRio
             set
             {
                _GazeV = value;
+               DrawBuffer();
                Invalidate();
             }
         }
@@ -183,6 +184,8 @@ namespace ZalriRio
                 Rectangle r = new Rectangle(new Point(gx - (sz / 2), gy - (sz / 2)), new Size(sz, sz));
                 g.FillEllipse(Brushes.LightBlue, r);
             }
+
+            g.Dispose();
         }
 
         //-------------------------------------------------------------------------------------------------------------
