@@ -73,11 +73,10 @@ namespace ZalriRio
         }
         public void Stop()
         {
-            // Waits up to 100 x 10 ms = 1 s for the worker to see the flag; the worker can be
-            // blocked in Read for up to 2 s or in a 5 s sleep, so it may still be running when the
-            // stream is closed below.
+            // Waits for the worker to see the flag and exit; the worker can be blocked in Read for
+            // up to 2 s or in a 5 s sleep, so the stream is closed below only after it has ended.
             _ThreadEnable = false;
-            for(int n=100;n>0 && _ThreadRunning;n--)
+            while (_ThreadRunning)
                 Thread.Sleep(10);
             try
             {
@@ -208,7 +207,7 @@ namespace ZalriRio
         {
             lock (Serialize)
             {
-                Process[] processlist = Process.GetProcesses();
+                Process[] processlist = Process.GetProcessesByName("Gazepoint");   // by name: a process that ends meanwhile is passed over
                 foreach(Process p in processlist)
                 {
                     // Matches on process name only, case-insensitive and trimmed, so any process
@@ -425,9 +424,18 @@ BPOGV="1"
         {
             if (data_feed == null)
                 return false;
-            // Blocks until data arrives or the 2000 ms ReceiveTimeout expires; a timeout throws an
-            // IOException out of this method and the loop thread has no handler for it.
-            int bytesAvailable = data_feed.Read(inputBuff, 0, inputBuff.Length);
+            // Blocks until data arrives or the 2000 ms ReceiveTimeout expires; a timeout keeps the
+            // connection, while any other read failure drops it so the loop reconnects.
+            int bytesAvailable;
+            try
+            {
+                bytesAvailable = data_feed.Read(inputBuff, 0, inputBuff.Length);
+            }
+            catch (IOException ex)
+            {
+                SocketException se = ex.InnerException as SocketException;
+                return se != null && se.SocketErrorCode == SocketError.TimedOut;
+            }
             // A zero-byte read means the tracker closed the connection, so false makes the loop
             // drop TCPStatus and reconnect.
             if (bytesAvailable == 0)
