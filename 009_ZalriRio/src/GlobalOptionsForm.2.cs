@@ -46,9 +46,9 @@ namespace ZalriRio
             cbEnableReadingText.Checked = Settings.TTSSpeechEnabled;
             string vname = Settings.TTSSpeechVoice;
             // Resets to the first voice before searching, so a saved voice name that is no longer
-            // installed leaves the first entry selected. This throws when no voices are installed,
-            // whatever the Count check above did.
-            cbVoiceSelect.SelectedIndex = 0;
+            // installed leaves the first entry selected. With no voices installed nothing is
+            // selected.
+            if (cbVoiceSelect.Items.Count > 0) cbVoiceSelect.SelectedIndex = 0;
             for (int i = 0; i < cbVoiceSelect.Items.Count; i++)
             {
                 if ((string)cbVoiceSelect.Items[i] == vname)
@@ -65,10 +65,9 @@ namespace ZalriRio
         {            
             Settings.TTSSpeechSpeed = tbSpeed.Value;
             Settings.TTSSpeechEnabled = cbEnableReadingText.Checked;
-            // Needs a selected voice. With an empty list SelectedIndex is -1 and the indexer
-            // throws.
-            string s = (string)cbVoiceSelect.Items[cbVoiceSelect.SelectedIndex];
-            Settings.TTSSpeechVoice = s;
+            // With no voice selected (SelectedIndex -1) the stored voice is kept.
+            if (cbVoiceSelect.SelectedIndex >= 0)
+                Settings.TTSSpeechVoice = (string)cbVoiceSelect.Items[cbVoiceSelect.SelectedIndex];
         }
 
         public void ShowMeasurementOptions()

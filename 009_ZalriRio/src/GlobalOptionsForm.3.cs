@@ -8,8 +8,7 @@ namespace ZalriRio
         /// <summary>
         /// Copies every option on the form into Settings. Nothing is checked or rolled back, so an
         /// exception partway through leaves the earlier settings updated and the later ones
-        /// unchanged. Each measurement combo box must have a selected item and each voice-related
-        /// control must hold a value before this runs.
+        /// unchanged. Each measurement combo box must have a selected item before this runs.
         /// </summary>
         public void CopyOutFromFormVariablesToSettings()
         {
