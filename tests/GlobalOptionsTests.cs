@@ -82,6 +82,8 @@ namespace SuiteTests
 
                 f.tbF1Text.Text = "AN";
                 f.cbShowMMS2.Checked = true;                       // showing a channel also collects it
+                f.cbCollectEDA.Checked = true;                     // EDA recorded, its raw trace not
+                f.cbCollectRaw.Checked = false;
                 Field<CheckBox>(f, "cbMetric").Checked = true;
                 Field<ComboBox>(f, "cbEDAMeasurement").SelectedItem = "Amplitude";
                 Field<NumericUpDown>(f, "nudEDAInterval").Value = 20;
@@ -93,8 +95,8 @@ namespace SuiteTests
 
                 Assert.False(f.Visible);
                 saved = Reload(file);
-                Assert.Equal(new object[] { "AN", true, true, "Amplitude", 20, 3, -4, 2, "Move|Talk|" },
-                    new object[] { saved.CrF1Text, saved.CrCollectMMS2, saved.CvMetric, saved.CvEDAMeasurement, saved.CvEDAInterval,
+                Assert.Equal(new object[] { "AN", true, true, false, true, "Amplitude", 20, 3, -4, 2, "Move|Talk|" },
+                    new object[] { saved.CrF1Text, saved.CrCollectMMS2, saved.CrCollectEDA, saved.CrCollectRaw, saved.CvMetric, saved.CvEDAMeasurement, saved.CvEDAInterval,
                         saved.CrParagonSampleRate, saved.TTSSpeechSpeed, saved.CrUpdateFrameRate, saved.CrCustomAnnotations });
                 Assert.Equal(Field<ComboBox>(f, "cbVoiceSelect").Text, saved.TTSSpeechVoice);
             }

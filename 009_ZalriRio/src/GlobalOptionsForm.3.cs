@@ -182,7 +182,8 @@ namespace ZalriRio
             Settings.cvVRRQIndicator3              = tbVRRQIndicator3.Text.Trim();
             Settings.cvVRCQIndicator3              = tbVRCQIndicator3.Text.Trim();
 
-            Settings.CrCollectEDA = cbCollectEDA.Checked = Settings.CrCollectRaw = cbCollectRaw.Checked;
+            Settings.CrCollectEDA = cbCollectEDA.Checked;
+            Settings.CrCollectRaw = cbCollectRaw.Checked;
             Settings.CrCollectBP = cbCollectBP.Checked;
             Settings.CrCollectResp1 = cbCollectResp1.Checked;
             Settings.CrCollectResp2 = cbCollectResp2.Checked;
