@@ -101,7 +101,15 @@ namespace ZalriRio
         {
             // The channel name here must match the one ProcessAnnotation renames MMS annotations
             // to.
-            int ctMMSData = this.singleChartDialog.Chart.Channels["MMS Combined"].Count;
+            int ctMMSData;
+            try
+            {
+                ctMMSData = this.singleChartDialog.Chart.Channels["MMS Combined"].Count;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
             return ctMMSData > 0;
         }
 
@@ -698,7 +706,7 @@ namespace ZalriRio
                         _X = 5;
                     // This check runs after the X pin, so a BP marker keeps its file X unless an
                     // earlier check also matched.
-                    if (xText.Contains("mmHg"))
+                    if (xText.Contains("MMHG"))
                     {
                         tagName = "BPMarker";
                     }
@@ -849,7 +857,7 @@ namespace ZalriRio
                         }
                         if (defaultOptionName.Length > 0)
                             _X = 5;
-                        if (xText.Contains("mmHg"))
+                        if (xText.Contains("MMHG"))
                         {
                             defaultOptionName = "BPMarker";
                         }
