@@ -91,7 +91,7 @@ namespace ZalriRio
                         case "LINE LENGTH (H)": return "CM";
                         case "CYCLES": return "Cycles";
                         case "FREQUENCY (CPM)": return "CPM";
-                        case "INCHES": return "CM";
+                        case "INCHES": return "Inches";
                         case "CENTIMETERS": return "CM";
                         case "CARDIO (SYSTOLIC) AMPLITUDE": return "CM";
                         case "CARDIO (SYSTOLIC) MEAN BP": return "mmHg";
@@ -1509,14 +1509,20 @@ namespace ZalriRio
         public static double Cardio_Systolic_Amplitude(SingleChartDialog scd, string Channel, double StartTime, double TimeSpan, double fMaxY, double fMinY)
         {
 
-            double Result = GetSignalAnalyzer(scd, Channel, StartTime, TimeSpan, fMaxY, fMinY).GetSystolicCardioAmplitude();
+            CSignalAnalyzer csa = GetSignalAnalyzer(scd, Channel, StartTime, TimeSpan, fMaxY, fMinY);
+            if (csa == null)
+                return 0.0;
+            double Result = csa.GetSystolicCardioAmplitude();
 
             return Result;
         }
         public static double Cardio_Systolic_Mean_BP(SingleChartDialog scd, string Channel, double StartTime, double TimeSpan, double fMaxY, double fMinY)
         {
 
-            double Result = GetSignalAnalyzer(scd, Channel, StartTime, TimeSpan, fMaxY, fMinY).GetSystolicCardioMeanBP(); ;
+            CSignalAnalyzer csa = GetSignalAnalyzer(scd, Channel, StartTime, TimeSpan, fMaxY, fMinY);
+            if (csa == null)
+                return 0.0;
+            double Result = csa.GetSystolicCardioMeanBP(); ;
 
             return Result;
         }
@@ -1525,7 +1531,10 @@ namespace ZalriRio
         /// </summary>
         public static double Cardio_Diastolic_Mean_BP(SingleChartDialog scd, string Channel, double StartTime, double TimeSpan, double fMaxY, double fMinY)
         {
-            double Result = GetSignalAnalyzer(scd, Channel, StartTime, TimeSpan, fMaxY, fMinY).GetDiastolicCardioMeanBP();
+            CSignalAnalyzer csa = GetSignalAnalyzer(scd, Channel, StartTime, TimeSpan, fMaxY, fMinY);
+            if (csa == null)
+                return 0.0;
+            double Result = csa.GetDiastolicCardioMeanBP();
             Result = ToDistanceY(scd, Channel, Result);
             return Result;
         }
@@ -1573,7 +1582,6 @@ namespace ZalriRio
             double Result = (Max - Min);
             Result = Math.Abs(Result);
 
-
             Result = 1000 / Result;
 
             return Result;
@@ -1619,8 +1627,7 @@ namespace ZalriRio
         }
 
         /// <summary>
-        /// This is the only analyzer-based measurement that returns 0 when the window cannot be
-        /// indexed.
+        /// Returns 0 when the window cannot be indexed.
         /// </summary>
         public static double Cardio_Diastolic_Amplitude(SingleChartDialog scd, string Channel, double StartTime, double TimeSpan, double fMaxY, double fMinY)
         {
@@ -1638,7 +1645,10 @@ namespace ZalriRio
         public static double SOLREREX_Cardio_Diastolic_Amplitude(SingleChartDialog scd, string Channel, double StartTime, double TimeSpan, double fMaxY, double fMinY)
         {
 
-            double Result = GetSignalAnalyzer(scd, Channel, StartTime, TimeSpan, fMaxY, fMinY).GetSOLREREXCardioAmplitude(); ;
+            CSignalAnalyzer csa = GetSignalAnalyzer(scd, Channel, StartTime, TimeSpan, fMaxY, fMinY);
+            if (csa == null)
+                return 0.0;
+            double Result = csa.GetSOLREREXCardioAmplitude(); ;
 
             Result = ToDistanceY(scd, Channel, Result);
 
