@@ -133,6 +133,8 @@ namespace ZalriRio
 
             m_rcBounds = CalculateCaliperInitialBounds();
             Connect();            
+            if (Caliper != null && Label != null)
+            {
             Label.ForeColor = m_Settings.CvoAnnotationTextColor;
 
             // For a caliper that already exists, the status is taken from its saved fill colour.
@@ -140,6 +142,7 @@ namespace ZalriRio
             // stored alpha back to 255.
             MyStatus = Caliper.Fill.Brush.SolidColor;      
 	        SetStatus(MyStatus);
+            }
             if (Caliper != null)
             {
                 Caliper.BoundsChanged += new BoundsChangeEventHandler(ann_BoundsChanged);
@@ -262,7 +265,8 @@ namespace ZalriRio
             }
             if (e.Handled)
             {
-                m_StartTime += offset;
+                m_rcBounds = new RectangleF((float)GetStartTime(), (float)(Caliper.Y - Caliper.Height / 2), (float)Caliper.Width, (float)Caliper.Height);
+                m_StartTime = GetStartTime() + offset;
 
                 // The caliper can never be moved earlier than the question onset. For example, an
                 // onset of 12.0 with a start of 12.005 and a plain left press gives 11.9925, which
@@ -271,8 +275,8 @@ namespace ZalriRio
                 {
                     m_StartTime = m_OriginalStartTime;
                 }
-                // Only X moves here. Width and the vertical extent are kept from the last computed
-                // bounds.
+                // Only X moves here. Width and the vertical extent are kept from the caliper's
+                // current bounds.
                 m_rcBounds = CalculateCaliperMovedBounds();
                 SetCaliperPosition();
                 UpdateMeasurement();

@@ -104,6 +104,7 @@ namespace ZalriRio
                                 // markers and channels.
                                 MeasurementCaliper mc = new MeasurementCaliper(m_Scd, Settings, pc.Name, TitleText, qt, bBreak);
                                 bBreak = false;
+                                if (mc.Caliper == null || mc.Label == null) { mc.CleanupOnExit(); continue; }
                                 // Measurement stays suspended while the list is being built. All
                                 // calipers are released and measured together once construction
                                 // finishes.
