@@ -131,6 +131,7 @@ namespace ZalriRio
             // Example: session "ABC", exam 2, chart 15 gives pReview\D%-ABC_E002C015.01A.
             LastExportFile = ExportPath + "\\D%-" + SessionName + "_" + "E" + Pad000(ExamID) + "C" + Pad000(ChartID) + ".01A";
             SingleChart.ExportPDD(LastExportFile, SessionName, SessionFolder, ExamID.ToString(), ChartID.ToString());
+            SingleChart.Dispose();
         }
 
         /// <summary>
@@ -209,6 +210,7 @@ namespace ZalriRio
             System.IO.Directory.CreateDirectory(ExportPath);
             LastExportFile = ExportPath + "\\D%-" + SessionName + "_" + "E" + Pad000(ExamID) + "C" + Pad000(ChartID) + ".01A";
             SingleChart.ExportPDD(LastExportFile, SessionName, SessionFolder, ExamID.ToString(), ChartID.ToString());
+            SingleChart.Dispose();
         }
 
         public int GetExamID(string SessionName, string ChartFileName)

@@ -242,6 +242,7 @@ namespace ZalriRio
             // right after.
             pd.Print();
 
+            prtScd.Dispose();
             prtScd = null;
             clocale.RestoreCurrentCulture();
         }
@@ -342,6 +343,7 @@ namespace ZalriRio
             pd.PrintPage += new PrintPageEventHandler(pd_PrintPage);
             pd.Print();
 
+            prtScd.Dispose();
             prtScd = null;
             clocale.RestoreCurrentCulture();
         }

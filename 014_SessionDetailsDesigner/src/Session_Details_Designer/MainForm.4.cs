@@ -419,6 +419,7 @@ namespace Session_Details_Designer {
                         }
                     }
                 }
+                formSingleChart.Dispose();
                 formSingleChart = null;
             }
 
