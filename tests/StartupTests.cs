@@ -40,6 +40,12 @@ namespace SuiteTests
             Assert.InRange(sa.RisingEdges.Count, 11, 12);
             Assert.InRange(sa.GetCycles(), 11.5, 12.5);
             Assert.InRange(sa.GetMeanAmplitude(), 35, 41);
+            // A flat trace, as from a sensor that is not connected, has no beats.
+            var flat = new CSignalAnalyzer(300);
+            for (int i = 0; i < 300; i++)
+                flat.Add(i / 30.0, 100);
+            flat.Analyze();
+            Assert.Empty(flat.RisingEdges);
         }
     }
 }

@@ -319,7 +319,7 @@ namespace ZalriRio
                 int fin = (loop + windowSize);
 
                 //Locate when we are reaching a local max
-                if (AvgSlope(srt, fin, SmoothData) < 0)
+                if (AvgSlope(srt, fin, SmoothData) <= 0)
                     continue;
                 while (fin < Count-1)
                     {
