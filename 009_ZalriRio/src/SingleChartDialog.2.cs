@@ -853,13 +853,20 @@ namespace ZalriRio
             // These steps run even after a failed parse, so the chart is always rebuilt from
             // whatever sections loaded. ApplyTraceProperties gets an empty string when no
             // TraceProperties section closed and then changes nothing.
-            EnumerateVideoClips();
-            EnumerateQuestionMarkers();
-            // Annotations are laundered while saving and unlaundered here after reading, so a
-            // loaded chart matches the one the user saved.
-            UnlaunderMovementArrows();
-            SetEventsForMoveableAnnotations();
-            ApplyTraceProperties(TraceProperties);
+            try
+            {
+                EnumerateVideoClips();
+                EnumerateQuestionMarkers();
+                // Annotations are laundered while saving and unlaundered here after reading, so a
+                // loaded chart matches the one the user saved.
+                UnlaunderMovementArrows();
+                SetEventsForMoveableAnnotations();
+                ApplyTraceProperties(TraceProperties);
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(FileName + ": " + e.Message, "Loading LTC Chart File");
+            }
 
             Chart.ResumeLayout();
             locale.RestoreCurrentCulture();
