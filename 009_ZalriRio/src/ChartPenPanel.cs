@@ -268,6 +268,8 @@ namespace ZalriRio
             // Magnitude 1 give a span of 5. A negative span from a negative Value falls back to
             // DefaultSpan.
             double vSpan = DefaultSpan / (Magnitude * Button.Value / 100);
+            if (double.IsInfinity(vSpan))
+                vSpan = DefaultSpan;
             Chart.YAxes[yAxisName].Span = vSpan;
             if (Chart.YAxes[yAxisName].Span <= 0.0)
                 Chart.YAxes[yAxisName].Span = DefaultSpan;
@@ -350,6 +352,8 @@ namespace ZalriRio
             // The span is computed from Button.Value as read back after the assignment, so the
             // span follows whatever value the pen holds.
             double vSpan = DefaultSpan / (Button.Value / 100);
+            if (double.IsInfinity(vSpan))
+                vSpan = DefaultSpan;
             Chart.YAxes[yAxisName].Span = vSpan;
             
             if (Chart.YAxes[yAxisName].Span <= 0.0)

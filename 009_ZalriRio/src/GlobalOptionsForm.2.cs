@@ -286,8 +286,10 @@ namespace ZalriRio
             string axisName = scd.Chart.Channels[ChannelName].YAxisName;
             // ButtonValue is a percentage of DefaultSpan, so a larger value gives a narrower span
             // and a taller trace. Example: DefaultSpan 100 and ButtonValue 30 give 100 / 0.3 =
-            // 333.3, while 0.8 gives 12500. A ButtonValue of zero divides to infinity.
+            // 333.3, while 0.8 gives 12500. A ButtonValue of zero gives DefaultSpan.
             double span = DefaultSpan / (ButtonValue / 100);
+            if (double.IsInfinity(span))
+                span = DefaultSpan;
             scd.Chart.YAxes[axisName].Span = span;
             // Reads the span back from the axis and falls back to DefaultSpan when it is zero or
             // negative, as happens when ButtonValue is negative.

@@ -315,6 +315,8 @@ namespace ZalriRio
             // Example: PenValue 50 gives a span of 200, and PenValue 200 gives 50. A higher value
             // therefore magnifies the trace.
             double YExpand = 100 / (PenValue / 100.0);
+            if (double.IsInfinity(YExpand))
+                YExpand = 100;
             scd.Chart.YAxes[YAxisName].Span = YExpand;
             // A span that ends up zero or negative falls back to 100.
             if (scd.Chart.YAxes[YAxisName].Span <= 0)

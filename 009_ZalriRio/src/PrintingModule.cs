@@ -515,6 +515,8 @@ namespace ZalriRio
             // span of 200. For EDA Raw the same 50 becomes 3600 after the x72 factor, giving a
             // span of about 2.78.
             double newspan = 100 / (PenValue / 100);
+            if (double.IsInfinity(newspan))
+                newspan = 100;
             scd.Chart.YAxes[axisName].Span = newspan;
 
             // A negative PenValue gives a negative span, which is reset to 100.

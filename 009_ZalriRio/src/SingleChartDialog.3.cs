@@ -257,6 +257,8 @@ namespace ZalriRio
             // Put the button value into percent format (0-100) for the trace.  Note that he higher the percent, the smaller
             // the axis span must be for the trace to fill the height of the chart.
             double NewSpan = DefaultSpan / (ButtonValue / 100);
+            if (double.IsInfinity(NewSpan))
+                NewSpan = DefaultSpan;
             Chart.YAxes[YAxisName].Span = NewSpan;
             // A non-positive value leaves a span of zero or less, and the span is then set back to
             // DefaultSpan.
