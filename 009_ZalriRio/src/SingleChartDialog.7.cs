@@ -195,6 +195,9 @@ namespace ZalriRio
                 if (pen.ButtonName == PenName)
                 {
                     pen.Value = PenValue;
+                    SetTraceThickness(PenName, PenThickness);
+                    SetTraceColor(PenName, PenColor);
+                    pen.Color = PenColor;
                     break;
                 }
             }
