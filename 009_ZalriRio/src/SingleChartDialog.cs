@@ -532,6 +532,7 @@ namespace ZalriRio
             {
                 //old annotation data
                 ms.Seek(0, SeekOrigin.Begin);
+                sr = new StreamReader(ms);
                 Chart.Annotations.LoadPropertiesFromStream(sr);
             }
             else
@@ -579,13 +580,13 @@ namespace ZalriRio
         }
         /// <summary>
         /// Encodes the exam text as hex in the same 63-then-64 byte line layout as
-        /// WriteAnnotationsAsHex. The default StreamWriter encoding is UTF-8 without a byte-order
-        /// mark.
+        /// WriteAnnotationsAsHex. The text is written as UTF-16 with an FF FE byte-order mark,
+        /// which ReadExamTextAsHex expects.
         /// </summary>
         public string WriteExamTextAsHex(String StrIn)
         {
             MemoryStream ms = new MemoryStream();
-            StreamWriter sw = new StreamWriter(ms);
+            StreamWriter sw = new StreamWriter(ms, Encoding.Unicode);
             sw.Write(StrIn);
             sw.Flush();
 
