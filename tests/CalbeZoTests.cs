@@ -152,5 +152,15 @@ namespace SuiteTests
             Assert.Equal("2", data.Cells["X4"].Value);
             Directory.Delete(dir, true);
         }
+
+        [Fact]
+        public void ChartsPastTheSheetsFiveBlocksAreLeftOut()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "calbezo" + Guid.NewGuid().ToString("N"));
+            string session = Session(dir, "0", Chart, Chart, Chart, Chart, Chart, Chart);
+            new OSS(Path.Combine(session, "LTScoringConfig.xml")).GenerateReports(dir);
+            Assert.Equal("N12.50", OSSWorkbook.FinalBook.Worksheets["DATA_ENTRY"].Cells["C10"].Value);
+            Directory.Delete(dir, true);
+        }
     }
 }

@@ -132,7 +132,7 @@ namespace CalbeZo
             if (nCharts > 0)
             {
                 // 下方向へCSVを1つずつ張り付けて行く
-                for (int i = 1; i <= nCharts; i++)
+                for (int i = 1; i <= nCharts && i <= InputCells_ChartInputs.Length && i <= Cells_ChartArtificts.Length; i++)
                 {
                     IWorksheet worksheet = OSSWorkbook.ChartData.WorkbookSet.Workbooks[i].Worksheets[0];
                     IWorksheet data_entry = OSSWorkbook.FinalBook.Worksheets["data_entry"];
