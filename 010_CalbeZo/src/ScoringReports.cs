@@ -323,7 +323,7 @@ namespace CalbeZo
                         {
                             // Sets C9 to a formula before copying, so the loaded sheet always
                             // takes C9 from BH10 rather than any saved value.
-                            ows.Cells["C9"].Value = "=BH10";
+                            ows.Cells["C9"].Formula = "=BH10";
                             // Both sheets are unprotected with an empty password so that the copy
                             // and the delete are allowed.
                             ows.Unprotect("");

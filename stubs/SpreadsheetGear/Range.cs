@@ -147,6 +147,9 @@ namespace SpreadsheetGear
             }
         }
 
+        /// <summary>Writes a formula, or a value, as if typed into each cell.</summary>
+        public string Formula { set { Value = value; } }
+
         public string Text
         {
             get
