@@ -235,6 +235,9 @@ namespace SuiteTests
             form.MovingButtonPanel_IndicatorRightClicked(pens.mbEDA, EventArgs.Empty);
             form.TraceOptionsForm.Thickness = 4;
             ((System.Windows.Forms.Button)form.TraceOptionsForm.Controls.Cast<System.Windows.Forms.Control>().Single(c => c.Text == "OK")).PerformClick();
+            form.MovingButtonPanel_IndicatorRightClicked(pens.mbO2, EventArgs.Empty);   // the spO2 pen: an XY trace
+            Assert.Equal("O2", form.TraceOptionsForm.Channel);
+            ((System.Windows.Forms.Button)form.TraceOptionsForm.Controls.Cast<System.Windows.Forms.Control>().Single(c => c.Text == "Cancel")).PerformClick();
             run.Invoke(form, new object[] { null, EventArgs.Empty });   // Run: converts them
             answer.Stop();
             var chart = ((SingleChartDialog)typeof(PDFConversionUtility.PDFConversion).GetField("singleChartDialog", hidden).GetValue(form)).Chart;

@@ -219,12 +219,18 @@ namespace PDFConversionUtility
         private void TraceOptionsForm_TraceThicknessChanged(object sender, System.EventArgs e)
         {
             // Thickness needs no button update; only colour is mirrored on the pens.
-            singleChartDialog.Chart.Channels.Trace[TraceOptionsForm.Channel].Trace.Thickness = TraceOptionsForm.Thickness;
+            if (TraceOptionsForm.Channel == "O2")
+                singleChartDialog.Chart.Channels.TraceXY[TraceOptionsForm.Channel].Trace.Thickness = TraceOptionsForm.Thickness;
+            else
+                singleChartDialog.Chart.Channels.Trace[TraceOptionsForm.Channel].Trace.Thickness = TraceOptionsForm.Thickness;
         }
 
         private void TraceOptionsForm_TraceColorChanged(object sender, System.EventArgs e)
         {
-            singleChartDialog.Chart.Channels.Trace[TraceOptionsForm.Channel].Trace.Color = TraceOptionsForm.TraceColor;
+            if (TraceOptionsForm.Channel == "O2")
+                singleChartDialog.Chart.Channels.TraceXY[TraceOptionsForm.Channel].Trace.Color = TraceOptionsForm.TraceColor;
+            else
+                singleChartDialog.Chart.Channels.Trace[TraceOptionsForm.Channel].Trace.Color = TraceOptionsForm.TraceColor;
             SyncProgramSettingsToChartTraces();
         }
 
@@ -232,8 +238,16 @@ namespace PDFConversionUtility
         {
             // Cancel puts back the values captured when the form opened, then repaints the pen
             // colours.
-            singleChartDialog.Chart.Channels.Trace[TraceOptionsForm.Channel].Trace.Color = TraceOptionsForm.OriginalColor;
-            singleChartDialog.Chart.Channels.Trace[TraceOptionsForm.Channel].Trace.Thickness = TraceOptionsForm.OriginalThickness;
+            if (TraceOptionsForm.Channel == "O2")
+            {
+                singleChartDialog.Chart.Channels.TraceXY[TraceOptionsForm.Channel].Trace.Color = TraceOptionsForm.OriginalColor;
+                singleChartDialog.Chart.Channels.TraceXY[TraceOptionsForm.Channel].Trace.Thickness = TraceOptionsForm.OriginalThickness;
+            }
+            else
+            {
+                singleChartDialog.Chart.Channels.Trace[TraceOptionsForm.Channel].Trace.Color = TraceOptionsForm.OriginalColor;
+                singleChartDialog.Chart.Channels.Trace[TraceOptionsForm.Channel].Trace.Thickness = TraceOptionsForm.OriginalThickness;
+            }
             SyncProgramSettingsToChartTraces();
 
             TraceOptionsForm.Visible = false;
@@ -411,6 +425,11 @@ namespace PDFConversionUtility
             {
                 Message = "Enumerating sessions...";
                 EnumerateFiles();
+                if (!Running || tbRootPath.Text.Trim().Length == 0)
+                {
+                    StopProcessing();
+                    return;
+                }
                 CurrentStep = ProgramSteps.ProcessFiles;
                 SaveCurrentStep();
                 // A fresh list invalidates any old checkpoint and log, so the next Run starts at
@@ -882,7 +901,7 @@ namespace PDFConversionUtility
 
             // The step becomes Finished only when the list is exhausted. Stop or a test-mode batch
             // limit leaves it at ProcessFiles for the next Run.
-            if (reader.EndOfStream)
+            if (reader.EndOfStream && Running)
             {
                 CurrentStep = ProgramSteps.Finished;
                 Message = "Processing complete.";
@@ -1406,6 +1425,7 @@ namespace PDFConversionUtility
                 case "PLE":
                     TraceOptionsForm.Channel = "Ear Raw";
                     break;
+                case "PGAUGE":
                 case "PGRAPH":
                     TraceOptionsForm.Channel = "PGraph";
                     break;
@@ -1446,6 +1466,7 @@ namespace PDFConversionUtility
                     TraceOptionsForm.Channel = "Aux 2";
                     break;
                 case "O2":
+                case "SPO2":
                     TraceOptionsForm.Channel = "O2";
                     break;
             }
@@ -1453,8 +1474,17 @@ namespace PDFConversionUtility
             // A button name with no case above leaves Channel at its previous value, so that
             // channel's trace is edited.
             var chan = TraceOptionsForm.Channel;
-            TraceOptionsForm.TraceColor = singleChartDialog.Chart.Channels.Trace[chan].Trace.Color;
-            int thick = (int)singleChartDialog.Chart.Channels.Trace[chan].Trace.Thickness;
+            int thick;
+            if (chan == "O2")
+            {
+                TraceOptionsForm.TraceColor = singleChartDialog.Chart.Channels.TraceXY[chan].Trace.Color;
+                thick = (int)singleChartDialog.Chart.Channels.TraceXY[chan].Trace.Thickness;
+            }
+            else
+            {
+                TraceOptionsForm.TraceColor = singleChartDialog.Chart.Channels.Trace[chan].Trace.Color;
+                thick = (int)singleChartDialog.Chart.Channels.Trace[chan].Trace.Thickness;
+            }
             // A stored thickness of 0 is offered to the form as 1.
             if (thick == 0) thick = 1;
             TraceOptionsForm.Thickness = thick;
