@@ -47,8 +47,23 @@ namespace PDFConversionUtility
             }
         }
 
+        // The channel boxes as the dialog was last shown; Cancel puts them back, and their
+        // bindings write the old values to Settings.Default.
+        private readonly System.Collections.Generic.Dictionary<CheckBox, bool> checksWhenShown = new System.Collections.Generic.Dictionary<CheckBox, bool>();
+
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (!Visible) return;
+            checksWhenShown.Clear();
+            foreach (Control group in new Control[] { groupBox3, groupBox4 })
+                foreach (Control c in group.Controls)
+                    if (c is CheckBox) checksWhenShown[(CheckBox)c] = ((CheckBox)c).Checked;
+        }
+
         private void btnCancel_Click(object sender, System.EventArgs e)
         {
+            foreach (var kv in checksWhenShown) kv.Key.Checked = kv.Value;
             this.Visible = false;
         }
 
