@@ -128,6 +128,9 @@ namespace SuiteTests
                     editor.PrepareEditingControlForEdit(false);
                     editor.Text = "Did you tkae the money?";
                     Assert.True(editor.EditingControlValueChanged);
+                    editor.Select(4, 4);                                // "you ", then the menu's Delete
+                    editor.ContextMenu.MenuItems[5].PerformClick();
+                    Assert.Equal("Did tkae the money?", editor.Text);
                 }
                 Assert.True(File.Exists(custom));
             }

@@ -78,9 +78,9 @@ namespace QuestionEditor
 
         private void contextMenu_Delete(object sender, EventArgs e)
         {
-            // Clears all text, not just the selection; this still raises TextChanged and marks the
+            // Clears only the selected text; this still raises TextChanged and marks the
             // cell dirty.
-            Text = "";
+            SelectedText = "";
         }
 
         public new Font Font
@@ -170,8 +170,8 @@ namespace QuestionEditor
 
             // Spell checking is linked only for LCID 1033 (US English). A missing registry key
             // counts as 1033 here, but a present key whose value is missing or not an int leaves
-            // -1 and skips linking.
-            if (num == 1033)
+            // -1 and skips linking. Linking also needs a spell checker created by the constructor.
+            if (num == 1033 && hSpell != 0)
             {
                 PolarSpellChecker.PSSetLinkedTextControlHandle(hSpell, Handle);
             }
