@@ -416,7 +416,7 @@ namespace RuntimeDiagnostic
 			System.Management.ManagementObjectSearcher ObjectSearcher = new System.Management.ManagementObjectSearcher("Select * From Win32_CDROMDrive");
 			foreach (System.Management.ManagementObject obj in ObjectSearcher.Get())
 			{
-				string mediaType = (string)obj["MediaType"];
+				string mediaType = (string)obj["MediaType"] ?? "";
 				// The match is case-insensitive and looks for a substring, so any MediaType
 				// containing "writer" counts. The first match ends the search.
 				if (mediaType.ToUpper().Trim().Contains("WRITER"))
