@@ -77,7 +77,7 @@ namespace Lorronix.IO.TextEditor
             while( nTargetLen > 0 && currentNode != null )
             {
                 if( currentNode.GetText( ).Length > nTargetLen )
-                    break;
+                    SplitRun( (Aspose.Words.Run)currentNode, nTargetLen );
                 OriginalNodes.Add( currentNode );
                 nTargetLen -= currentNode.GetText( ).Length;
                 do
