@@ -50,7 +50,7 @@ namespace Session_Details_Designer
             // The folder text is copied into a managed string before the 4096-size native buffer
             // is freed. Freeing first would leave PtrToStringUni reading released memory.
             IntPtr p = CTextFile_Malloc(4096);
-            string s = Marshal.PtrToStringUni(LTConfigGetUserDefinedExaminationsFolder(IntPtr.Zero, p, 4096));
+            string s = Marshal.PtrToStringUni(LTConfigGetUserDefinedExaminationsFolder(_myObject, p, 4096));
             CTextFile_Free(p);
             return s;
         }
