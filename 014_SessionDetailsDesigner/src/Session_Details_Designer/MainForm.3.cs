@@ -297,8 +297,9 @@ namespace Session_Details_Designer
                     sCurrentFilePath = saveFileDialogue.FileName;
                     sCurrentFileDialogFolder = ParsePathnameFromPath(saveFileDialogue.FileName);
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(saveFileDialogue.FileName + " " + ex.Message, "Error Saving File");
                     // After a failed save, the path is cleared so the next Save asks for a name
                     // again.
                     sCurrentFilePath = "";
