@@ -42,6 +42,8 @@ namespace Session_Details_Designer {
             // read below depends on this load.
             if (!this.LoadReportDataFromSession(sDetailsFile)) {
                 MessageBox.Show("Unable to find the file: " + sDetailsFile, "Report Generator Error");
+                waitForReport.Hide();
+                waitForReport = null;
                 return;
             }
             // The session folder is the folder that holds the details file. The code expects a
@@ -88,6 +90,8 @@ namespace Session_Details_Designer {
             // gets no token replacement. An output name with no extension, or one ending in a dot,
             // gives an empty type and is still processed as a document.
             if (sType.Length > 0 && sType != "doc" && sType != "docx" && sType != "rtf") {
+                waitForReport.Hide();
+                waitForReport = null;
                 Process.Start(sOutputFile);
                 return;
             }
@@ -101,6 +105,8 @@ namespace Session_Details_Designer {
                 if (txtEditorIO.CurrentEditor == TextEditorIOMode.MsWord)
                     sProgram = "Microsoft Word";
                 MessageBox.Show("I was unable to find or start the " + sProgram + " program.", "Report Generator encountered an error");
+                waitForReport.Hide();
+                waitForReport = null;
                 return;
             }
 
