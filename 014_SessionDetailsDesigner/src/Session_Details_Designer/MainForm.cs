@@ -28,10 +28,25 @@ namespace Session_Details_Designer
             string sValue = SafeString(dgr.Cells["Value"].Value);
             bool bTrack = SafeString(dgr.Cells["Tracking"].Value) == "YES";
 
-            // Each designer row maps to two preview controls, its label first and then its data
+            // Each designer row with a listed type maps to two preview controls, its label first and then its data
             // control, because the build loop creates them in that order. For example, row 3 uses
-            // controls 6 and 7. Changing the build order breaks this mapping.
-            int n1 = nRowIndex * 2;
+            // controls 6 and 7 when no earlier row is skipped. Changing the build order breaks this mapping.
+            var dgvRows = ((DesignerTabPage)tabDesigner.SelectedTab).dataGridView.Rows;
+            int n1 = 0;
+            for (int r = 0; r < nRowIndex; r++)
+            {
+                switch (MainForm.DgvFieldTypeEncode(SafeString(dgvRows[r].Cells["Type"].Value)).ToLower())
+                {
+                    case "text":
+                    case "mtext":
+                    case "vspace":
+                    case "date":
+                    case "combo":
+                    case "image":
+                        n1 += 2;
+                        break;
+                }
+            }
             int n2 = n1 + 1;
 
             // check if the types match
@@ -398,7 +413,7 @@ namespace Session_Details_Designer
 
             // create preview tab pages for each tab that was loaded
             // do this even when just updating one page, in case the page order changes.
-            foreach (DetailsTab dt in _detailsTXT.Details.tab)
+            foreach (DetailsTab dt in nTabPage >= 0 ? _detailsTXT.Details.tab.Skip(nTabPage) : _detailsTXT.Details.tab)
             {
                 TabPage tp = null;
                 if (nTabPage < 0)
