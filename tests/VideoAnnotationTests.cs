@@ -41,7 +41,7 @@ namespace SuiteTests
             recorder.Stop();
             recorder.Shutdown();
             var work = new AnnotationWorkspace();
-            work.Annotations.Add(new AnnotationEntry { TimeStamp = 1500, Name = "Q1", Text = "Subject moved" });
+            work.Annotations.Add(new AnnotationEntry { TimeStamp = 1500, Name = "Q1", Text = "Subject moved, Größe" });   // kept as written, not as ASCII
             using (var f = new StreamWriter(xml)) new XmlSerializer(typeof(AnnotationWorkspace)).Serialize(f, work);
             DateTime written = File.GetLastWriteTimeUtc(xml);
 
@@ -85,6 +85,7 @@ namespace SuiteTests
                 var saved = (AnnotationWorkspace)new XmlSerializer(typeof(AnnotationWorkspace)).Deserialize(f);
                 Assert.Equal("Q1", saved.Annotations[0].Name);
                 Assert.Equal(1500, saved.Annotations[0].TimeStamp);
+                Assert.Equal("Subject moved, Größe", saved.Annotations[0].Text);
             }
             Directory.Delete(dir, true);
         }

@@ -2191,9 +2191,7 @@ namespace MultivideoWindow
           SLM.LogMessage(sBase, MultiLang.ml.ml_string(145, "Saving video annotations: ") + XmlFilePath);
 
           XmlSerializer oSerializer = new XmlSerializer(typeof(AnnotationWorkspace));
-          // Encoding.ASCII writes characters outside ASCII as '?', so note names and text lose
-          // such characters on disk.
-          TextWriter oFileWriter = new StreamWriter(XmlFilePath, false, Encoding.ASCII);
+          TextWriter oFileWriter = new StreamWriter(XmlFilePath, false, Encoding.UTF8);
 
           oSerializer.Serialize(oFileWriter, Work);
           oFileWriter.Close();

@@ -908,12 +908,13 @@ namespace Video_Annotation_Tool
             SyncronizeItems_Busy = true;
 
 
-            int Idx;
-            Idx = dgvMain.CurrentCell.RowIndex;
+            int Idx = -1;
+            if (dgvMain.CurrentCell != null)
+            {
+                Idx = GetDGVAnnoIndex(dgvMain.CurrentCell.RowIndex);
+            }
 
-            Idx = GetDGVAnnoIndex(Idx);
-
-            if (Idx != nIndex)
+            if (Idx != nIndex && nIndex < dgvMain.Rows.Count)
             {
                 // Grid rows, tab pages and Annotations share one index because all three are
                 // rebuilt in order from the same list.
@@ -1020,14 +1021,15 @@ namespace Video_Annotation_Tool
             try
             {
                 XmlSerializer mySerializer = new XmlSerializer(typeof(AnnotationWorkspace));
-                TextWriter myWriter = new StreamWriter(XmlFilePath, false, Encoding.ASCII);
+                TextWriter myWriter = new StreamWriter(XmlFilePath, false, Encoding.UTF8);
                 mySerializer.Serialize(myWriter, Work);
 
                 myWriter.Close();
             }
             catch (Exception E)
             {
-
+                SessionManager.LogMessage(sDataDirectory, E.Message);
+                MessageBox.Show(E.Message, XmlFilePath);
             }
 
             SessionManager.StopSessionLogging(sDataDirectory);
@@ -1055,6 +1057,15 @@ namespace Video_Annotation_Tool
             catch (Exception E)
             {
                 Work = new AnnotationWorkspace();
+                // Keeps a copy of the unreadable file, since the next save replaces it.
+                try
+                {
+                    File.Copy(XmlFilePath, XmlFilePath + ".bak", true);
+                }
+                catch (Exception)
+                {
+                }
+                MessageBox.Show(E.Message, XmlFilePath);
             }
 
             return Work;
@@ -1188,6 +1199,10 @@ namespace Video_Annotation_Tool
         public void RenameCurrentAnnotation()
         {
             GetAnnotationRename getDlg = new GetAnnotationRename();
+            if (tcMain.SelectedIndex < 0)
+            {
+                return;
+            }
             // The selected tab index is used directly as the annotation index. This relies on tabs
             // being built in list order.
             AnnotationEntry anno = XMLWorkspace.Annotations[tcMain.SelectedIndex];
@@ -1200,6 +1215,10 @@ namespace Video_Annotation_Tool
                 if (getDlg.AnnotationName.Length == 0)
                 {
                     MessageBox.Show(LocalizedStrings.ml_string(40, "An new annotation name was not entered.  The rename has been cancelled."));
+                }
+                else if (getDlg.AnnotationName != anno.Name && AnnotationNameExists(getDlg.AnnotationName))
+                {
+                    MessageBox.Show(getDlg.AnnotationName + " already exists in the list.  The rename has been cancelled.");
                 }
                 else
                 {
