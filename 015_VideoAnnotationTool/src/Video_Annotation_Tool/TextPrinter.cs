@@ -132,16 +132,18 @@ namespace Video_Annotation_Tool
 							if (sLargeLine.Length >= maxLength)
 							{
 								sPrintString = sLargeLine.Substring(0, maxLength);
+								int cutLength = maxLength;
 
 								// Breaks at the last space when one exists past the first
 								// character; otherwise the word is cut hard at maxLength.
 								if (sPrintString.LastIndexOf(' ') >= 1)
 								{
-									sPrintString = sPrintString.Substring(0, sPrintString.LastIndexOf(' '));
+									cutLength = sPrintString.LastIndexOf(' ');
+									sPrintString = sPrintString.Substring(0, cutLength);
 									sPrintString = sPrintString.Trim();
 								}
 
-								sLargeLine = sLargeLine.Substring(sPrintString.Length);
+								sLargeLine = sLargeLine.Substring(cutLength);
 							}
 
 							else
