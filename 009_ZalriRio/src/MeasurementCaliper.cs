@@ -135,13 +135,13 @@ namespace ZalriRio
             Connect();            
             if (Caliper != null && Label != null)
             {
-            Label.ForeColor = m_Settings.CvoAnnotationTextColor;
+                Label.ForeColor = m_Settings.CvoAnnotationTextColor;
 
-            // For a caliper that already exists, the status is taken from its saved fill colour.
-            // SetStatus then re-applies the fill, pen and hatch alphas, and GetStatus forces the
-            // stored alpha back to 255.
-            MyStatus = Caliper.Fill.Brush.SolidColor;      
-	        SetStatus(MyStatus);
+                // For a caliper that already exists, the status is taken from its saved fill colour.
+                // SetStatus then re-applies the fill, pen and hatch alphas, and GetStatus forces the
+                // stored alpha back to 255.
+                MyStatus = Caliper.Fill.Brush.SolidColor;
+                SetStatus(MyStatus);
             }
             if (Caliper != null)
             {
