@@ -11,8 +11,8 @@ using ZalriRio;
 namespace ChartViewerNET
 {
     /// <summary>
-    /// The fields, constructor and handlers of the main window that the first commit lacks (written for
-    /// the gap, after 002 ChartRecorder's constructor): its split files use them but none declares them.
+    /// The fields, constructor and handlers of the main window (laid out after 002 ChartRecorder's
+    /// constructor): its split files use them but none declares them.
     /// </summary>
     public partial class ChartViewer : Form
     {

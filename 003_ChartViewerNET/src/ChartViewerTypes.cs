@@ -7,8 +7,7 @@ using System.Windows.Forms;
 using Common;
 using ZalriRio;
 
-// The viewer's helper types that the first commit uses but holds nowhere (written for the gap, with only
-// the members the viewer calls).
+// The viewer's helper types, with only the members the viewer calls.
 namespace ChartViewerNET
 {
     public enum PlaybackState { Play, Paused }

@@ -6,8 +6,8 @@ using ZalriRio;
 namespace ChartViewerNET
 {
     /// <summary>
-    /// The "Measurements & Scoring" window (the first commit uses it but holds no such type; written for the
-    /// gap): the charts to score and the scoring calipers of the shown chart with their measurements. The CSV,
+    /// The "Measurements & Scoring" window: the charts to score and the scoring calipers of the shown
+    /// chart with their measurements. The CSV,
     /// question-list, scoring-configuration and scoring-program steps are the viewer's own scoring-tool code of
     /// the same names. Below them, per exam of the session (the n-th exam, n from 0), an ESS worksheet with its
     /// test type, kept as <S>\Documents\ESSQ_<nnn>.xml (the workspace ESSReport reads) and a scratch pad kept as

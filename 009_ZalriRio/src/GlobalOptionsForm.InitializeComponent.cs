@@ -1,4 +1,4 @@
-// The designer code of GlobalOptionsForm, which the first commit lacks: the controls the other partial files
+// The designer code of GlobalOptionsForm: the controls the other partial files
 // declare and use, laid out on the tab pages, with their items, ranges and event wiring.
 using System;
 using System.Drawing;
