@@ -3,7 +3,7 @@ namespace ChartRecorderNET
     public partial class ChartRecorder
     {
         /// <summary>
-        /// The controls InitializeComponent (ChartRecorder.8.cs) builds.
+        /// The controls InitializeComponent (ChartRecorder.InitializeComponent.cs) builds.
         /// </summary>
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.ToolStripMenuItem fileToolStripMenuItem;
