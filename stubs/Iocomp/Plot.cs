@@ -210,8 +210,8 @@ namespace Iocomp.Instrumentation.Plotting
             foreach (PlotLimitBase l in Limits.Where(l => l.Visible && !(l is PlotLimitLineX)).OrderBy(l => l.Layer))
                 DrawBand(g, l, r);
             DrawGrid(g, r);
-            foreach (PlotChannelBase c in Channels)
-                if (c.Visible) DrawChannel(g, (PlotChannelTraceBase)c, r);
+            foreach (PlotChannelTraceBase c in Channels)
+                if (c.Visible) DrawChannel(g, c, r);
             foreach (PlotLimitLineX l in Limits.OfType<PlotLimitLineX>())
                 if (l.Visible && Usable(l.XAxis))
                     using (var p = new Pen(l.Color, (float)l.Line.Thickness)) { float x = PX(l.XAxis, l.XReference, r); g.DrawLine(p, x, r.Top, x, r.Bottom); }

@@ -184,7 +184,7 @@ namespace SpreadsheetGear
         public SheetVisibility Visible
         {
             get { return Wb.Book.IsSheetVeryHidden(Index) ? SheetVisibility.VeryHidden : Wb.Book.IsSheetHidden(Index) ? SheetVisibility.Hidden : SheetVisibility.Visible; }
-            set { Wb.Book.SetSheetHidden(Index, (N.SheetState)(int)value); }
+            set { Wb.Book.SetSheetHidden(Index, (N.SheetState)value); }
         }
 
         public void Select()
