@@ -141,6 +141,24 @@ namespace SuiteTests
         }
 
         [Fact]
+        public void ThreeQuestionReportHoldsEveryChannelRowOfEachChart()
+        {
+            // Test type 2 (IZCT 3Q): six questions a chart, whose blocks start at row 16.
+            string session = Session(3), local = Local(session);
+            string xml = File.ReadAllText(local + "/LTScoringConfig.xml").Replace("<TestType>1<", "<TestType>2<");
+            File.WriteAllText(local + "/LTScoringConfig.xml", xml, Encoding.Unicode);
+            foreach (string csv in Directory.GetFiles(local, "*.csv"))
+                File.AppendAllText(csv, "\"C5\",\"1.00\",\"10.0000\",\"1.00\",\"10.0000\",\"2.00\",\"8.0000\",\"9\",\"1\",\"2.50\",\"9.0000\"\r\n" +
+                    "\"R6\",\"0.25\",\"10.0000\",\"0.25\",\"10.0000\",\"6.00\",\"8.0000\",\"9\",\"1\",\"0.50\",\"9.0000\"\r\n");
+            SOLREREXForm f = Open(session, "Report", "LTScoringConfig.xml");
+            Assert.Equal("", Get(f, "errorMsg"));
+            ISheet input = Read(local + "/Documents/Session1-SOLREREXReport.xls").GetSheet("Data Input");
+            Assert.Equal(new[] { "C 1", "1.5", "3", "0.5" }, new[] { "E16", "E17", "E22", "J22" }.Select(a => Cell(input, a)));
+            Assert.Equal(new[] { "C 1", "3" }, new[] { "E24", "E30" }.Select(a => Cell(input, a)));
+            f.Dispose();
+        }
+
+        [Fact]
         public void ReportRejectsTooFewChartsAndUnknownQuestionTypes()
         {
             string session = Session(2, "Rest1");

@@ -523,10 +523,12 @@ namespace SOLREREX
                         if (sCompatableTestName == "SOLREREX3Q")
                         {
                             topRowX = 16;
+                            bottomRowX = 22;
                         }
                         else if (sCompatableTestName == "SOLREREX4Q")
                         {
                             topRowX = 18;
+                            bottomRowX = 24;
                         }
                         var nValidColumns = new List<string> { "B", "D", "F", "H" };
                         var nInValidColumns = new List<string> { "C", "E", "G", "I" };
