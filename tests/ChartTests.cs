@@ -167,6 +167,14 @@ namespace SuiteTests
             Assert.False(scd.GetAllMeasurementsAcceptedStatus());
             grid.AcceptAllCalipers();
             Assert.True(scd.GetAllMeasurementsAcceptedStatus());
+            // A pulse on the cardio trace, 100 to 140 mmHg: both mean BPs are read in the trace's mmHg.
+            for (int i = 0; i <= 300; i++)
+            {
+                double phase = (i % 25) / 25.0;
+                scd.Chart.Channels["Cardio"].AddXY(i / 10.0, 100 + (phase < 0.2 ? phase / 0.2 * 40 : 40 * (1 - (phase - 0.2) / 0.8)));
+            }
+            Assert.InRange(Measure.Calculate(scd, "Cardio", "Cardio (Systolic) Mean BP", 5, 15, 1000, -1000), 135, 141);
+            Assert.InRange(Measure.Calculate(scd, "Cardio", "Cardio (Diastolic) Mean BP", 5, 15, 1000, -1000), 99, 105);
         }
     }
 }

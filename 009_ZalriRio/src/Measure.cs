@@ -1527,7 +1527,8 @@ namespace ZalriRio
             return Result;
         }
         /// <summary>
-        /// The diastolic mean BP is converted with ToDistanceY, so it follows the Metric flag.
+        /// Like the systolic mean BP, this is returned in the trace's own units (mmHg), with no
+        /// distance conversion.
         /// </summary>
         public static double Cardio_Diastolic_Mean_BP(SingleChartDialog scd, string Channel, double StartTime, double TimeSpan, double fMaxY, double fMinY)
         {
@@ -1535,7 +1536,6 @@ namespace ZalriRio
             if (csa == null)
                 return 0.0;
             double Result = csa.GetDiastolicCardioMeanBP();
-            Result = ToDistanceY(scd, Channel, Result);
             return Result;
         }
         /// <summary>
