@@ -109,6 +109,33 @@ namespace SuiteTests
         }
 
         [Fact]
+        public void ReadingTheSettingsLeavesTheMachinesNumberFormatInPlace()
+        {
+            string file = NewSettingsFile();
+            var s = new SettingsData();
+            s.Load(file);
+            s.CgoQTypeColorSelections = new System.Collections.Generic.Dictionary<string, Color> { ["Type0"] = Color.Blue };
+            s.Save();
+            File.AppendAllText(file, "a line without a value\r\n");    // as a hand edit can leave it
+            var machine = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            SettingsData read = null;
+            try
+            {
+                read = Reload(file);
+                Assert.Equal(Color.Blue.ToArgb(), read.CgoQTypeColorSelections["Type0"].ToArgb());
+                Assert.Equal(2.5, read.GetDouble("NotThere", 2.5));
+                Assert.Equal("de-DE", System.Threading.Thread.CurrentThread.CurrentCulture.Name);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = machine;
+                s.Clear();
+                read?.Clear();
+            }
+        }
+
+        [Fact]
         public void ThemeAndColourPresetsChangeTheColoursAndPreviews()
         {
             string file = NewSettingsFile();

@@ -1902,8 +1902,9 @@ namespace Common
                 // The line is split on '='. Element 1 is the value, and Launder has escaped any
                 // '=' inside values. All quote characters are removed from the value, and the key
                 // is used untrimmed. For example, the line CrBPLocation="75" stores key
-                // "CrBPLocation" with value "75".
-                if (LineElements[0].Trim().Length > 0)
+                // "CrBPLocation" with value "75". A line without '=' holds no setting and is
+                // skipped.
+                if (LineElements.Length > 1 && LineElements[0].Trim().Length > 0)
                 {
                     LineElements[1] = LineElements[1].Replace("\"", "");
                     SettingsDatabase[LineElements[0]] = LineElements[1];
@@ -2087,9 +2088,9 @@ namespace Common
         /// </summary>
         public double GetDouble(string Key, double Default = 0.0)
         {
+            CLocale original_locale = new CLocale();
             try
             {
-                CLocale original_locale = new CLocale();
                 original_locale.SetPreferredCulture();      // Force use of decimal '.' notation
 
                 string d = SettingsDatabase[Key];
@@ -2098,11 +2099,14 @@ namespace Common
                     return 0.0;
                 }
                 double ret = Convert.ToDouble(d);
-                original_locale.RestoreCurrentCulture();
                 return ret;
             }
             catch (Exception)
             {
+            }
+            finally
+            {
+                original_locale.RestoreCurrentCulture();
             }
             return Default;
         }
@@ -2144,6 +2148,7 @@ namespace Common
             // Only the LF is removed, so the CR of each "\r\n" written by SetStringArray is the one
             // character left to split on.
             s = s.Replace("\n", "");			// Remove Unix line-feed, leaving only carriage-return to denote new line
+            original_locale.RestoreCurrentCulture();
             return s.Split('\r');
         }
 
@@ -2269,6 +2274,7 @@ namespace Common
             }
             string l = Launder(d.ToString());
             SettingsDatabase[Key] = l;
+            original_locale.RestoreCurrentCulture();
         }
 
         public void SetString(string Key, string Value)
