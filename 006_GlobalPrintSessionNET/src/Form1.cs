@@ -98,14 +98,15 @@ namespace GlobalPrintSessionNET
 
             PrintingModule pm = new PrintingModule();
             // An empty path or a missing file falls back to the pen layout of a hidden
-            // ChartPenPanel.
+            // ChartPenPanel. The layout is read before the panel is hidden, since a pen reports
+            // itself not visible while its panel is hidden.
             if (PenSettingsFile.Length > 0 && File.Exists(PenSettingsFile))
                 pm.DefaultPenSettings = File.ReadAllText(PenSettingsFile);
             else
             {
                 ChartPenPanel cp = new ChartPenPanel();
-                cp.Visible = false;
                 pm.DefaultPenSettings = GetPenSettings(cp);
+                cp.Visible = false;
             }
 
             // Options are copied into SettingsData before it is handed to the printing module and
