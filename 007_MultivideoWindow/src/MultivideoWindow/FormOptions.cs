@@ -229,8 +229,8 @@ namespace MultivideoWindow
 
         /// <summary>
         /// Returns false when any stored audio or video device name is missing from the current
-        /// lists. That control then selects the entry equal to ml.ml_string(5, "Off"); if no entry
-        /// matches, IndexOf gives -1 and nothing is selected.
+        /// lists. That control then selects the "Off" entry, which the lists always hold at index
+        /// 0 untranslated.
         /// </summary>
         private bool LoadProgramProperties()
         {
@@ -256,7 +256,7 @@ namespace MultivideoWindow
             else
             {
                 tempSwitch = false;
-                cbAudioChannel1.SelectedIndex = cbAudioChannel1.Items.IndexOf(ml.ml_string(5, "Off"));
+                cbAudioChannel1.SelectedIndex = cbAudioChannel1.Items.IndexOf("Off");
             }
             // Channel 1 - Video
             tempStr = MultivideoWindow.Properties.Settings.Default.Channel1VideoDeviceName;
@@ -265,7 +265,7 @@ namespace MultivideoWindow
             else
             {
                 tempSwitch = false;
-                cbVideoChannel1.SelectedIndex = cbVideoChannel1.Items.IndexOf(ml.ml_string(5, "Off"));
+                cbVideoChannel1.SelectedIndex = cbVideoChannel1.Items.IndexOf("Off");
             }
             // Channel 1 - Caption
             tbCaptionVideoChannel1.Text = MultivideoWindow.Properties.Settings.Default.Channel1Caption;
@@ -280,7 +280,7 @@ namespace MultivideoWindow
             else
             {
                 tempSwitch = false;
-                cbAudioChannel2.SelectedIndex = cbAudioChannel2.Items.IndexOf(ml.ml_string(5, "Off"));
+                cbAudioChannel2.SelectedIndex = cbAudioChannel2.Items.IndexOf("Off");
             }
             // Channel 2 - Video
             tempStr = MultivideoWindow.Properties.Settings.Default.Channel2VideoDeviceName;
@@ -289,7 +289,7 @@ namespace MultivideoWindow
             else
             {
                 tempSwitch = false;
-                cbVideoChannel2.SelectedIndex = cbVideoChannel2.Items.IndexOf(ml.ml_string(5, "Off"));
+                cbVideoChannel2.SelectedIndex = cbVideoChannel2.Items.IndexOf("Off");
             }
             // Channel 2 - Caption
             tbCaptionVideoChannel2.Text = MultivideoWindow.Properties.Settings.Default.Channel2Caption;
@@ -304,7 +304,7 @@ namespace MultivideoWindow
             else
             {
                 tempSwitch = false;
-                cbAudioChannel3.SelectedIndex = cbAudioChannel3.Items.IndexOf(ml.ml_string(5, "Off"));
+                cbAudioChannel3.SelectedIndex = cbAudioChannel3.Items.IndexOf("Off");
             }
             // Channel 3 - Video
             tempStr = MultivideoWindow.Properties.Settings.Default.Channel3VideoDeviceName;
@@ -313,7 +313,7 @@ namespace MultivideoWindow
             else
             {
                 tempSwitch = false;
-                cbVideoChannel3.SelectedIndex = cbVideoChannel3.Items.IndexOf(ml.ml_string(5, "Off"));
+                cbVideoChannel3.SelectedIndex = cbVideoChannel3.Items.IndexOf("Off");
             }
             // Channel 3 - Caption
             tbCaptionVideoChannel3.Text = MultivideoWindow.Properties.Settings.Default.Channel3Caption;
@@ -326,7 +326,7 @@ namespace MultivideoWindow
             else
             {
                 tempSwitch = false;
-                cbAudioNormalMode.SelectedIndex = cbAudioNormalMode.Items.IndexOf(ml.ml_string(5, "Off"));
+                cbAudioNormalMode.SelectedIndex = cbAudioNormalMode.Items.IndexOf("Off");
             }
             // Normal - Caption
             tbCaptionNormalMode.Text = MultivideoWindow.Properties.Settings.Default.NormalModeCaption;
