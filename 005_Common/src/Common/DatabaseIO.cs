@@ -386,6 +386,8 @@ namespace Common
 			catch (Exception ex)
 			{
 				MessageBox.Show(ex.Message, "Open Database Failed");
+				conn = null;
+				RemoveLock();
 				return false;
 			}
 			return true;
@@ -683,7 +685,8 @@ namespace Common
 			return sb.ToString();
 		}
 		/// <summary>
-		/// This is a substring LIKE match, so ID "1" also matches keys 10, 21 and 100.
+		/// The ID is matched exactly against the numeric PRIMARYKEY. An ID that is not a number
+		/// becomes NULL and matches no row.
 		/// </summary>
 		public bool ClientRecordExists(string clientID)
 		{
@@ -694,7 +697,7 @@ namespace Common
 				command = conn.CreateCommand();
 				command.CommandType = CommandType.Text;
 				command.Connection = conn;
-				string sql = "Select * from ClientMasterTable Where PRIMARYKEY LIKE '%" + clientID + "%';";
+				string sql = "Select * from ClientMasterTable Where PRIMARYKEY = " + SqlNumber(clientID) + ";";
 
 				command.CommandText = sql;
 				// The statement is executed once here and again as a reader below; only the
@@ -1732,7 +1735,7 @@ namespace Common
 					break;
 				}
 				searchResults = Directory.EnumerateDirectories(nextFolder);
-			} while (searchFolders.Count > 0);
+			} while (searchFolders.Count > 0 || System.Linq.Enumerable.Any(searchResults));
 
 			return retval;
 		}
@@ -2449,7 +2452,7 @@ namespace Common
                     case SessionType.DORTAVIK:
                         sessionFolder = GetDORTAVIKSessionFolder();
                         // DORTAVIK archives are read from a DORTAVIK subfolder.
-                        dBaseFolderName = dBaseFolderName + @"\MINDEF";
+                        dBaseFolderName = dBaseFolderName + @"\DORTAVIK";
                         break;
                     case SessionType.HARM:
                         sessionFolder = GetHARMSessionFolder();
@@ -2615,10 +2618,10 @@ namespace Common
 			foreach (string oneValue in Values)
 			{
 				string laundered = Launder(oneValue.Trim());
-				// Values that parse as a whole Int64 and contain no space are written bare;
-				// everything else is quoted. For example, 42 stays 42, "a b" becomes 'a b' and "x"
-				// becomes 'x'.
-				if (laundered.Contains(" ") || !IsNumber(laundered))
+				// Values that parse as a whole Int64, contain no space and read back as the same
+				// text are written bare; everything else is quoted. For example, 42 stays 42, 007
+				// becomes '007', "a b" becomes 'a b' and "x" becomes 'x'.
+				if (laundered.Contains(" ") || !IsNumber(laundered) || Convert.ToInt64(laundered).ToString() != laundered)
                 { laundered = "'" + laundered + "'"; }
 				// An empty value becomes the empty literal ''.
 				if (laundered.Length == 0) { laundered = "''"; }
