@@ -268,8 +268,9 @@ namespace ZalriRio
 
         /// <summary>
         /// Moves the Y axis so the last visible sample sits at ButtonPosition percent of the chart
-        /// height. For example, with position 25, span 200 and a last Y of 10, the axis runs from
-        /// Min -140 up to 60, which puts 10 a quarter of the way up.
+        /// height, counted from the top as a pen's PercentPosition is. For example, with position
+        /// 25, span 200 and a last Y of 10, the axis runs from Min -140 up to 60, which puts 10 a
+        /// quarter of the way down, level with the pen.
         /// </summary>
         public void CenterTrace(Iocomp.Instrumentation.Plotting.Plot Chart, double ButtonPosition, string ChannelName )
         {
